@@ -1,0 +1,28 @@
+namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
+{
+    /// <summary>
+    /// Window severity.
+    /// </summary>
+    public enum WindowStatusSeverity
+    {
+        /// <summary>
+        /// None.
+        /// </summary>
+        None,
+
+        /// <summary>
+        /// Info.
+        /// </summary>
+        Info,
+
+        /// <summary>
+        /// Warning.
+        /// </summary>
+        Warning,
+
+        /// <summary>
+        /// Error.
+        /// </summary>
+        Error,
+    }
+}
