@@ -407,6 +407,10 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                 if (RoundValue)
                 {
                     Value = Math.Round(newValue.Value);
+                    if (Value != newValue)
+                    {
+                        return;
+                    }
                 }
             }
             else

@@ -134,7 +134,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                 m_currentText = textBox.Text;
                 if (!string.IsNullOrEmpty(textBox.SelectedText))
                 {
-                    m_currentText = textBox.Text.Replace(textBox.SelectedText, string.Empty);
+                    m_currentText = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength);
                 }
 
                 m_currentText += eventArgs.Text.ToLower(CultureInfo.CurrentCulture);

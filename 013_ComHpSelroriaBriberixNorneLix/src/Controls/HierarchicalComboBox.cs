@@ -250,6 +250,11 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         }
         private void CanExecuteChangedEventHandler(object sender, EventArgs eventArgs)
         {
+            if (Command != null)
+            {
+                var command = Command as RoutedCommand;
+                IsEnabled = command != null ? command.CanExecute(CommandParameter, CommandTarget) : Command.CanExecute(CommandParameter);
+            }
         }
         protected void ExecuteCommand()
         {

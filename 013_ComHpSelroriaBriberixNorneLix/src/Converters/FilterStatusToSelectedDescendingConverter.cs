@@ -16,17 +16,17 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             bool result = false;
-            // Null or anything that is not a FilterStatusControl counts as NotSelected, so it
+            // Null or anything that is not a FilterStatusControl counts as Neutral, so it
             // yields false rather than throwing.
             FilterStatusControl status = (value is FilterStatusControl) ?
-                (FilterStatusControl)value : FilterStatusControl.NotSelected;
+                (FilterStatusControl)value : FilterStatusControl.Neutral;
 
             // Any status without a case here keeps the initial false, so only Descending gives
             // true.
             switch (status)
             {
                 case FilterStatusControl.Ascending:
-                case FilterStatusControl.NotSelected:
+                case FilterStatusControl.Neutral:
                     result = false;
                     break;
                 case FilterStatusControl.Descending:

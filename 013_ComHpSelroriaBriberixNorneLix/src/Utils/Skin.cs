@@ -28,7 +28,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Utils
                 throw new ArgumentNullException("assemblyFilePath");
             }
 
-            if (assemblyFilePath.IsWellFormedOriginalString())
+            if (!assemblyFilePath.IsWellFormedOriginalString())
             {
                 throw new ArgumentException("assemblyFilePath references a malformed Uri");
             }

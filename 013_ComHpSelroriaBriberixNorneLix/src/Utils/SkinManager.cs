@@ -54,7 +54,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Utils
                 throw new ArgumentNullException("skinsPath");
             }
 
-            if (skinsPath.IsWellFormedOriginalString())
+            if (!skinsPath.IsWellFormedOriginalString())
             {
                 throw new ArgumentException("skinsPath references a malformed Uri");
             }
