@@ -24,9 +24,8 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls {
 			// the callback fires only on an actual change, setting true on a fresh instance does
 			// not invoke AbsoluteCoordinatesChanged.
 			AbsoluteCoordinatesProperty = DependencyProperty.Register("AbsoluteCoordinates", typeof(bool), typeof(BasePreviewControl), new FrameworkPropertyMetadata(true, AbsoluteCoordinatesChanged));
-			// No metadata is passed, so the default is null and no callback runs when the source
-			// changes.
-			PositioningRelativeSourceProperty = DependencyProperty.Register("PositioningRelativeSource", typeof(BasePreviewControl), typeof(BasePreviewControl));
+			// The default is null; a new source re-runs the positioning.
+			PositioningRelativeSourceProperty = DependencyProperty.Register("PositioningRelativeSource", typeof(BasePreviewControl), typeof(BasePreviewControl), new FrameworkPropertyMetadata(OnPositioningRelativeSourceChanged));
 			// NaN is the default, so the position stays unset until a binding or setter supplies a
 			// number. WPF treats NaN as equal to NaN when it compares old and new values, so
 			// assigning NaN again does not raise XPositionChanged.
@@ -49,9 +48,10 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls {
 			ClearHighResolutionCacheProperty = DependencyProperty.Register("ClearHighResolutionCache", typeof(bool), typeof(BasePreviewControl), new FrameworkPropertyMetadata(ClearHighResolutionCacheChanged));
 			// Properties registered without metadata here, such as the name, drag flags, commands,
 			// selectable flag, drag cursors and the boundaries source flag, start at their type
-			// default: false or null. They raise no change callback.
+			// default: false or null. They raise no change callback, except CanBeDragged, which
+			// updates the cursor.
 			ItemNameProperty = DependencyProperty.Register("ItemName", typeof(string), typeof(BasePreviewControl));
-			CanBeDraggedProperty = DependencyProperty.Register("CanBeDragged", typeof(bool), typeof(BasePreviewControl));
+			CanBeDraggedProperty = DependencyProperty.Register("CanBeDragged", typeof(bool), typeof(BasePreviewControl), new FrameworkPropertyMetadata(OnCanBeDraggedChanged));
 			AllowsOverflowingProperty = DependencyProperty.Register("AllowsOverflowing", typeof(bool), typeof(BasePreviewControl));
 			HorizontalOverflowingToTheLimitProperty = DependencyProperty.Register("HorizontalOverflowingToTheLimit", typeof(bool), typeof(BasePreviewControl));
 			VerticalOverflowingToTheLimitProperty = DependencyProperty.Register("VerticalOverflowingToTheLimit", typeof(bool), typeof(BasePreviewControl));
@@ -162,10 +162,10 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls {
 			AlternativeBackgroundProperty = DependencyProperty.Register("AlternativeBackground", typeof(bool), typeof(BasePreviewControl), new FrameworkPropertyMetadata(false));
 			// Text starts as an empty string rather than null. Most text properties share
 			// TextSettingsChanged, so any one of them rebuilds the text the same way.
-			TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(BasePreviewControl), new FrameworkPropertyMetadata(string.Empty, TextSettingsChanged));
+			TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(BasePreviewControl), new FrameworkPropertyMetadata(string.Empty, TextSettingsChanged, CoerceText));
 			TextFontFamilyProperty = DependencyProperty.Register("TextFontFamily", typeof(FontFamily), typeof(BasePreviewControl), new FrameworkPropertyMetadata(TextSettingsChanged));
 			// The font size defaults to 12.0. The font family has no default and starts null.
-			TextFontSizeProperty = DependencyProperty.Register("TextFontSize", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(12.0, TextSettingsChanged));
+			TextFontSizeProperty = DependencyProperty.Register("TextFontSize", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(12.0, TextSettingsChanged, CoerceValuePositive));
 			TextFontStyleProperty = DependencyProperty.Register("TextFontStyle", typeof(FontStyle), typeof(BasePreviewControl), new FrameworkPropertyMetadata(FontStyles.Normal, TextSettingsChanged));
 			TextFontWeightProperty = DependencyProperty.Register("TextFontWeight", typeof(FontWeight), typeof(BasePreviewControl), new FrameworkPropertyMetadata(FontWeights.Normal, TextSettingsChanged));
 			TextHorizontalAlignmentProperty = DependencyProperty.Register("TextHorizontalAlignment", typeof(HorizontalAlignment), typeof(BasePreviewControl), new FrameworkPropertyMetadata(HorizontalAlignment.Left, TextSettingsChanged));
@@ -178,20 +178,20 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls {
 			TextForegroundProperty = DependencyProperty.Register("TextForeground", typeof(Brush), typeof(BasePreviewControl), new FrameworkPropertyMetadata(Brushes.Black, TextSettingsChanged));
 			// Opacity has its own callback, unlike the other text settings, so changing it does
 			// not go through TextSettingsChanged.
-			TextOpacityProperty = DependencyProperty.Register("TextOpacity", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(1.0, TextOpacityChanged));
+			TextOpacityProperty = DependencyProperty.Register("TextOpacity", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(1.0, TextOpacityChanged, CoerceValuePositive));
 			TextMainRotationProperty = DependencyProperty.Register("TextMainRotation", typeof(BasePreviewControlTextRotation), typeof(BasePreviewControl), new FrameworkPropertyMetadata(BasePreviewControlTextRotation.Rotate0, TextSettingsChanged));
 			// This rotation is a free double starting at 0.0, separate from the enum-based main
 			// rotation above, which starts at Rotate0.
-			TextRotationProperty = DependencyProperty.Register("TextRotation", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(0.0, TextSettingsChanged));
+			TextRotationProperty = DependencyProperty.Register("TextRotation", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(0.0, TextSettingsChanged, CoerceRotation));
 			ShowTextBorderProperty = DependencyProperty.Register("ShowTextBorder", typeof(bool), typeof(BasePreviewControl), new FrameworkPropertyMetadata(false, TextSettingsChanged));
 			TextBorderBrushProperty = DependencyProperty.Register("TextBorderBrush", typeof(Brush), typeof(BasePreviewControl), new FrameworkPropertyMetadata(TextSettingsChanged));
-			TextBorderThicknessProperty = DependencyProperty.Register("TextBorderThickness", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(0.0, TextSettingsChanged));
+			TextBorderThicknessProperty = DependencyProperty.Register("TextBorderThickness", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(0.0, TextSettingsChanged, CoerceValuePositive));
 			// Selection has a dedicated callback. The selected-border brushes, thickness and
 			// dashes that follow go through TextSettingsChanged instead.
 			TextIsSelectedProperty = DependencyProperty.Register("TextIsSelected", typeof(bool), typeof(BasePreviewControl), new FrameworkPropertyMetadata(false, TextIsSelectedChanged));
 			TextIsSelectedBorderBrushProperty = DependencyProperty.Register("TextIsSelectedBorderBrush", typeof(Brush), typeof(BasePreviewControl), new FrameworkPropertyMetadata(TextSettingsChanged));
 			TextIsSelectedInnerBorderBrushProperty = DependencyProperty.Register("TextIsSelectedInnerBorderBrush", typeof(Brush), typeof(BasePreviewControl), new FrameworkPropertyMetadata(TextSettingsChanged));
-			TextIsSelectedBorderThicknessProperty = DependencyProperty.Register("TextIsSelectedBorderThickness", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(0.0, TextSettingsChanged));
+			TextIsSelectedBorderThicknessProperty = DependencyProperty.Register("TextIsSelectedBorderThickness", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(0.0, TextSettingsChanged, CoerceValuePositive));
 			// The default DoubleCollection is created once here and shared by every control that
 			// has not set its own value. Its entries are 0 and 0.
 			TextIsSelectedBorderDashArrayProperty = DependencyProperty.Register("TextIsSelectedBorderDashArray", typeof(DoubleCollection), typeof(BasePreviewControl), new FrameworkPropertyMetadata(new DoubleCollection(new List<double> {0, 0}), TextSettingsChanged));
@@ -202,14 +202,14 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls {
 			ChildrenImageWidthProperty = DependencyProperty.Register("ChildrenImageWidth", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(ChildrenImageSettingsChanged));
 			ChildrenImageHeightProperty = DependencyProperty.Register("ChildrenImageHeight", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(ChildrenImageSettingsChanged));
 			ChildrenImageTextPositionProperty = DependencyProperty.Register("ChildrenImageTextPosition", typeof(BasePreviewControlImageTextPosition), typeof(BasePreviewControl), new FrameworkPropertyMetadata(BasePreviewControlImageTextPosition.Left, ChildrenImageSettingsChanged));
-			ChildrenImageTextGapProperty = DependencyProperty.Register("ChildrenImageTextGap", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(0.0, ChildrenImageSettingsChanged));
+			ChildrenImageTextGapProperty = DependencyProperty.Register("ChildrenImageTextGap", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(0.0, ChildrenImageSettingsChanged, CoerceValuePositive));
 			// This has its own callback, separate from both the text and the child image settings.
 			OnlyTextOrChildrenImageProperty = DependencyProperty.Register("OnlyTextOrChildrenImage", typeof(bool), typeof(BasePreviewControl), new FrameworkPropertyMetadata(false, OnlyTextOrChildrenImageChanged));
 			// The count starts at 0, the brush at Transparent and the opacity at 0.5. None of
 			// these has a callback, so changes are not pushed by a change notification.
 			NumberOfTextAndImageDropAreasProperty = DependencyProperty.Register("NumberOfTextAndImageDropAreas", typeof(int), typeof(BasePreviewControl), new FrameworkPropertyMetadata(0));
 			TextAndImageDropAreasBrushProperty = DependencyProperty.Register("TextAndImageDropAreasBrush", typeof(Brush), typeof(BasePreviewControl), new FrameworkPropertyMetadata(Brushes.Transparent));
-			TextAndImageDropAreasOpacityProperty = DependencyProperty.Register("TextAndImageDropAreasOpacity", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(0.5));
+			TextAndImageDropAreasOpacityProperty = DependencyProperty.Register("TextAndImageDropAreasOpacity", typeof(double), typeof(BasePreviewControl), new FrameworkPropertyMetadata(0.5, null, CoerceValuePositive));
 			// The default is false. ChildOnTopChanged runs only when the value actually changes.
 			ChildOnTopProperty = DependencyProperty.Register("ChildOnTop", typeof(bool), typeof(BasePreviewControl), new FrameworkPropertyMetadata(false, ChildOnTopChanged));
 			IsAreaSelectionsBoundariesSourceProperty = DependencyProperty.Register("IsAreaSelectionsBoundariesSource", typeof(bool), typeof(BasePreviewControl));

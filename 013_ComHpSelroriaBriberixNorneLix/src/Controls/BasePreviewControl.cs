@@ -3,10 +3,14 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
     using System;
     using System.Collections;
     using System.Collections.Generic;
+    using System.Collections.Specialized;
     using System.Diagnostics.CodeAnalysis;
+    using System.Globalization;
     using System.Linq;
     using System.Windows;
+    using System.Windows.Automation;
     using System.Windows.Controls;
+    using System.Windows.Documents;
     using System.Windows.Input;
     using System.Windows.Media;
     using System.Windows.Media.Effects;
@@ -188,152 +192,77 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Identifies the <see cref="AbsoluteCoordinates"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty AbsoluteCoordinatesProperty =
-            DependencyProperty.Register(
-                "AbsoluteCoordinates",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnAbsoluteCoordinatesChanged));
+        public static readonly DependencyProperty AbsoluteCoordinatesProperty;
 
         /// <summary>
         /// Identifies the <see cref="PositioningRelativeSource"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty PositioningRelativeSourceProperty =
-            DependencyProperty.Register(
-                "PositioningRelativeSource",
-                typeof(BasePreviewControl),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null, OnPositioningRelativeSourceChanged));
+        public static readonly DependencyProperty PositioningRelativeSourceProperty;
 
         /// <summary>
         /// Identifies the <see cref="XPosition"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty XPositionProperty =
-            DependencyProperty.Register(
-                "XPosition",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, OnXPositionChanged));
+        public static readonly DependencyProperty XPositionProperty;
 
         /// <summary>
         /// Identifies the <see cref="YPosition"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty YPositionProperty =
-            DependencyProperty.Register(
-                "YPosition",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, OnYPositionChanged));
+        public static readonly DependencyProperty YPositionProperty;
 
         /// <summary>
         /// Identifies the <see cref="Items"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ItemsProperty =
-            DependencyProperty.Register(
-                "Items",
-                typeof(IEnumerable),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null, OnItemsChanged));
+        public static readonly DependencyProperty ItemsProperty;
 
         /// <summary>
         /// Identifies the <see cref="ImageSource"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ImageSourceProperty =
-            DependencyProperty.Register(
-                "ImageSource",
-                typeof(BitmapSource),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null, OnImageSourceChanged));
+        public static readonly DependencyProperty ImageSourceProperty;
 
         /// <summary>
         /// Identifies the <see cref="HighResolutionImageSource"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty HighResolutionImageSourceProperty =
-            DependencyProperty.Register(
-                "HighResolutionImageSource",
-                typeof(BitmapSource),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null, OnHighResolutionImageSourceChanged));
+        public static readonly DependencyProperty HighResolutionImageSourceProperty;
 
         /// <summary>
         /// Identifies the <see cref="HighResolutionImageArea"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty HighResolutionImageAreaProperty =
-            DependencyProperty.Register(
-                "HighResolutionImageArea",
-                typeof(Rect),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(Rect.Empty, OnHighResolutionImageAreaChanged));
+        public static readonly DependencyProperty HighResolutionImageAreaProperty;
 
         /// <summary>
         /// Identifies the <see cref="ClearHighResolutionCache"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ClearHighResolutionCacheProperty =
-            DependencyProperty.Register(
-                "ClearHighResolutionCache",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnClearHighResolutionCacheChanged));
+        public static readonly DependencyProperty ClearHighResolutionCacheProperty;
 
         /// <summary>
         /// Identifies the <see cref="ItemName"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ItemNameProperty =
-            DependencyProperty.Register(
-                "ItemName",
-                typeof(string),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null));
+        public static readonly DependencyProperty ItemNameProperty;
 
         /// <summary>
         /// Identifies the <see cref="CanBeDragged"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty CanBeDraggedProperty =
-            DependencyProperty.Register(
-                "CanBeDragged",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnCanBeDraggedChanged));
+        public static readonly DependencyProperty CanBeDraggedProperty;
 
         /// <summary>
         /// Identifies the <see cref="AllowsOverflowing"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty AllowsOverflowingProperty =
-            DependencyProperty.Register(
-                "AllowsOverflowing",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false));
+        public static readonly DependencyProperty AllowsOverflowingProperty;
 
         /// <summary>
         /// Identifies the <see cref="HorizontalOverflowingToTheLimit"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty HorizontalOverflowingToTheLimitProperty =
-            DependencyProperty.Register(
-                "HorizontalOverflowingToTheLimit",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false));
+        public static readonly DependencyProperty HorizontalOverflowingToTheLimitProperty;
 
         /// <summary>
         /// Identifies the <see cref="VerticalOverflowingToTheLimit"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty VerticalOverflowingToTheLimitProperty =
-            DependencyProperty.Register(
-                "VerticalOverflowingToTheLimit",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false));
+        public static readonly DependencyProperty VerticalOverflowingToTheLimitProperty;
 
         /// <summary>
         /// Identifies the <see cref="DropItemCommand"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty DropItemCommandProperty =
-            DependencyProperty.Register(
-                "DropItemCommand",
-                typeof(ICommand),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null));
+        public static readonly DependencyProperty DropItemCommandProperty;
 
         /// <summary>
         /// Sends all the necessary information of the drop dataContext element to the command to be executed. The command
@@ -362,12 +291,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Identifies the <see cref="DragItemCommand"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty DragItemCommandProperty =
-            DependencyProperty.Register(
-                "DragItemCommand",
-                typeof(ICommand),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null));
+        public static readonly DependencyProperty DragItemCommandProperty;
 
         /// <summary>
         /// Sends all the necessary information of the drop dataContext element to the command to be executed.
@@ -386,82 +310,42 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Identifies the <see cref="IsBeingDragged"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty IsBeingDraggedProperty =
-            DependencyProperty.Register(
-                "IsBeingDragged",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false));
+        public static readonly DependencyProperty IsBeingDraggedProperty;
 
         /// <summary>
         /// Identifies the <see cref="ScalingMode"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ScalingModeProperty =
-            DependencyProperty.Register(
-                "ScalingMode",
-                typeof(BasePreviewControlScalingMode),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(BasePreviewControlScalingMode.BackgroundImage, OnScalingModeChanged));
+        public static readonly DependencyProperty ScalingModeProperty;
 
         /// <summary>
         /// Identifies the <see cref="LeftEdgeScaling"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty LeftEdgeScalingProperty =
-            DependencyProperty.Register(
-                "LeftEdgeScaling",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false));
+        public static readonly DependencyProperty LeftEdgeScalingProperty;
 
         /// <summary>
         /// Identifies the <see cref="RightEdgeScaling"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty RightEdgeScalingProperty =
-            DependencyProperty.Register(
-                "RightEdgeScaling",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false));
+        public static readonly DependencyProperty RightEdgeScalingProperty;
 
         /// <summary>
         /// Identifies the <see cref="TopEdgeScaling"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TopEdgeScalingProperty =
-            DependencyProperty.Register(
-                "TopEdgeScaling",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false));
+        public static readonly DependencyProperty TopEdgeScalingProperty;
 
         /// <summary>
         /// Identifies the <see cref="BottomEdgeScaling"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty BottomEdgeScalingProperty =
-            DependencyProperty.Register(
-                "BottomEdgeScaling",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false));
+        public static readonly DependencyProperty BottomEdgeScalingProperty;
 
         /// <summary>
         /// Identifies the <see cref="ScalingThumbSize"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ScalingThumbSizeProperty =
-            DependencyProperty.Register(
-                "ScalingThumbSize",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0));
+        public static readonly DependencyProperty ScalingThumbSizeProperty;
 
         /// <summary>
         /// Identifies the <see cref="ScalingStartedCommand"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ScalingStartedCommandProperty =
-            DependencyProperty.Register(
-                "ScalingStartedCommand",
-                typeof(ICommand),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null));
+        public static readonly DependencyProperty ScalingStartedCommandProperty;
 
         /// <summary>
         /// Sends all the necessary information of the scaling event dataContext element to the command to be executed.
@@ -479,12 +363,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Identifies the <see cref="ScalingFinishedCommand"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ScalingFinishedCommandProperty =
-            DependencyProperty.Register(
-                "ScalingFinishedCommand",
-                typeof(ICommand),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null));
+        public static readonly DependencyProperty ScalingFinishedCommandProperty;
 
         /// <summary>
         /// Sends all the necessary information of the scaling event dataContext element to the command to be executed.
@@ -517,913 +396,460 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Identifies the <see cref="ScalingNWSECursor"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ScalingNWSECursorProperty =
-            DependencyProperty.Register(
-                "ScalingNWSECursor",
-                typeof(Cursor),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null));
+        public static readonly DependencyProperty ScalingNWSECursorProperty;
 
         /// <summary>
         /// Identifies the <see cref="ScalingNESWCursor"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ScalingNESWCursorProperty =
-            DependencyProperty.Register(
-                "ScalingNESWCursor",
-                typeof(Cursor),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null));
+        public static readonly DependencyProperty ScalingNESWCursorProperty;
 
         /// <summary>
         /// Identifies the <see cref="ScalingNSCursor"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ScalingNSCursorProperty =
-            DependencyProperty.Register(
-                "ScalingNSCursor",
-                typeof(Cursor),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null));
+        public static readonly DependencyProperty ScalingNSCursorProperty;
 
         /// <summary>
         /// Identifies the <see cref="ScalingWECursor"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ScalingWECursorProperty =
-            DependencyProperty.Register(
-                "ScalingWECursor",
-                typeof(Cursor),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null));
+        public static readonly DependencyProperty ScalingWECursorProperty;
 
         /// <summary>
         /// Identifies the <see cref="MinimumScalingWidth"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty MinimumScalingWidthProperty =
-            DependencyProperty.Register(
-                "MinimumScalingWidth",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0));
+        public static readonly DependencyProperty MinimumScalingWidthProperty;
 
         /// <summary>
         /// Identifies the <see cref="MinimumScalingHeight"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty MinimumScalingHeightProperty =
-            DependencyProperty.Register(
-                "MinimumScalingHeight",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0));
+        public static readonly DependencyProperty MinimumScalingHeightProperty;
 
         /// <summary>
         /// Identifies the <see cref="EdgeScalingVisualFeedback"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty EdgeScalingVisualFeedbackProperty =
-            DependencyProperty.Register(
-                "EdgeScalingVisualFeedback",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false));
+        public static readonly DependencyProperty EdgeScalingVisualFeedbackProperty;
 
         /// <summary>
         /// Identifies the <see cref="EdgeScalingAdornerOpacity"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty EdgeScalingAdornerOpacityProperty =
-            DependencyProperty.Register(
-                "EdgeScalingAdornerOpacity",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.5));
+        public static readonly DependencyProperty EdgeScalingAdornerOpacityProperty;
 
         /// <summary>
         /// Identifies the <see cref="HideItem"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty HideItemProperty =
-            DependencyProperty.Register(
-                "HideItem",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false));
+        public static readonly DependencyProperty HideItemProperty;
 
         /// <summary>
         /// Identifies the <see cref="BorderBrush"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty BorderBrushProperty =
-            DependencyProperty.Register(
-                "BorderBrush",
-                typeof(Brush),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(Brushes.Black, OnBorderBrushChanged));
+        public static readonly DependencyProperty BorderBrushProperty;
 
         /// <summary>
         /// Identifies the <see cref="BorderThickness"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty BorderThicknessProperty =
-            DependencyProperty.Register(
-                "BorderThickness",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, OnBorderThicknessChanged));
+        public static readonly DependencyProperty BorderThicknessProperty;
 
         /// <summary>
         /// Identifies the <see cref="ShowBorder"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ShowBorderProperty =
-            DependencyProperty.Register(
-                "ShowBorder",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnShowBorderChanged));
+        public static readonly DependencyProperty ShowBorderProperty;
 
         /// <summary>
         /// Identifies the <see cref="CuttingLinesBrush"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty CuttingLinesBrushProperty =
-            DependencyProperty.Register(
-                "CuttingLinesBrush",
-                typeof(Brush),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(Brushes.Black, OnCuttingLinesBrushChanged));
+        public static readonly DependencyProperty CuttingLinesBrushProperty;
 
         /// <summary>
         /// Identifies the <see cref="CuttingLinesWarningBrush"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty CuttingLinesWarningBrushProperty =
-            DependencyProperty.Register(
-                "CuttingLinesWarningBrush",
-                typeof(Brush),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(Brushes.Red, OnCuttingLinesBrushChanged));
+        public static readonly DependencyProperty CuttingLinesWarningBrushProperty;
 
         /// <summary>
         /// Identifies the <see cref="CuttingLinesDashArray"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty CuttingLinesDashArrayProperty =
-            DependencyProperty.Register(
-                "CuttingLinesDashArray",
-                typeof(DoubleCollection),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null, OnCuttingLinesDashArrayChanged));
+        public static readonly DependencyProperty CuttingLinesDashArrayProperty;
 
         /// <summary>
         /// Identifies the <see cref="CuttingLinesThickness"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty CuttingLinesThicknessProperty =
-            DependencyProperty.Register(
-                "CuttingLinesThickness",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, OnCuttingLinesThicknessChanged));
+        public static readonly DependencyProperty CuttingLinesThicknessProperty;
 
         /// <summary>
         /// Identifies the <see cref="ShowLeftCuttingLine"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ShowLeftCuttingLineProperty =
-            DependencyProperty.Register(
-                "ShowLeftCuttingLine",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnShowLeftCuttingLineChanged));
+        public static readonly DependencyProperty ShowLeftCuttingLineProperty;
 
         /// <summary>
         /// Identifies the <see cref="LeftCuttingLineIsWarning"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty LeftCuttingLineIsWarningProperty =
-            DependencyProperty.Register(
-                "LeftCuttingLineIsWarning",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnLeftCuttingLineIsWarningChanged));
+        public static readonly DependencyProperty LeftCuttingLineIsWarningProperty;
 
         /// <summary>
         /// Identifies the <see cref="ShowRightCuttingLine"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ShowRightCuttingLineProperty =
-            DependencyProperty.Register(
-                "ShowRightCuttingLine",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnShowRightCuttingLineChanged));
+        public static readonly DependencyProperty ShowRightCuttingLineProperty;
 
         /// <summary>
         /// Identifies the <see cref="RightCuttingLineIsWarning"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty RightCuttingLineIsWarningProperty =
-            DependencyProperty.Register(
-                "RightCuttingLineIsWarning",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnRightCuttingLineIsWarningChanged));
+        public static readonly DependencyProperty RightCuttingLineIsWarningProperty;
 
         /// <summary>
         /// Identifies the <see cref="ShowTopCuttingLine"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ShowTopCuttingLineProperty =
-            DependencyProperty.Register(
-                "ShowTopCuttingLine",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnShowTopCuttingLineChanged));
+        public static readonly DependencyProperty ShowTopCuttingLineProperty;
 
         /// <summary>
         /// Identifies the <see cref="TopCuttingLineIsWarning"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TopCuttingLineIsWarningProperty =
-            DependencyProperty.Register(
-                "TopCuttingLineIsWarning",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnTopCuttingLineIsWarningChanged));
+        public static readonly DependencyProperty TopCuttingLineIsWarningProperty;
 
         /// <summary>
         /// Identifies the <see cref="ShowBottomCuttingLine"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ShowBottomCuttingLineProperty =
-            DependencyProperty.Register(
-                "ShowBottomCuttingLine",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnShowBottomCuttingLineChanged));
+        public static readonly DependencyProperty ShowBottomCuttingLineProperty;
 
         /// <summary>
         /// Identifies the <see cref="BottomCuttingLineIsWarning"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty BottomCuttingLineIsWarningProperty =
-            DependencyProperty.Register(
-                "BottomCuttingLineIsWarning",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnBottomCuttingLineIsWarningChanged));
+        public static readonly DependencyProperty BottomCuttingLineIsWarningProperty;
 
         /// <summary>
         /// Identifies the <see cref="VTrimmerMargin"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty VTrimmerMarginProperty =
-            DependencyProperty.Register(
-                "VTrimmerMargin",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0));
+        public static readonly DependencyProperty VTrimmerMarginProperty;
 
         /// <summary>
         /// Identifies the <see cref="VTrimmerBrush"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty VTrimmerBrushProperty =
-            DependencyProperty.Register(
-                "VTrimmerBrush",
-                typeof(Brush),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(Brushes.Black, OnVTrimmerBrushChanged));
+        public static readonly DependencyProperty VTrimmerBrushProperty;
 
         /// <summary>
         /// Identifies the <see cref="VTrimmerDashArray"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty VTrimmerDashArrayProperty =
-            DependencyProperty.Register(
-                "VTrimmerDashArray",
-                typeof(DoubleCollection),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null, OnVTrimmerDashArrayChanged));
+        public static readonly DependencyProperty VTrimmerDashArrayProperty;
 
         /// <summary>
         /// Identifies the <see cref="VTrimmerThickness"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty VTrimmerThicknessProperty =
-            DependencyProperty.Register(
-                "VTrimmerThickness",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, OnVTrimmerThicknessChanged));
+        public static readonly DependencyProperty VTrimmerThicknessProperty;
 
         /// <summary>
         /// Identifies the <see cref="ShowLeftVTrimmer "/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ShowLeftVTrimmerProperty =
-            DependencyProperty.Register(
-                "ShowLeftVTrimmer",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnShowLeftVTrimmerChanged));
+        public static readonly DependencyProperty ShowLeftVTrimmerProperty;
 
         /// <summary>
         /// Identifies the <see cref="ShowRightVTrimmer"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ShowRightVTrimmerProperty =
-            DependencyProperty.Register(
-                "ShowRightVTrimmer",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnShowRightVTrimmerChanged));
+        public static readonly DependencyProperty ShowRightVTrimmerProperty;
 
         /// <summary>
         /// Identifies the <see cref="IsBorderless"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty IsBorderlessProperty =
-            DependencyProperty.Register(
-                "IsBorderless",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnIsBorderlessChanged));
+        public static readonly DependencyProperty IsBorderlessProperty;
 
         /// <summary>
         /// Identifies the <see cref="HorizontalCutterBrush"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty HorizontalCutterBrushProperty =
-            DependencyProperty.Register(
-                "HorizontalCutterBrush",
-                typeof(Brush),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(Brushes.Black, OnHorizontalCutterBrushChanged));
+        public static readonly DependencyProperty HorizontalCutterBrushProperty;
 
         /// <summary>
         /// Identifies the <see cref="HorizontalCutterDashArray"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty HorizontalCutterDashArrayProperty =
-            DependencyProperty.Register(
-                "HorizontalCutterDashArray",
-                typeof(DoubleCollection),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null, OnHorizontalCutterDashArrayChanged));
+        public static readonly DependencyProperty HorizontalCutterDashArrayProperty;
 
         /// <summary>
         /// Identifies the <see cref="HorizontalCutterThickness"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty HorizontalCutterThicknessProperty =
-            DependencyProperty.Register(
-                "HorizontalCutterThickness",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, OnHorizontalCutterThicknessChanged));
+        public static readonly DependencyProperty HorizontalCutterThicknessProperty;
 
         /// <summary>
         /// Identifies the <see cref="ShowBottomHorizontalCutter"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ShowBottomHorizontalCutterProperty =
-            DependencyProperty.Register(
-                "ShowBottomHorizontalCutter",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnShowBottomHorizontalCutterChanged));
+        public static readonly DependencyProperty ShowBottomHorizontalCutterProperty;
 
         /// <summary>
         /// Identifies the <see cref="WarningLinesBrush"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty WarningLinesBrushProperty =
-            DependencyProperty.Register(
-                "WarningLinesBrush",
-                typeof(Brush),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(Brushes.Red, OnWarningLinesBrushChanged));
+        public static readonly DependencyProperty WarningLinesBrushProperty;
 
         /// <summary>
         /// Identifies the <see cref="WarningLinesThickness"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty WarningLinesThicknessProperty =
-            DependencyProperty.Register(
-                "WarningLinesThickness",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, OnWarningLinesThicknessChanged));
+        public static readonly DependencyProperty WarningLinesThicknessProperty;
 
         /// <summary>
         /// Identifies the <see cref="ShowLeftWarningLine"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ShowLeftWarningLineProperty =
-            DependencyProperty.Register(
-                "ShowLeftWarningLine",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnShowLeftWarningLineChanged));
+        public static readonly DependencyProperty ShowLeftWarningLineProperty;
 
         /// <summary>
         /// Identifies the <see cref="ShowRightWarningLine"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ShowRightWarningLineProperty =
-            DependencyProperty.Register(
-                "ShowRightWarningLine",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnShowRightWarningLineChanged));
+        public static readonly DependencyProperty ShowRightWarningLineProperty;
 
         /// <summary>
         /// Identifies the <see cref="ShowTopWarningLine"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ShowTopWarningLineProperty =
-            DependencyProperty.Register(
-                "ShowTopWarningLine",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnShowTopWarningLineChanged));
+        public static readonly DependencyProperty ShowTopWarningLineProperty;
 
         /// <summary>
         /// Identifies the <see cref="ShowBottomWarningLine"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ShowBottomWarningLineProperty =
-            DependencyProperty.Register(
-                "ShowBottomWarningLine",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnShowBottomWarningLineChanged));
+        public static readonly DependencyProperty ShowBottomWarningLineProperty;
 
         /// <summary>
         /// Identifies the <see cref="CropMarksBrush"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty CropMarksBrushProperty =
-            DependencyProperty.Register(
-                "CropMarksBrush",
-                typeof(Brush),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(Brushes.Black, OnCropMarksBrushChanged));
+        public static readonly DependencyProperty CropMarksBrushProperty;
 
         /// <summary>
         /// Identifies the <see cref="CropMarksThickness"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty CropMarksThicknessProperty =
-            DependencyProperty.Register(
-                "CropMarksThickness",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, OnCropMarksThicknessChanged));
+        public static readonly DependencyProperty CropMarksThicknessProperty;
 
         /// <summary>
         /// Identifies the <see cref="ShowCropMarks"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ShowCropMarksProperty =
-            DependencyProperty.Register(
-                "ShowCropMarks",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnShowCropMarksChanged));
+        public static readonly DependencyProperty ShowCropMarksProperty;
 
         /// <summary>
         /// Identifies the <see cref="IsSelected"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty IsSelectedProperty =
-            DependencyProperty.Register(
-                "IsSelected",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnIsSelectedChanged));
+        public static readonly DependencyProperty IsSelectedProperty;
 
         /// <summary>
         /// Identifies the <see cref="IsSelectable"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty IsSelectableProperty =
-            DependencyProperty.Register(
-                "IsSelectable",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false));
+        public static readonly DependencyProperty IsSelectableProperty;
 
 
         /// <summary>
         /// Identifies the <see cref="SelectedItemCommand"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty SelectedItemCommandProperty =
-            DependencyProperty.Register(
-                "SelectedItemCommand",
-                typeof(ICommand),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null));
+        public static readonly DependencyProperty SelectedItemCommandProperty;
 
         /// <summary>
         /// Identifies the SelectedItemDoubleClickCommand dependency property.
         /// </summary>
-        public static readonly DependencyProperty SelectedItemDoubleClickCommandProperty =
-            DependencyProperty.Register(
-                "SelectedItemDoubleClickCommand",
-                typeof(ICommand),
-                typeof(BasePreviewControl));
+        public static readonly DependencyProperty SelectedItemDoubleClickCommandProperty;
 
         /// <summary>
         /// Identifies the <see cref="IsInteractionEnabled"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty IsInteractionEnabledProperty =
-            DependencyProperty.Register(
-                "IsInteractionEnabled",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(true));
+        public static readonly DependencyProperty IsInteractionEnabledProperty;
 
         /// <summary>
         /// Identifies the <see cref="IgnoredForUserInteraction"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty IgnoredForUserInteractionProperty =
-            DependencyProperty.Register(
-                "IgnoredForUserInteraction",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false));
+        public static readonly DependencyProperty IgnoredForUserInteractionProperty;
 
         /// <summary>
         /// Identifies the <see cref="InteractionGroup"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty InteractionGroupProperty =
-            DependencyProperty.Register(
-                "InteractionGroup",
-                typeof(int),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0));
+        public static readonly DependencyProperty InteractionGroupProperty;
 
         /// <summary>
         /// Identifies the <see cref="EnforceInteractionGroupForMovement"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty EnforceInteractionGroupForMovementProperty =
-            DependencyProperty.Register(
-                "EnforceInteractionGroupForMovement",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(true));
+        public static readonly DependencyProperty EnforceInteractionGroupForMovementProperty;
 
         /// <summary>
         /// Identifies the <see cref="EnforceInteractionGroupForScaling"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty EnforceInteractionGroupForScalingProperty =
-            DependencyProperty.Register(
-                "EnforceInteractionGroupForScaling",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(true));
+        public static readonly DependencyProperty EnforceInteractionGroupForScalingProperty;
 
         /// <summary>
         /// Identifies the <see cref="EnforceDistancesOnInteractionGroup"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty EnforceDistancesOnInteractionGroupProperty =
-            DependencyProperty.Register(
-                "EnforceDistancesOnInteractionGroup",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(true));
+        public static readonly DependencyProperty EnforceDistancesOnInteractionGroupProperty;
 
         /// <summary>
         /// Identifies the <see cref="AllowDragCursor"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty AllowDragCursorProperty =
-            DependencyProperty.Register(
-                "AllowDragCursor",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(true, OnAllowDragCursorChanged));
+        public static readonly DependencyProperty AllowDragCursorProperty;
 
         /// <summary>
         /// Identifies the <see cref="ActualDragCursor"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ActualDragCursorProperty =
-            DependencyProperty.Register(
-                "ActualDragCursor",
-                typeof(Cursor),
-                typeof(BasePreviewControl));
+        public static readonly DependencyProperty ActualDragCursorProperty;
 
         /// <summary>
         /// Identifies the <see cref="ThicknessFactor"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ThicknessFactorProperty =
-            DependencyProperty.Register(
-                "ThicknessFactor",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(1.0, OnThicknessFactorChanged));
+        public static readonly DependencyProperty ThicknessFactorProperty;
 
         /// <summary>
         /// Identifies the <see cref="AlternativeBackground"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty AlternativeBackgroundProperty =
-            DependencyProperty.Register(
-                "AlternativeBackground",
-                typeof(Brush),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(Brushes.DimGray));
+        public static readonly DependencyProperty AlternativeBackgroundProperty;
 
         /// <summary>
         /// Identifies the <see cref="Text"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextProperty =
-            DependencyProperty.Register(
-                "Text",
-                typeof(string),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null, new PropertyChangedCallback(OnTextChanged), new CoerceValueCallback(CoerceText)));
+        public static readonly DependencyProperty TextProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextFontFamily "/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextFontFamilyProperty =
-            DependencyProperty.Register(
-                "TextFontFamily",
-                typeof(FontFamily),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(new FontFamily("Microsoft Sans Serif"), new PropertyChangedCallback(OnTextChanged)));
+        public static readonly DependencyProperty TextFontFamilyProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextFontSize"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextFontSizeProperty =
-            DependencyProperty.Register(
-                "TextFontSize",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(6.0, new PropertyChangedCallback(OnTextChanged), new CoerceValueCallback(CoerceValuePositive)));
+        public static readonly DependencyProperty TextFontSizeProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextFontStyle"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextFontStyleProperty =
-            DependencyProperty.Register(
-                "TextFontStyle",
-                typeof(FontStyle),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(FontStyles.Normal, new PropertyChangedCallback(OnTextChanged)));
+        public static readonly DependencyProperty TextFontStyleProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextFontWeight"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextFontWeightProperty =
-            DependencyProperty.Register(
-                "TextFontWeight",
-                typeof(FontWeight),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(FontWeights.Normal, new PropertyChangedCallback(OnTextChanged)));
+        public static readonly DependencyProperty TextFontWeightProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextHorizontalAlignment"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextHorizontalAlignmentProperty =
-            DependencyProperty.Register(
-                "TextHorizontalAlignment",
-                typeof(HorizontalAlignment),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(HorizontalAlignment.Center, new PropertyChangedCallback(OnTextChanged)));
+        public static readonly DependencyProperty TextHorizontalAlignmentProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextVerticalAlignment"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextVerticalAlignmentProperty =
-            DependencyProperty.Register(
-                "TextVerticalAlignment",
-                typeof(VerticalAlignment),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(VerticalAlignment.Center, new PropertyChangedCallback(OnTextChanged)));
+        public static readonly DependencyProperty TextVerticalAlignmentProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextHorizontalMargin"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextHorizontalMarginProperty =
-            DependencyProperty.Register(
-                "TextHorizontalMargin",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, new PropertyChangedCallback(OnTextChanged), new CoerceValueCallback(CoerceValuePositive)));
+        public static readonly DependencyProperty TextHorizontalMarginProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextVerticalMargin"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextVerticalMarginProperty =
-            DependencyProperty.Register(
-                "TextVerticalMargin",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, new PropertyChangedCallback(OnTextChanged), new CoerceValueCallback(CoerceValuePositive)));
+        public static readonly DependencyProperty TextVerticalMarginProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextForeground"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextForegroundProperty =
-            DependencyProperty.Register(
-                "TextForeground",
-                typeof(Brush),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(Brushes.Black, new PropertyChangedCallback(OnTextChanged)));
+        public static readonly DependencyProperty TextForegroundProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextOpacity"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextOpacityProperty =
-            DependencyProperty.Register(
-                "TextOpacity",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(1.0, new PropertyChangedCallback(OnTextChanged), new CoerceValueCallback(CoerceValuePositive)));
+        public static readonly DependencyProperty TextOpacityProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextMainRotation"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextMainRotationProperty =
-            DependencyProperty.Register(
-                "TextMainRotation",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, new PropertyChangedCallback(OnTextChanged), new CoerceValueCallback(CoerceMainRotation)));
+        public static readonly DependencyProperty TextMainRotationProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextRotation"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextRotationProperty =
-            DependencyProperty.Register(
-                "TextRotation",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, new PropertyChangedCallback(OnTextChanged), new CoerceValueCallback(CoerceRotation)));
+        public static readonly DependencyProperty TextRotationProperty;
 
         /// <summary>
         /// Identifies the <see cref="ShowTextBorder"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ShowTextBorderProperty =
-            DependencyProperty.Register(
-                "ShowTextBorder",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnTextChanged));
+        public static readonly DependencyProperty ShowTextBorderProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextBorderBrush"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextBorderBrushProperty =
-            DependencyProperty.Register(
-                "TextBorderBrush",
-                typeof(Brush),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(Brushes.Black, new PropertyChangedCallback(OnTextChanged)));
+        public static readonly DependencyProperty TextBorderBrushProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextBorderThickness"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextBorderThicknessProperty =
-            DependencyProperty.Register(
-                "TextBorderThickness",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, new PropertyChangedCallback(OnTextChanged), new CoerceValueCallback(CoerceValuePositive)));
+        public static readonly DependencyProperty TextBorderThicknessProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextIsSelected"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextIsSelectedProperty =
-            DependencyProperty.Register(
-                "TextIsSelected",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnTextChanged));
+        public static readonly DependencyProperty TextIsSelectedProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextIsSelectedBorderBrush"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextIsSelectedBorderBrushProperty =
-            DependencyProperty.Register(
-                "TextIsSelectedBorderBrush",
-                typeof(Brush),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(Brushes.Blue, OnTextChanged));
+        public static readonly DependencyProperty TextIsSelectedBorderBrushProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextIsSelectedInnerBorderBrush"/> dependency property.
         /// if TextIsSelectedInnerBorderBrush is Null, the rectangle doesn't have any special inside color.
         /// </summary>
-        public static readonly DependencyProperty TextIsSelectedInnerBorderBrushProperty =
-            DependencyProperty.Register(
-                "TextIsSelectedInnerBorderBrush",
-                typeof(Brush),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null, OnTextChanged));
+        public static readonly DependencyProperty TextIsSelectedInnerBorderBrushProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextIsSelectedBorderThickness"/> dependency property.
         /// if BorderThickness is zero, a border in 3*ThicknessFactor thickness will be created.
         /// </summary>
-        public static readonly DependencyProperty TextIsSelectedBorderThicknessProperty =
-            DependencyProperty.Register(
-                "TextIsSelectedBorderThickness",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, OnTextChanged, CoerceValuePositive));
+        public static readonly DependencyProperty TextIsSelectedBorderThicknessProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextIsSelectedBorderDashArray"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextIsSelectedBorderDashArrayProperty =
-            DependencyProperty.Register(
-                "TextIsSelectedBorderDashArray",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(5.0, OnTextChanged, CoerceValuePositive));
+        public static readonly DependencyProperty TextIsSelectedBorderDashArrayProperty;
 
         /// <summary>
         /// Identifies the <see cref="AllowOffCenteredTexts"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty AllowOffCenteredTextsProperty =
-            DependencyProperty.Register(
-                "AllowOffCenteredTexts",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnAllowOffCenteredTextsChanged));
+        public static readonly DependencyProperty AllowOffCenteredTextsProperty;
 
         /// <summary>
         /// Identifies the <see cref="ChildrenImageSource"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ChildrenImageSourceProperty =
-            DependencyProperty.Register(
-                "ChildrenImageSource",
-                typeof(BitmapSource),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(null, new PropertyChangedCallback(OnChildrenImageSourceChanged)));
+        public static readonly DependencyProperty ChildrenImageSourceProperty;
 
         /// <summary>
         /// Identifies the <see cref="ChildrenImageWidth  "/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ChildrenImageWidthProperty =
-            DependencyProperty.Register(
-                "ChildrenImageWidth",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(-1.0, new PropertyChangedCallback(OnChildrenImageSourceChanged)));
+        public static readonly DependencyProperty ChildrenImageWidthProperty;
 
         /// <summary>
         /// Identifies the <see cref="ChildrenImageHeight"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ChildrenImageHeightProperty =
-            DependencyProperty.Register(
-                "ChildrenImageHeight",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(-1.0, new PropertyChangedCallback(OnChildrenImageSourceChanged)));
+        public static readonly DependencyProperty ChildrenImageHeightProperty;
 
         /// <summary>
         /// Identifies the <see cref="ChildrenImageTextPosition"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ChildrenImageTextPositionProperty =
-            DependencyProperty.Register(
-                "ChildrenImageTextPosition",
-                typeof(EnumImageTextPosition),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(EnumImageTextPosition.Default, new PropertyChangedCallback(OnTextChanged)));
+        public static readonly DependencyProperty ChildrenImageTextPositionProperty;
 
         /// <summary>
         /// Identifies the <see cref="ChildrenImageTextGap"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ChildrenImageTextGapProperty =
-            DependencyProperty.Register(
-                "ChildrenImageTextGap",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, OnTextChanged, new CoerceValueCallback(CoerceValuePositive)));
+        public static readonly DependencyProperty ChildrenImageTextGapProperty;
 
         /// <summary>
         /// Identifies the <see cref="OnlyTextOrChildrenImage"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty OnlyTextOrChildrenImageProperty =
-            DependencyProperty.Register(
-                "OnlyTextOrChildrenImage",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, new PropertyChangedCallback(OnTextChanged)));
+        public static readonly DependencyProperty OnlyTextOrChildrenImageProperty;
 
         /// <summary>
         /// Identifies the <see cref="NumberOfTextAndImageDropAreas"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty NumberOfTextAndImageDropAreasProperty =
-            DependencyProperty.Register(
-                "NumberOfTextAndImageDropAreas",
-                typeof(int),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0));
+        public static readonly DependencyProperty NumberOfTextAndImageDropAreasProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextAndImageDropAreasBrush"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextAndImageDropAreasBrushProperty =
-            DependencyProperty.Register(
-                "TextAndImageDropAreasBrush",
-                typeof(Brush),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(Brushes.Gray));
+        public static readonly DependencyProperty TextAndImageDropAreasBrushProperty;
 
         /// <summary>
         /// Identifies the <see cref="TextAndImageDropAreasOpacity"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty TextAndImageDropAreasOpacityProperty =
-            DependencyProperty.Register(
-                "TextAndImageDropAreasOpacity",
-                typeof(double),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(0.0, null, new CoerceValueCallback(CoerceValuePositive)));
+        public static readonly DependencyProperty TextAndImageDropAreasOpacityProperty;
 
         /// <summary>
         /// Identifies the <see cref="ChildOnTop"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty ChildOnTopProperty =
-            DependencyProperty.Register(
-                "ChildOnTop",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false, OnChildOnTopChanged));
+        public static readonly DependencyProperty ChildOnTopProperty;
 
         /// <summary>
         /// Identifies the <see cref="IsAreaSelectionsBoundariesSource"/> dependency property.
         /// </summary>
-        public static readonly DependencyProperty IsAreaSelectionsBoundariesSourceProperty =
-            DependencyProperty.Register(
-                "IsAreaSelectionsBoundariesSource",
-                typeof(bool),
-                typeof(BasePreviewControl),
-                new PropertyMetadata(false));
+        public static readonly DependencyProperty IsAreaSelectionsBoundariesSourceProperty;
     #endregion
 
     #region properties
@@ -2737,794 +2163,922 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                 SetValue(SelectedItemCommandProperty, value);
             }
         }
+    #endregion
+
+    #region behaviour
 
         /// <summary>
-        /// Gets or sets a value indicating whether mouse interaction is enabled
-        /// subject to the interaction group. This will have no effect if the control is not in
-        /// an interaction group. Nor in a selectable list preview control (e.g.: <see cref="ImageSourceListPreviewControl"/>).
+        /// Builds the layers in the z-order listed in the class remarks; the canvas background
+        /// catches the mouse under the children.
         /// </summary>
-        /// <value>True if the interaction is enabled; false otherwise.</value>
-        public bool IsInteractionEnabled
+        public BasePreviewControl()
         {
-            get
+            m_backgroundBrush = Brushes.Transparent;
+            Background = m_backgroundBrush;
+            AllowDrop = true;
+            m_image = AddLayer(new Image { Stretch = Stretch.Fill }, ImageZIndex);
+            m_highResolutionCacheCanvas = AddLayer(new Canvas(), HighResolutionCacheZIndex);
+            m_highResolutionImage = AddLayer(new Image { Stretch = Stretch.Fill }, HighResolutionImageZIndex);
+            m_childrenImage = AddLayer(new Image { Stretch = Stretch.Fill }, ChildrenImageZIndex);
+            m_textBlock = AddLayer(new TextBlock { TextWrapping = TextWrapping.Wrap, RenderTransformOrigin = new Point(0.5, 0.5) }, TextZIndex);
+            m_textRectangle = AddLayer(new Rectangle(), TextBorderZIndex);
+            m_textOuterRectangle = AddLayer(new Rectangle(), TextBorderZIndex);
+            m_rectangle = AddLayer(new Rectangle(), BorderZIndex);
+            m_leftVTrimmer = AddLayer(new Line(), VTrimmerZIndex);
+            m_rightVTrimmer = AddLayer(new Line(), VTrimmerZIndex);
+            m_leftVTrimmerTriangle = AddLayer(new Polygon(), VTrimmerZIndex);
+            m_rightVTrimmerTriangle = AddLayer(new Polygon(), VTrimmerZIndex);
+            m_bottomHorizontalCutter = AddLayer(new Line(), VTrimmerZIndex);
+            m_bottomHorizontalCutterTriangle = AddLayer(new Polygon(), VTrimmerZIndex);
+            m_topLeftCropMark = AddLayer(new Path(), CropMarksZIndex);
+            m_bottomLeftCropMark = AddLayer(new Path(), CropMarksZIndex);
+            m_topRightCropMark = AddLayer(new Path(), CropMarksZIndex);
+            m_bottomRightCropMark = AddLayer(new Path(), CropMarksZIndex);
+            m_leftCuttingLine = AddLayer(new Line(), CuttingLinesZIndex);
+            m_rightCuttingLine = AddLayer(new Line(), CuttingLinesZIndex);
+            m_topCuttingLine = AddLayer(new Line(), CuttingLinesZIndex);
+            m_bottomCuttingLine = AddLayer(new Line(), CuttingLinesZIndex);
+            m_leftWarningLine = AddLayer(new Line(), WarningLinesZIndex);
+            m_rightWarningLine = AddLayer(new Line(), WarningLinesZIndex);
+            m_topWarningLine = AddLayer(new Line(), WarningLinesZIndex);
+            m_bottomWarningLine = AddLayer(new Line(), WarningLinesZIndex);
+            m_edgeScalingOverlay = AddLayer(new Canvas(), DropAreasZIndex);
+            SizeChanged += (sender, e) => UpdateAllLayers();
+            Loaded += (sender, e) => UpdatePosition();
+        }
+
+        private T AddLayer<T>(T layer, int zIndex) where T : UIElement
+        {
+            layer.IsHitTestVisible = zIndex == TextZIndex;
+            SetZIndex(layer, zIndex);
+            Children.Add(layer);
+            return layer;
+        }
+
+        /// <summary>
+        /// The preview controls inside this one, without the layers.
+        /// </summary>
+        public IEnumerable<BasePreviewControl> ChildControls
+        {
+            get { return Children.OfType<BasePreviewControl>(); }
+        }
+
+        private double Factor(double thickness)
+        {
+            return thickness * ThicknessFactor;
+        }
+
+        private void UpdateAllLayers()
+        {
+            UpdateImages();
+            UpdateBorder();
+            UpdateCuttingLines();
+            UpdateVTrimmers();
+            UpdateHorizontalCutter();
+            UpdateWarningLines();
+            UpdateCropMarks();
+            UpdateText();
+            if (m_scalingAdorner != null)
             {
-                return (bool)GetValue(IsInteractionEnabledProperty);
+                m_scalingAdorner.InvalidateArrange();
+            }
+        }
+
+        private void UpdatePosition()
+        {
+            FrameworkElement reference = (FrameworkElement)PositioningRelativeSource ?? m_parent;
+            double referenceWidth = reference != null ? reference.ActualWidth : (ImageSource != null ? ImageSource.PixelWidth : 0);
+            double referenceHeight = reference != null ? reference.ActualHeight : (ImageSource != null ? ImageSource.PixelHeight : 0);
+            double x = AbsoluteCoordinates ? XPosition : XPosition * referenceWidth;
+            double y = AbsoluteCoordinates ? YPosition : YPosition * referenceHeight;
+            if (!double.IsNaN(x))
+            {
+                SetLeft(this, x);
             }
 
-            set
+            if (!double.IsNaN(y))
             {
-                // Defaults to true, unlike most flags here. There is no callback, so the value
-                // counts only when other code next reads it.
-                SetValue(IsInteractionEnabledProperty, value);
+                SetTop(this, y);
+            }
+
+            OnLayoutChanged();
+        }
+
+        private void UpdateImages()
+        {
+            m_image.Source = ImageSource;
+            m_image.Width = ActualWidth;
+            m_image.Height = ActualHeight;
+            m_highResolutionImage.Source = HighResolutionImageSource;
+            Rect area = HighResolutionImageArea;
+            if (area.IsEmpty || area.Width <= 0)
+            {
+                area = new Rect(0, 0, ActualWidth, ActualHeight);
+            }
+
+            SetLeft(m_highResolutionImage, area.X);
+            SetTop(m_highResolutionImage, area.Y);
+            m_highResolutionImage.Width = area.Width;
+            m_highResolutionImage.Height = area.Height;
+        }
+
+        /// <summary>
+        /// The high-resolution image being replaced stays visible in the cache under the new one,
+        /// up to the cache size, so areas seen before keep their sharp picture.
+        /// </summary>
+        private void CacheHighResolutionImage(ImageSource source)
+        {
+            if (source == null || source == m_imageSourceWhenClearingHighResolutionCache)
+            {
+                return;
+            }
+
+            var cached = new Image { Source = source, Stretch = Stretch.Fill, Width = m_highResolutionImage.Width, Height = m_highResolutionImage.Height };
+            SetLeft(cached, GetLeft(m_highResolutionImage));
+            SetTop(cached, GetTop(m_highResolutionImage));
+            m_highResolutionCacheCanvas.Children.Add(cached);
+            while (m_highResolutionCacheCanvas.Children.Count > NumberOfHighResolutionImagesToKeepCached)
+            {
+                m_highResolutionCacheCanvas.Children.RemoveAt(0);
+            }
+        }
+
+        private void UpdateBorder()
+        {
+            Background = AlternativeBackground ? new SolidColorBrush(Color.FromArgb(0x40, 0x80, 0x80, 0x80)) : m_backgroundBrush;
+            m_rectangle.Width = ActualWidth;
+            m_rectangle.Height = ActualHeight;
+            m_rectangle.Stroke = ShowBorder && !IsBorderless ? BorderBrush : null;
+            m_rectangle.StrokeThickness = Factor(BorderThickness);
+            m_rectangle.Effect = IsSelected ? new DropShadowEffect { ShadowDepth = 0, BlurRadius = 8 } : null;
+        }
+
+        private static void SetLine(Line line, bool show, double x1, double y1, double x2, double y2, Brush brush, double thickness, DoubleCollection dashArray)
+        {
+            line.Visibility = show ? Visibility.Visible : Visibility.Collapsed;
+            line.X1 = x1;
+            line.Y1 = y1;
+            line.X2 = x2;
+            line.Y2 = y2;
+            line.Stroke = brush;
+            line.StrokeThickness = thickness;
+            line.StrokeDashArray = dashArray;
+        }
+
+        private void UpdateCuttingLines()
+        {
+            double w = ActualWidth, h = ActualHeight, t = Factor(CuttingLinesThickness);
+            SetLine(m_leftCuttingLine, ShowLeftCuttingLine, 0, 0, 0, h, LeftCuttingLineIsWarning ? CuttingLinesWarningBrush : CuttingLinesBrush, t, CuttingLinesDashArray);
+            SetLine(m_rightCuttingLine, ShowRightCuttingLine, w, 0, w, h, RightCuttingLineIsWarning ? CuttingLinesWarningBrush : CuttingLinesBrush, t, CuttingLinesDashArray);
+            SetLine(m_topCuttingLine, ShowTopCuttingLine, 0, 0, w, 0, TopCuttingLineIsWarning ? CuttingLinesWarningBrush : CuttingLinesBrush, t, CuttingLinesDashArray);
+            SetLine(m_bottomCuttingLine, ShowBottomCuttingLine, 0, h, w, h, BottomCuttingLineIsWarning ? CuttingLinesWarningBrush : CuttingLinesBrush, t, CuttingLinesDashArray);
+        }
+
+        /// <summary>
+        /// The v-trimmers stand VTrimmerMargin inside the left and right edges (at the edges when
+        /// borderless), each with a triangle marker on top.
+        /// </summary>
+        private void UpdateVTrimmers()
+        {
+            double margin = IsBorderless ? 0 : VTrimmerMargin, h = ActualHeight, t = Factor(VTrimmerThickness), size = Math.Max(t * 3, 6);
+            double left = margin, right = ActualWidth - margin;
+            SetLine(m_leftVTrimmer, ShowLeftVTrimmer, left, 0, left, h, VTrimmerBrush, t, VTrimmerDashArray);
+            SetLine(m_rightVTrimmer, ShowRightVTrimmer, right, 0, right, h, VTrimmerBrush, t, VTrimmerDashArray);
+            SetTriangle(m_leftVTrimmerTriangle, ShowLeftVTrimmer, new Point(left - size / 2, -size), new Point(left + size / 2, -size), new Point(left, 0), VTrimmerBrush);
+            SetTriangle(m_rightVTrimmerTriangle, ShowRightVTrimmer, new Point(right - size / 2, -size), new Point(right + size / 2, -size), new Point(right, 0), VTrimmerBrush);
+        }
+
+        private static void SetTriangle(Polygon triangle, bool show, Point a, Point b, Point c, Brush brush)
+        {
+            triangle.Visibility = show ? Visibility.Visible : Visibility.Collapsed;
+            triangle.Points = new PointCollection { a, b, c };
+            triangle.Fill = brush;
+        }
+
+        private void UpdateHorizontalCutter()
+        {
+            double h = ActualHeight, t = Factor(HorizontalCutterThickness), size = Math.Max(t * 3, 6);
+            SetLine(m_bottomHorizontalCutter, ShowBottomHorizontalCutter, 0, h, ActualWidth, h, HorizontalCutterBrush, t, HorizontalCutterDashArray);
+            SetTriangle(m_bottomHorizontalCutterTriangle, ShowBottomHorizontalCutter, new Point(-size, h - size / 2), new Point(-size, h + size / 2), new Point(0, h), HorizontalCutterBrush);
+        }
+
+        private void UpdateWarningLines()
+        {
+            double w = ActualWidth, h = ActualHeight, t = Factor(WarningLinesThickness);
+            SetLine(m_leftWarningLine, ShowLeftWarningLine, 0, 0, 0, h, WarningLinesBrush, t, null);
+            SetLine(m_rightWarningLine, ShowRightWarningLine, w, 0, w, h, WarningLinesBrush, t, null);
+            SetLine(m_topWarningLine, ShowTopWarningLine, 0, 0, w, 0, WarningLinesBrush, t, null);
+            SetLine(m_bottomWarningLine, ShowBottomWarningLine, 0, h, w, h, WarningLinesBrush, t, null);
+        }
+
+        /// <summary>
+        /// One L-shaped mark outside each corner, pointing along the edges that meet there.
+        /// </summary>
+        private void UpdateCropMarks()
+        {
+            double w = ActualWidth, h = ActualHeight, length = Math.Max(Factor(CropMarksThickness) * 10, 10), gap = length / 2;
+            SetCropMark(m_topLeftCropMark, string.Format(CultureInfo.InvariantCulture, "M{0},{1} H{2} M{1},{0} V{2}", -gap - length, 0, -gap), w, h);
+            SetCropMark(m_topRightCropMark, string.Format(CultureInfo.InvariantCulture, "M{0},0 H{1} M{2},{3} V{4}", w + gap, w + gap + length, w, -gap - length, -gap), w, h);
+            SetCropMark(m_bottomLeftCropMark, string.Format(CultureInfo.InvariantCulture, "M{0},{1} H{2} M0,{3} V{4}", -gap - length, h, -gap, h + gap, h + gap + length), w, h);
+            SetCropMark(m_bottomRightCropMark, string.Format(CultureInfo.InvariantCulture, "M{0},{1} H{2} M{3},{4} V{5}", w + gap, h, w + gap + length, w, h + gap, h + gap + length), w, h);
+        }
+
+        private void SetCropMark(Path mark, string data, double width, double height)
+        {
+            mark.Visibility = ShowCropMarks && width > 0 && height > 0 ? Visibility.Visible : Visibility.Collapsed;
+            mark.Data = Geometry.Parse(data);
+            mark.Stroke = CropMarksBrush;
+            mark.StrokeThickness = Factor(CropMarksThickness);
+        }
+
+        /// <summary>
+        /// Places the text and the children image inside the margins: the text beside the image
+        /// as ChildrenImageTextPosition says, both aligned by the text alignments (centered unless
+        /// off-centered texts are allowed), then rotated by the main and the fine rotation.
+        /// </summary>
+        private void UpdateText()
+        {
+            bool hasText = !string.IsNullOrEmpty(Text);
+            bool showImage = ChildrenImageSource != null && !(OnlyTextOrChildrenImage && hasText);
+            m_textBlock.Text = Text;
+            m_textBlock.FontFamily = TextFontFamily ?? m_textBlock.FontFamily;
+            m_textBlock.FontSize = TextFontSize > 0 ? TextFontSize : 12;
+            m_textBlock.FontStyle = TextFontStyle;
+            m_textBlock.FontWeight = TextFontWeight;
+            m_textBlock.Foreground = TextForeground;
+            m_textBlock.Opacity = TextOpacity;
+            m_textBlock.Visibility = hasText ? Visibility.Visible : Visibility.Collapsed;
+            m_childrenImage.Source = ChildrenImageSource;
+            m_childrenImage.Visibility = showImage ? Visibility.Visible : Visibility.Collapsed;
+
+            Rect box = new Rect(TextHorizontalMargin.Left, TextVerticalMargin.Top, Math.Max(0, ActualWidth - TextHorizontalMargin.Left - TextHorizontalMargin.Right), Math.Max(0, ActualHeight - TextVerticalMargin.Top - TextVerticalMargin.Bottom));
+            m_textBlock.MaxWidth = box.Width;
+            m_textBlock.Measure(box.Size);
+            Size text = hasText ? m_textBlock.DesiredSize : new Size();
+            Size image = showImage ? new Size(ChildrenImageWidth > 0 ? ChildrenImageWidth : ChildrenImageSource.Width, ChildrenImageHeight > 0 ? ChildrenImageHeight : ChildrenImageSource.Height) : new Size();
+            m_childrenImage.Width = image.Width;
+            m_childrenImage.Height = image.Height;
+            double gap = hasText && showImage ? ChildrenImageTextGap : 0;
+            bool sideBySide = ChildrenImageTextPosition == BasePreviewControlImageTextPosition.Left || ChildrenImageTextPosition == BasePreviewControlImageTextPosition.Right;
+            Size block = sideBySide ? new Size(text.Width + gap + image.Width, Math.Max(text.Height, image.Height)) : new Size(Math.Max(text.Width, image.Width), text.Height + gap + image.Height);
+            HorizontalAlignment horizontal = AllowOffCenteredTexts ? TextHorizontalAlignment : HorizontalAlignment.Center;
+            VerticalAlignment vertical = AllowOffCenteredTexts ? TextVerticalAlignment : VerticalAlignment.Center;
+            double x = box.X + (horizontal == HorizontalAlignment.Right ? box.Width - block.Width : horizontal == HorizontalAlignment.Center || horizontal == HorizontalAlignment.Stretch ? (box.Width - block.Width) / 2 : 0);
+            double y = box.Y + (vertical == VerticalAlignment.Bottom ? box.Height - block.Height : vertical == VerticalAlignment.Center || vertical == VerticalAlignment.Stretch ? (box.Height - block.Height) / 2 : 0);
+            Point textAt = new Point(x, y), imageAt = new Point(x, y);
+            switch (ChildrenImageTextPosition)
+            {
+                case BasePreviewControlImageTextPosition.Left:
+                    imageAt.X += text.Width + gap;
+                    break;
+                case BasePreviewControlImageTextPosition.Right:
+                    textAt.X += image.Width + gap;
+                    break;
+                case BasePreviewControlImageTextPosition.Top:
+                    imageAt.Y += text.Height + gap;
+                    break;
+                default:
+                    textAt.Y += image.Height + gap;
+                    break;
+            }
+
+            SetLeft(m_textBlock, textAt.X);
+            SetTop(m_textBlock, textAt.Y);
+            SetLeft(m_childrenImage, imageAt.X);
+            SetTop(m_childrenImage, imageAt.Y);
+            m_textBlock.RenderTransform = new RotateTransform((int)TextMainRotation + TextRotation);
+
+            Rect frame = new Rect(textAt, text);
+            SetFrame(m_textRectangle, frame, hasText && (ShowTextBorder || TextIsSelected), TextIsSelected ? TextIsSelectedInnerBorderBrush : TextBorderBrush, TextIsSelected ? TextIsSelectedBorderThickness : TextBorderThickness, TextIsSelected ? TextIsSelectedBorderDashArray : null);
+            frame.Inflate(TextIsSelectedBorderThickness, TextIsSelectedBorderThickness);
+            SetFrame(m_textOuterRectangle, frame, hasText && TextIsSelected, TextIsSelectedBorderBrush, TextIsSelectedBorderThickness, null);
+        }
+
+        private void SetFrame(Rectangle rectangle, Rect frame, bool show, Brush brush, double thickness, DoubleCollection dashArray)
+        {
+            rectangle.Visibility = show ? Visibility.Visible : Visibility.Collapsed;
+            SetLeft(rectangle, frame.X);
+            SetTop(rectangle, frame.Y);
+            rectangle.Width = frame.Width;
+            rectangle.Height = frame.Height;
+            rectangle.Stroke = brush;
+            rectangle.StrokeThickness = Factor(thickness);
+            rectangle.StrokeDashArray = dashArray;
+            rectangle.RenderTransformOrigin = new Point(0.5, 0.5);
+            rectangle.RenderTransform = m_textBlock.RenderTransform;
+        }
+
+        /// <summary>
+        /// Shows the scaling handles while the control is selected and can be scaled.
+        /// </summary>
+        private void UpdateScalingAdorner()
+        {
+            AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
+            if (m_scalingAdorner != null && layer != null)
+            {
+                layer.Remove(m_scalingAdorner);
+            }
+
+            m_scalingAdorner = null;
+            if (layer != null && IsSelected && ScalingMode != BasePreviewControlScalingMode.None && IsInteractionEnabled && !IgnoredForUserInteraction)
+            {
+                m_scalingAdorner = new BasePreviewControlScaleAdorner(this);
+                layer.Add(m_scalingAdorner);
+            }
+        }
+
+        private void UpdateCursor()
+        {
+            Cursor = CanBeDragged ? (ActualDragCursor ?? AllowDragCursor) : null;
+        }
+
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            if (e.Property == AlternativeBackgroundProperty)
+            {
+                UpdateBorder();
+            }
+            else if (e.Property == AllowDragCursorProperty || e.Property == ActualDragCursorProperty)
+            {
+                UpdateCursor();
+            }
+            else if (e.Property == ItemNameProperty)
+            {
+                AutomationProperties.SetName(this, ItemName);
+            }
+        }
+
+        protected override void OnVisualChildrenChanged(DependencyObject visualAdded, DependencyObject visualRemoved)
+        {
+            base.OnVisualChildrenChanged(visualAdded, visualRemoved);
+            var child = visualAdded as BasePreviewControl;
+            if (child != null)
+            {
+                child.m_parent = this;
+                SetZIndex(child, child.ChildOnTop ? ChildrenOnTopZIndex : ChildrenZIndex);
+                child.HierarchicalItemSelected += (sender, e) => OnHierarchicalItemSelected(sender, e);
+                child.TextIsSelectedChangedEvent += (sender, e) => OnTextIsSelectedChanged(sender, e);
+                child.GroupInteractionEvent += ChildGroupInteraction;
+                child.UpdatePosition();
             }
         }
 
         /// <summary>
-        /// Gets or sets a value indicating whether this control should be considered or not for user interaction
-        /// including grouping. This will have no effect if the control is not in
-        /// an interaction group nor in a selectable list preview control.
+        /// The other children of the moved or scaled one's interaction group follow it, as far as
+        /// each one enforces the group for that kind of interaction.
         /// </summary>
-        /// <value>True if user interaction should not be enabled for this control; false otherwise.</value>
-        public bool IgnoredForUserInteraction
+        private void ChildGroupInteraction(object sender, BasePreviewControlGroupInteractionEventArgs e)
         {
-            get
+            foreach (BasePreviewControl sibling in ChildControls.Where(c => c != sender && c.InteractionGroup == e.InteractionGroup))
             {
-                return (bool)GetValue(IgnoredForUserInteractionProperty);
+                if (e.InteractionType == BasePreviewControlGroupInteractionType.Movement && sibling.EnforceInteractionGroupForMovement)
+                {
+                    sibling.MoveBy(e.HorizontalChange, e.VerticalChange);
+                }
+                else if (e.InteractionType == BasePreviewControlGroupInteractionType.Scaling && sibling.EnforceInteractionGroupForScaling)
+                {
+                    sibling.Width = Math.Max(sibling.MinimumScalingWidth, sibling.ActualWidth + e.WidthChange);
+                    sibling.Height = Math.Max(sibling.MinimumScalingHeight, sibling.ActualHeight + e.HeightChange);
+                    if (sibling.EnforceDistancesOnInteractionGroup)
+                    {
+                        sibling.MoveBy(e.HorizontalChange, e.VerticalChange);
+                    }
+                }
             }
 
-            set
+            OnGroupInteraction(sender, e);
+        }
+
+        private bool CanInteract
+        {
+            get { return IsInteractionEnabled && !IgnoredForUserInteraction; }
+        }
+
+        /// <summary>
+        /// Moves the control, kept inside its parent unless it may overflow; an overflow "to the
+        /// limit" may go out until the control just touches the parent's edge from outside.
+        /// </summary>
+        internal void MoveBy(double horizontalChange, double verticalChange)
+        {
+            double left = GetLeft(this), top = GetTop(this);
+            left = Limit((double.IsNaN(left) ? 0 : left) + horizontalChange, ActualWidth, m_parent == null ? double.NaN : m_parent.ActualWidth, HorizontalOverflowingToTheLimit);
+            top = Limit((double.IsNaN(top) ? 0 : top) + verticalChange, ActualHeight, m_parent == null ? double.NaN : m_parent.ActualHeight, VerticalOverflowingToTheLimit);
+            SetLeft(this, left);
+            SetTop(this, top);
+            OnLayoutChanged();
+        }
+
+        private double Limit(double position, double size, double parentSize, bool toTheLimit)
+        {
+            if (double.IsNaN(parentSize) || (AllowsOverflowing && !toTheLimit))
             {
-                // Default false; there is no callback, so setting it alone does not update
-                // anything on screen.
-                SetValue(IgnoredForUserInteractionProperty, value);
+                return position;
+            }
+
+            return AllowsOverflowing ? Math.Min(Math.Max(position, -size), parentSize) : Math.Min(Math.Max(position, 0), Math.Max(0, parentSize - size));
+        }
+
+        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonDown(e);
+            if (e.Handled || !CanInteract)
+            {
+                return;
+            }
+
+            OnInternalMouseDown(e.OriginalSource, e);
+            if (IsSelectable)
+            {
+                m_selectedOnMouseInteraction = !IsSelected;
+                IsSelected = true;
+                ExecuteSelectedItemCommand();
+                OnHierarchicalItemSelected(this, e);
+            }
+
+            if (e.ClickCount == 2)
+            {
+                ExecuteSelectedItemDoubleClickCommand();
+            }
+            else if (e.OriginalSource == m_textBlock)
+            {
+                TextIsSelected = !TextIsSelected;
+            }
+
+            m_draggingStartPoint = e.GetPosition(m_parent ?? (IInputElement)this);
+            m_leftBeforeDragging = double.IsNaN(GetLeft(this)) ? 0 : GetLeft(this);
+            m_topBeforeDragging = double.IsNaN(GetTop(this)) ? 0 : GetTop(this);
+            m_dragCommandExecuted = false;
+            m_isMouseCaptured = CaptureMouse();
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// With the button held, a control that can be dragged starts a drag-and-drop of its data
+        /// towards an area selection; any other control moves, shown see-through, with its group.
+        /// </summary>
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            OnInternalMouseMove(e);
+            if (!m_isMouseCaptured || e.LeftButton != MouseButtonState.Pressed)
+            {
+                return;
+            }
+
+            Point position = e.GetPosition(m_parent ?? (IInputElement)this);
+            Vector change = position - m_draggingStartPoint;
+            if (!IsBeingDragged && Math.Abs(change.X) < SystemParameters.MinimumHorizontalDragDistance && Math.Abs(change.Y) < SystemParameters.MinimumVerticalDragDistance)
+            {
+                return;
+            }
+
+            if (CanBeDragged)
+            {
+                if (!m_dragCommandExecuted)
+                {
+                    m_dragCommandExecuted = true;
+                    ReleaseMouseCapture();
+                    ExecuteDragItemCommand();
+                    IsBeingDragged = true;
+                    DragDrop.DoDragDrop(this, new DataObject(typeof(BasePreviewControl), this), DragDropEffects.Move | DragDropEffects.Copy);
+                    IsBeingDragged = false;
+                }
+
+                return;
+            }
+
+            if (m_parent == null)
+            {
+                return;
+            }
+
+            if (!IsBeingDragged)
+            {
+                IsBeingDragged = true;
+                m_currentZIndex = GetZIndex(this);
+                SetZIndex(this, HugeZIndex);
+                m_image.Opacity = MovingImageAndTextOpacity;
+                m_textBlock.Opacity = MovingImageAndTextOpacity;
+                OnInteraction(new BasePreviewControlInteractionEventArgs(BasePreviewControlGroupInteractionType.Movement, false, 0, 0, 0, 0));
+            }
+
+            double left = GetLeft(this), top = GetTop(this);
+            MoveBy(m_leftBeforeDragging + change.X - left, m_topBeforeDragging + change.Y - top);
+            if (InteractionGroup.HasValue)
+            {
+                OnGroupInteraction(this, new BasePreviewControlGroupInteractionEventArgs(InteractionGroup.Value, BasePreviewControlGroupInteractionType.Movement, GetLeft(this) - left, GetTop(this) - top, 0, 0));
+            }
+        }
+
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonUp(e);
+            if (m_isMouseCaptured)
+            {
+                m_isMouseCaptured = false;
+                ReleaseMouseCapture();
+            }
+
+            if (IsBeingDragged && !CanBeDragged)
+            {
+                IsBeingDragged = false;
+                SetZIndex(this, m_currentZIndex);
+                m_image.Opacity = 1;
+                m_textBlock.Opacity = TextOpacity;
+                OnInteraction(new BasePreviewControlInteractionEventArgs(BasePreviewControlGroupInteractionType.Movement, true, GetLeft(this) - m_leftBeforeDragging, GetTop(this) - m_topBeforeDragging, 0, 0));
             }
         }
 
         /// <summary>
-        /// Gets or sets the index of the interaction group this BasePreviewControl belongs to.
+        /// While something is dragged over the control, its drop areas show: the control split
+        /// into NumberOfTextAndImageDropAreas equal rows.
         /// </summary>
-        /// <value>The interaction group index.</value>
-        public int InteractionGroup
+        protected override void OnDragEnter(DragEventArgs e)
         {
-            get
+            base.OnDragEnter(e);
+            m_edgeScalingOverlay.Children.Clear();
+            int count = NumberOfTextAndImageDropAreas;
+            for (int index = 0; index < count; index++)
             {
-                return (int)GetValue(InteractionGroupProperty);
+                var area = new Rectangle { Width = ActualWidth, Height = ActualHeight / count, Fill = TextAndImageDropAreasBrush, Opacity = TextAndImageDropAreasOpacity, Stroke = Brushes.Gray };
+                SetTop(area, index * ActualHeight / count);
+                m_edgeScalingOverlay.Children.Add(area);
             }
+        }
 
-            set
-            {
-                // Default 0, with no callback and no coercion.
-                SetValue(InteractionGroupProperty, value);
-            }
+        protected override void OnDragLeave(DragEventArgs e)
+        {
+            base.OnDragLeave(e);
+            m_edgeScalingOverlay.Children.Clear();
         }
 
         /// <summary>
-        /// Gets or sets a value indicating whether interaction group must be enforced for movement (drag).
-        /// The movement here means the left and top dependency property X and Y are changed.
-        /// The size changes are taken as scaling and if the scaling mode is <see cref="BasePreviewControlScalingMode.Both"/>,
-        /// then the top and left positions keep the same in <see cref="EnforceInteractionGroupForScaling"/> method, even if
-        /// this property is set to false.
+        /// A drop runs DropItemCommand with the drop area (the row index, or "" without areas) and
+        /// the alignment of the drop point within its third of the control.
         /// </summary>
-        /// <value>True if interaction group must be enforced for movement; otherwise false.</value>
-        public bool EnforceInteractionGroupForMovement
+        protected override void OnDrop(DragEventArgs e)
         {
-            get
+            base.OnDrop(e);
+            m_edgeScalingOverlay.Children.Clear();
+            if (e.Handled || e.Data.GetData(typeof(BasePreviewControl)) == this)
             {
-                return (bool)GetValue(EnforceInteractionGroupForMovementProperty);
+                return;
             }
 
-            set
+            Point point = e.GetPosition(this);
+            int count = NumberOfTextAndImageDropAreas;
+            string dropArea = count > 0 ? ((int)Math.Min(count - 1, Math.Max(0, point.Y * count / ActualHeight))).ToString(CultureInfo.InvariantCulture) : string.Empty;
+            var horizontal = point.X < ActualWidth / 3 ? HorizontalAlignment.Left : point.X > ActualWidth * 2 / 3 ? HorizontalAlignment.Right : HorizontalAlignment.Center;
+            var vertical = point.Y < ActualHeight / 3 ? VerticalAlignment.Top : point.Y > ActualHeight * 2 / 3 ? VerticalAlignment.Bottom : VerticalAlignment.Center;
+            ExecuteDropItemCommand(0, 0, dropArea, count > 0 ? horizontal : HorizontalAlignment.Left, count > 0 ? vertical : VerticalAlignment.Top);
+            e.Handled = true;
+        }
+
+        internal void StartScaling()
+        {
+            m_layoutBeforeScaling = Tuple.Create(GetLeft(this), GetTop(this), ActualWidth, ActualHeight);
+            m_childImageSizeBeforeScaling = new Size(m_childrenImage.Width, m_childrenImage.Height);
+            m_imageTextGapOnScaling = ChildrenImageTextGap;
+            m_cachedControlsForInnerScalingLimits = ChildControls.ToList();
+            if (EdgeScalingVisualFeedback && ScalingMode == BasePreviewControlScalingMode.Edge)
             {
-                // Defaults to true, with no callback.
-                SetValue(EnforceInteractionGroupForMovementProperty, value);
+                m_image.Opacity = EdgeScalingAdornerOpacity;
             }
+
+            m_scalingStartedCommandExecuted = true;
+            ExecuteScalingStartedCommand();
+            OnInteraction(new BasePreviewControlInteractionEventArgs(BasePreviewControlGroupInteractionType.Scaling, false, 0, 0, 0, 0));
         }
 
         /// <summary>
-        /// Gets or sets a value indicating whether interaction group must be enforced for scaling. The scaling here is
-        /// a horizontal or vertical resizing of the control. This may be due to the X/Y or Width/Height properties changes.
+        /// Moves the dragged side(s); never smaller than the minimum sizes nor than the children
+        /// need, and proportional scaling keeps the aspect ratio.
         /// </summary>
-        /// <value>True if interaction group must be enforced for resizing; otherwise false.</value>
-        public bool EnforceInteractionGroupForScaling
+        internal void ScaleBy(int horizontalSide, int verticalSide, double horizontalChange, double verticalChange)
         {
-            get
+            double left = double.IsNaN(GetLeft(this)) ? 0 : GetLeft(this), top = double.IsNaN(GetTop(this)) ? 0 : GetTop(this);
+            double width = ActualWidth + horizontalSide * horizontalChange, height = ActualHeight + verticalSide * verticalChange;
+            if (ScalingMode == BasePreviewControlScalingMode.Proportional && ActualWidth > 0 && ActualHeight > 0)
             {
-                return (bool)GetValue(EnforceInteractionGroupForScalingProperty);
+                double ratio = Math.Max(width / ActualWidth, height / ActualHeight);
+                width = ActualWidth * ratio;
+                height = ActualHeight * ratio;
             }
 
-            set
+            double innerRight = m_cachedControlsForInnerScalingLimits == null ? 0 : m_cachedControlsForInnerScalingLimits.Select(c => GetLeft(c) + c.ActualWidth).Where(v => !double.IsNaN(v)).DefaultIfEmpty(0).Max();
+            double innerBottom = m_cachedControlsForInnerScalingLimits == null ? 0 : m_cachedControlsForInnerScalingLimits.Select(c => GetTop(c) + c.ActualHeight).Where(v => !double.IsNaN(v)).DefaultIfEmpty(0).Max();
+            width = Math.Max(width, Math.Max(MinimumScalingWidth, innerRight));
+            height = Math.Max(height, Math.Max(MinimumScalingHeight, innerBottom));
+            double widthChange = width - ActualWidth, heightChange = height - ActualHeight;
+            double horizontalMove = horizontalSide < 0 ? -widthChange : 0, verticalMove = verticalSide < 0 ? -heightChange : 0;
+            SetLeft(this, left + horizontalMove);
+            SetTop(this, top + verticalMove);
+            Width = width;
+            Height = height;
+            if (InteractionGroup.HasValue)
             {
-                // Defaults to true, with no callback.
-                SetValue(EnforceInteractionGroupForScalingProperty, value);
+                OnGroupInteraction(this, new BasePreviewControlGroupInteractionEventArgs(InteractionGroup.Value, BasePreviewControlGroupInteractionType.Scaling, horizontalMove, verticalMove, widthChange, heightChange));
             }
+
+            OnLayoutChanged();
+        }
+
+        internal void FinishScaling()
+        {
+            if (!m_scalingStartedCommandExecuted || m_layoutBeforeScaling == null)
+            {
+                return;
+            }
+
+            m_scalingStartedCommandExecuted = false;
+            m_image.Opacity = 1;
+            Tuple<double, double, double, double> before = m_layoutBeforeScaling;
+            double horizontalScale = before.Item3 > 0 ? ActualWidth / before.Item3 : 1, verticalScale = before.Item4 > 0 ? ActualHeight / before.Item4 : 1;
+            double horizontalIncrement = GetLeft(this) - (double.IsNaN(before.Item1) ? 0 : before.Item1), verticalIncrement = GetTop(this) - (double.IsNaN(before.Item2) ? 0 : before.Item2);
+            double imageScale = m_childImageSizeBeforeScaling.Width > 0 ? Math.Min(horizontalScale, verticalScale) : 1;
+            ExecuteScalingFinishedCommand(horizontalIncrement, verticalIncrement, ActualWidth - before.Item3, ActualHeight - before.Item4, horizontalScale, verticalScale, horizontalScale, verticalScale, m_imageTextGapOnScaling > 0 ? imageScale : 1);
+            OnInteraction(new BasePreviewControlInteractionEventArgs(BasePreviewControlGroupInteractionType.Scaling, true, horizontalIncrement, verticalIncrement, ActualWidth - before.Item3, ActualHeight - before.Item4));
+        }
+
+        private static void AbsoluteCoordinatesChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdatePosition();
+        }
+
+        private static void OnPositioningRelativeSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdatePosition();
+        }
+
+        private static void XPositionChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdatePosition();
+        }
+
+        private static void YPositionChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdatePosition();
         }
 
         /// <summary>
-        /// Gets or sets a value indicating whether interaction group must not only
-        /// affect on the movement but also in the inner distances between them in the interaction group.
+        /// The owner (the preview) builds a child control per item on ChildrenCollectionChanged;
+        /// a collection that notifies its changes passes them on.
         /// </summary>
-        public bool EnforceDistancesOnInteractionGroup
+        private static void ItemsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            get
+            var control = (BasePreviewControl)d;
+            var oldItems = e.OldValue as INotifyCollectionChanged;
+            if (oldItems != null)
             {
-                return (bool)GetValue(EnforceDistancesOnInteractionGroupProperty);
+                oldItems.CollectionChanged -= control.ItemsCollectionChanged;
             }
 
-            set
+            var newItems = e.NewValue as INotifyCollectionChanged;
+            if (newItems != null)
             {
-                // Defaults to true, with no callback.
-                SetValue(EnforceDistancesOnInteractionGroupProperty, value);
+                newItems.CollectionChanged += control.ItemsCollectionChanged;
             }
+
+            control.OnChildrenCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
+        private void ItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            OnChildrenCollectionChanged(e);
+        }
+
+        private static void ImageSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (BasePreviewControl)d;
+            control.UpdateImages();
+            control.UpdatePosition();
+        }
+
+        private static void HighResolutionImageSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (BasePreviewControl)d;
+            control.CacheHighResolutionImage(e.OldValue as ImageSource);
+            control.UpdateImages();
+        }
+
+        private static void HighResolutionImageAreaChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateImages();
+        }
+
+        private static void ClearHighResolutionCacheChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (BasePreviewControl)d;
+            if ((bool)e.NewValue)
+            {
+                control.m_highResolutionCacheCanvas.Children.Clear();
+                control.m_imageSourceWhenClearingHighResolutionCache = control.HighResolutionImageSource;
+            }
+        }
+
+        private static void ScalingSettingsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateScalingAdorner();
+        }
+
+        private static void HideItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).Visibility = (bool)e.NewValue ? Visibility.Hidden : Visibility.Visible;
+        }
+
+        private static void BorderBrushChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateBorder();
+        }
+
+        private static void BorderThicknessChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateBorder();
+        }
+
+        private static void ShowBorderChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateBorder();
+        }
+
+        private static void CuttingLinesStyleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateCuttingLines();
+        }
+
+        private static void LeftCuttingLineChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateCuttingLines();
+        }
+
+        private static void RightCuttingLineChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateCuttingLines();
+        }
+
+        private static void TopCuttingLineChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateCuttingLines();
+        }
+
+        private static void BottomCuttingLineChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateCuttingLines();
+        }
+
+        private static void VTrimmerStyleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateVTrimmers();
+        }
+
+        private static void LeftVTrimmerChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateVTrimmers();
+        }
+
+        private static void RightVTrimmerChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateVTrimmers();
+        }
+
+        private static void CuttersIsBorderlessChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (BasePreviewControl)d;
+            control.UpdateVTrimmers();
+            control.UpdateBorder();
+        }
+
+        private static void HorizontalCutterStyleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateHorizontalCutter();
+        }
+
+        private static void BottomHorizontalCutterChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateHorizontalCutter();
+        }
+
+        private static void WarningLinesStyleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateWarningLines();
+        }
+
+        private static void LeftWarningLineChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateWarningLines();
+        }
+
+        private static void RightWarningLineChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateWarningLines();
+        }
+
+        private static void TopWarningLineChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateWarningLines();
+        }
+
+        private static void BottomWarningLineChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateWarningLines();
+        }
+
+        private static void CropMarksChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateCropMarks();
         }
 
         /// <summary>
-        /// Gets or sets a value indicating whether @-shape cursor should be shown when
-        /// over this preview control.
+        /// A control selected by code loses the mark it got from a mouse press; deselecting drops
+        /// the scaling handles.
         /// </summary>
-        public bool AllowDragCursor
+        private static void IsSelectedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            get
+            var control = (BasePreviewControl)d;
+            if (!(bool)e.NewValue)
             {
-                return (bool)GetValue(AllowDragCursorProperty);
+                control.m_selectedOnMouseInteraction = false;
             }
 
-            set
-            {
-                // Defaults to true, unlike most flags here, and a change runs
-                // OnAllowDragCursorChanged.
-                SetValue(AllowDragCursorProperty, value);
-            }
+            control.UpdateBorder();
+            control.UpdateScalingAdorner();
+        }
+
+        private static void IsInteractionEnabledChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateScalingAdorner();
+        }
+
+        private static void IgnoredForUserInteractionChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (BasePreviewControl)d;
+            control.IsHitTestVisible = !(bool)e.NewValue;
+            control.UpdateScalingAdorner();
+        }
+
+        private static void OnCanBeDraggedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateCursor();
+        }
+
+        private static void ThicknessFactorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateAllLayers();
+        }
+
+        private static void TextSettingsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateText();
+        }
+
+        private static void TextOpacityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (BasePreviewControl)d;
+            control.m_textBlock.Opacity = control.TextOpacity;
+        }
+
+        private static void TextIsSelectedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (BasePreviewControl)d;
+            control.UpdateText();
+            control.OnTextIsSelectedChanged(control, new RoutedEventArgs());
+        }
+
+        private static void ChildrenImageSettingsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateText();
+        }
+
+        private static void OnlyTextOrChildrenImageChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BasePreviewControl)d).UpdateText();
+        }
+
+        private static void ChildOnTopChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            SetZIndex((UIElement)d, (bool)e.NewValue ? ChildrenOnTopZIndex : ChildrenZIndex);
+        }
+
+        private static object CoerceText(DependencyObject d, object value)
+        {
+            return value ?? string.Empty;
+        }
+
+        private static object CoerceValuePositive(DependencyObject d, object value)
+        {
+            return Math.Max(0.0, (double)value);
         }
 
         /// <summary>
-        /// Gets or sets the actual drag cursor to use.
+        /// Keeps the fine rotation within 0 (inclusive) and 360 degrees.
         /// </summary>
-        public Cursor ActualDragCursor
+        private static object CoerceRotation(DependencyObject d, object value)
         {
-            get
-            {
-                return (Cursor)GetValue(ActualDragCursorProperty);
-            }
-
-            set
-            {
-                // Registered without metadata, so the default is null and no callback runs on
-                // change.
-                SetValue(ActualDragCursorProperty, value);
-            }
+            double angle = (double)value % 360;
+            return angle < 0 ? angle + 360 : angle;
         }
 
-        /// <summary>
-        /// Gets or sets the thickness factor, which changes the thickness dependent properties like
-        /// border thickness or cutting lines thickness.
-        /// </summary>
-        /// <value>The thickness factor, 1.0 by default.</value>
-        public double ThicknessFactor
-        {
-            get
-            {
-                return (double)GetValue(ThicknessFactorProperty);
-            }
-
-            // Default 1.0; a change runs OnThicknessFactorChanged. It is not coerced, so zero or
-            // negative values are stored as given.
-            set
-            {
-                SetValue(ThicknessFactorProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the alternative background.
-        /// </summary>
-        /// <value>The alternative background.</value>
-        public Brush AlternativeBackground
-        {
-            get
-            {
-                return (Brush)GetValue(AlternativeBackgroundProperty);
-            }
-
-            set
-            {
-                // The default is the frozen Brushes.DimGray, with no callback.
-                SetValue(AlternativeBackgroundProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the text to be render inside rectangle.
-        /// </summary>
-        /// <value>The text inside rectangle.</value>
-        public string Text
-        {
-            get
-            {
-                return (string)GetValue(TextProperty);
-            }
-
-            set
-            {
-                // The getter returns the value after CoerceText has run, which can differ from the
-                // string last assigned. A change runs OnTextChanged.
-                SetValue(TextProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the font family for the rectangle.
-        /// </summary>
-        /// <value>The font family.</value>
-        public FontFamily TextFontFamily
-        {
-            get
-            {
-                return (FontFamily)GetValue(TextFontFamilyProperty);
-            }
-
-            set
-            {
-                // The default FontFamily is created once at registration and shared by every
-                // instance without a local value.
-                SetValue(TextFontFamilyProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the font size for the rectangle.
-        /// </summary>
-        /// <value>The font size.</value>
-        public double TextFontSize
-        {
-            get
-            {
-                return (double)GetValue(TextFontSizeProperty);
-            }
-
-            set
-            {
-                // Default 6.0. Reads return the value after CoerceValuePositive, not necessarily
-                // the value assigned.
-                SetValue(TextFontSizeProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the font style for the rectangle.
-        /// </summary>
-        /// <value>The font style.</value>
-        public FontStyle TextFontStyle
-        {
-            get
-            {
-                return (FontStyle)GetValue(TextFontStyleProperty);
-            }
-
-            set
-            {
-                SetValue(TextFontStyleProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the font weight for the rectangle.
-        /// </summary>
-        /// <value>The font weight.</value>
-        public FontWeight TextFontWeight
-        {
-            get
-            {
-                return (FontWeight)GetValue(TextFontWeightProperty);
-            }
-
-            set
-            {
-                SetValue(TextFontWeightProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the horizontal margin of text for the rectangle.
-        /// </summary>
-        /// <value>The horizontal margin of text.</value>
-        public HorizontalAlignment TextHorizontalAlignment
-        {
-            get
-            {
-                return (HorizontalAlignment)GetValue(TextHorizontalAlignmentProperty);
-            }
-
-            set
-            {
-                // Default Center, like the vertical alignment.
-                SetValue(TextHorizontalAlignmentProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the vertical margin of text for the rectangle.
-        /// </summary>
-        /// <value>The vertical margin of text.</value>
-        public VerticalAlignment TextVerticalAlignment
-        {
-            get
-            {
-                return (VerticalAlignment)GetValue(TextVerticalAlignmentProperty);
-            }
-
-            set
-            {
-                SetValue(TextVerticalAlignmentProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the horizontal margin of text for the rectangle.
-        /// </summary>
-        /// <value>The horizontal margin of text.</value>
-        public double TextHorizontalMargin
-        {
-            get
-            {
-                return (double)GetValue(TextHorizontalMarginProperty);
-            }
-
-            set
-            {
-                // Coerced through CoerceValuePositive; reads return the coerced value.
-                SetValue(TextHorizontalMarginProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the vertical margin of text for the rectangle.
-        /// </summary>
-        /// <value>The vertical margin of text.</value>
-        public double TextVerticalMargin
-        {
-            get
-            {
-                return (double)GetValue(TextVerticalMarginProperty);
-            }
-
-            set
-            {
-                // Coerced through CoerceValuePositive, the same as the horizontal margin.
-                SetValue(TextVerticalMarginProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the foreground brush of the text to be render.
-        /// </summary>
-        /// <value>The foreground brush.</value>
-        public Brush TextForeground
-        {
-            get
-            {
-                return (Brush)GetValue(TextForegroundProperty);
-            }
-
-            set
-            {
-                SetValue(TextForegroundProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the opacity of the text.
-        /// </summary>
-        /// <value>The opacity of the text.</value>
-        public double TextOpacity
-        {
-            get
-            {
-                return (double)GetValue(TextOpacityProperty);
-            }
-
-            set
-            {
-                // Default 1.0 and coerced through CoerceValuePositive.
-                SetValue(TextOpacityProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the rotation of the text plus rectangle.
-        /// </summary>
-        /// <value>The main rotation.</value>
-        public double TextMainRotation
-        {
-            get
-            {
-                return (double)GetValue(TextMainRotationProperty);
-            }
-
-            set
-            {
-                // Coerced by CoerceMainRotation, which is separate from the CoerceRotation used
-                // for TextRotation.
-                SetValue(TextMainRotationProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the rotation to be apply to the text.
-        /// </summary>
-        /// <value>The rotation.</value>
-        public double TextRotation
-        {
-            get
-            {
-                return (double)GetValue(TextRotationProperty);
-            }
-
-            set
-            {
-                // Coerced by CoerceRotation. A read after a set returns the coerced angle.
-                SetValue(TextRotationProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets a value indicating whether this text component has a border or not.
-        /// </summary>
-        public bool ShowTextBorder
-        {
-            get
-            {
-                return (bool)GetValue(ShowTextBorderProperty);
-            }
-
-            set
-            {
-                SetValue(ShowTextBorderProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets border color.
-        /// </summary>
-        public Brush TextBorderBrush
-        {
-            get
-            {
-                return (Brush)GetValue(TextBorderBrushProperty);
-            }
-
-            set
-            {
-                SetValue(TextBorderBrushProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the Thickness of the border around the text.
-        /// </summary>
-        public double TextBorderThickness
-        {
-            get
-            {
-                return (double)GetValue(TextBorderThicknessProperty);
-            }
-
-            set
-            {
-                // Coerced through CoerceValuePositive; a change runs OnTextChanged.
-                SetValue(TextBorderThicknessProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets a value indicating whether text markers are visible "selected" or not.
-        /// </summary>
-        public bool TextIsSelected
-        {
-            get
-            {
-                return (bool)GetValue(TextIsSelectedProperty);
-            }
-
-            set
-            {
-                // A change runs OnTextChanged, not a separate selection callback.
-                SetValue(TextIsSelectedProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the color of the outer frame of a selected text.
-        /// </summary>
-        public Brush TextIsSelectedBorderBrush
-        {
-            get
-            {
-                return (Brush)GetValue(TextIsSelectedBorderBrushProperty);
-            }
-
-            set
-            {
-                // The default is the frozen Brushes.Blue; assign a new brush to change the color.
-                SetValue(TextIsSelectedBorderBrushProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the color of the inner frame of a selected text.
-        /// </summary>
-        public Brush TextIsSelectedInnerBorderBrush
-        {
-            get
-            {
-                return (Brush)GetValue(TextIsSelectedInnerBorderBrushProperty);
-            }
-
-            set
-            {
-                // Default null; a change runs OnTextChanged.
-                SetValue(TextIsSelectedInnerBorderBrushProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the thickness of the inner frame of a selected text.
-        /// </summary>
-        public double TextIsSelectedBorderThickness
-        {
-            get
-            {
-                return (double)GetValue(TextIsSelectedBorderThicknessProperty);
-            }
-
-            set
-            {
-                // Default 0.0 and coerced through CoerceValuePositive.
-                SetValue(TextIsSelectedBorderThicknessProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the dashArray of the inner frame of a selected text.
-        /// </summary>
-        public double TextIsSelectedBorderDashArray
-        {
-            get
-            {
-                return (double)GetValue(TextIsSelectedBorderDashArrayProperty);
-            }
-
-            set
-            {
-                // A single double, default 5.0, coerced through CoerceValuePositive. Unlike the
-                // DoubleCollection dash arrays of the lines, it holds one number.
-                SetValue(TextIsSelectedBorderDashArrayProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets a value indicating whether the text is allow to be off-centered.
-        /// </summary>
-        public bool AllowOffCenteredTexts
-        {
-            get
-            {
-                return (bool)GetValue(AllowOffCenteredTextsProperty);
-            }
-
-            set
-            {
-                // A change runs its own OnAllowOffCenteredTextsChanged, not OnTextChanged.
-                SetValue(AllowOffCenteredTextsProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets image source, that may be rendered on the side of the text.
-        /// </summary>
-        public BitmapSource ChildrenImageSource
-        {
-            get
-            {
-                return (BitmapSource)GetValue(ChildrenImageSourceProperty);
-            }
-
-            set
-            {
-                // Source, width and height all run OnChildrenImageSourceChanged, so changing all
-                // three runs it up to three times.
-                SetValue(ChildrenImageSourceProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets image width, that may be rendered on the side of the text.
-        /// </summary>
-        /// <value>The width of the image.</value>
-        public double ChildrenImageWidth
-        {
-            get
-            {
-                return (double)GetValue(ChildrenImageWidthProperty);
-            }
-
-            set
-            {
-                // Default -1.0. FrameworkElement.Width rejects negative values with an
-                // ArgumentException, so this value has to be checked before it is copied onto an
-                // element's Width.
-                SetValue(ChildrenImageWidthProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets image height, that may be rendered on the side of the text.
-        /// </summary>
-        /// <value>The height of the image.</value>
-        public double ChildrenImageHeight
-        {
-            get
-            {
-                return (double)GetValue(ChildrenImageHeightProperty);
-            }
-
-            set
-            {
-                // Default -1.0, with the same negative default and the same shared callback as the
-                // width.
-                SetValue(ChildrenImageHeightProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the relative position of the child image and the text.
-        /// </summary>
-        /// <value>The image text position.</value>
-        public EnumImageTextPosition ChildrenImageTextPosition
-        {
-            get
-            {
-                return (EnumImageTextPosition)GetValue(ChildrenImageTextPositionProperty);
-            }
-
-            set
-            {
-                // Runs OnTextChanged, not OnChildrenImageSourceChanged, even though it concerns
-                // the children image.
-                SetValue(ChildrenImageTextPositionProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the distance between the children image and text.
-        /// </summary>
-        /// <value>The image text gap.</value>
-        public double ChildrenImageTextGap
-        {
-            get
-            {
-                return (double)GetValue(ChildrenImageTextGapProperty);
-            }
-
-            set
-            {
-                // Default 0.0 and coerced through CoerceValuePositive; a change runs
-                // OnTextChanged.
-                SetValue(ChildrenImageTextGapProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets a value indicating whether this text only or children image only can be draged into an area selection (drop area).
-        /// </summary>
-        /// <value><c>true</c> if [only text or children image]; otherwise, <c>false</c>.</value>
-        public bool OnlyTextOrChildrenImage
-        {
-            get
-            {
-                return (bool)GetValue(OnlyTextOrChildrenImageProperty);
-            }
-
-            set
-            {
-                // A change runs OnTextChanged.
-                SetValue(OnlyTextOrChildrenImageProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the number of text and image drop areas. Those areas are allowed to received parameters.
-        /// </summary>
-        /// <value>The number of text and image drop areas.</value>
-        public int NumberOfTextAndImageDropAreas
-        {
-            get
-            {
-                return (int)GetValue(NumberOfTextAndImageDropAreasProperty);
-            }
-
-            set
-            {
-                // No callback and no coercion: default 0, and any int, including a negative one,
-                // is stored as given.
-                SetValue(NumberOfTextAndImageDropAreasProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the brush of the text and image drop areas.
-        /// </summary>
-        /// <value>The text and image drop areas brush.</value>
-        public Brush TextAndImageDropAreasBrush
-        {
-            get
-            {
-                return (Brush)GetValue(TextAndImageDropAreasBrushProperty);
-            }
-
-            set
-            {
-                // The default is the frozen Brushes.Gray. There is no callback, so a new brush is
-                // seen only when other code next reads it.
-                SetValue(TextAndImageDropAreasBrushProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the opacity of the text and image drop areas.
-        /// </summary>
-        /// <value>The text and image drop areas opacity.</value>
-        public double TextAndImageDropAreasOpacity
-        {
-            get
-            {
-                return (double)GetValue(TextAndImageDropAreasOpacityProperty);
-            }
-
-            set
-            {
-                // Registered with a null change callback but with CoerceValuePositive. Values are
-                // coerced, but changing it alone triggers no redraw.
-                SetValue(TextAndImageDropAreasOpacityProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Sets a value indicating whether the child control must be place on top of the others (and therefore be visible) or not.
-        /// </summary>
-        /// <value><c>true</c> if [child on top]; otherwise, <c>false</c>.</value>
-        public bool ChildOnTop
-        {
-            get
-            {
-                return (bool)GetValue(ChildOnTopProperty);
-            }
-
-            set
-            {
-                // A change runs OnChildOnTopChanged.
-                SetValue(ChildOnTopProperty, value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets a value indicating whether this <see cref="BasePreviewControl"/> is selection area boundaries source or not.
-        /// This is used to decide if this object must be taken into consideration or not when area selections is rendering the 
-        /// boundaries strings/icons: left, right, top and bottom.
-        /// Only <see cref="ImageSource"/> property affects this property. Children are never considered (for area selections).
-        /// </summary>
-        public bool IsAreaSelectionsBoundariesSource
-        {
-            get
-            {
-                return (bool)GetValue(IsAreaSelectionsBoundariesSourceProperty);
-            }
-
-            set
-            {
-                // No callback, so changing it alone does not refresh anything.
-                SetValue(IsAreaSelectionsBoundariesSourceProperty, value);
-            }
-        }
     #endregion
     }
 }

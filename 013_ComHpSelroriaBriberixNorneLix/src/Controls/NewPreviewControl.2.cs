@@ -1,5 +1,3 @@
-using Com.Hp.Selroria.Briberix.NorneLix.AttachedProperties;
-using Com.Hp.Selroria.Briberix.NorneLix.Extensions;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;

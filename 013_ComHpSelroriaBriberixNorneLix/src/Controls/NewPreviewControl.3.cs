@@ -24,8 +24,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
-using Com.Hp.Selroria.Briberix.NorneLix.Controls.Algorithms;
-using Com.Hp.Selroria.Briberix.NorneLix.Controls.Properties;
 using Binding = System.Windows.Data.Binding;
 using Color = System.Windows.Media.Color;
 using Cursor = System.Windows.Input.Cursor;
@@ -38,8 +36,6 @@ using Size = System.Windows.Size;
 
 #region Project namespaces
 
-using Com.Hp.Selroria.Briberix.NorneLix.Controls.ExtendedZoomAndPan;
-using VisualTreeHelperExtension = Hp.Selroria.Briberix.Utils.VisualTreeHelperExtension;
 
 #endregion Project namespaces
 
@@ -67,17 +63,15 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         {
             #region Extended Zoom And Pan Control Dependency Properties
 
-            // The default is 50 scroll-wheel units and is used as given. No validation callback is
-            // registered, so zero or negative values are accepted here.
-            ExtendedZoomAndPanPreviewScrollWheelSpeedProperty = DependencyProperty.Register("ExtendedZoomAndPanPreviewScrollWheelSpeed", typeof(double), typeof(NewPreviewControl), new FrameworkPropertyMetadata(50d));
+            // The default is 0.5; the coerce callback keeps the speed between 0.1 and 2.0.
+            ExtendedZoomAndPanPreviewScrollWheelSpeedProperty = DependencyProperty.Register("ExtendedZoomAndPanPreviewScrollWheelSpeed", typeof(double), typeof(NewPreviewControl), new FrameworkPropertyMetadata(0.5, null, PreviewScrollWheelSpeedCoerceValueCallback));
             // Scale-to-fit flags default to false, so content opens at the registered content
             // scale of 1.0 rather than being stretched to the viewport.
-            ExtendedZoomAndPanScaleToFitHorizontallyProperty = DependencyProperty.Register("ExtendedZoomAndPanScaleToFitHorizontally", typeof(bool), typeof(NewPreviewControl), new FrameworkPropertyMetadata(false));
-            ExtendedZoomAndPanScaleToFitVerticallyProperty = DependencyProperty.Register("ExtendedZoomAndPanScaleToFitVertically", typeof(bool), typeof(NewPreviewControl), new FrameworkPropertyMetadata(false));
-            // The percentual zoom step defaults to 0.01. If it is read as a fraction, one step is
-            // 1%, for example 100% to 101%. Nothing here rejects a zero step, which would give no
-            // zoom change.
-            ExtendedZoomAndPanPercentualZoomStepProperty = DependencyProperty.Register("ExtendedZoomAndPanPercentualZoomStep", typeof(double), typeof(NewPreviewControl), new FrameworkPropertyMetadata(0.01d));
+            ExtendedZoomAndPanScaleToFitHorizontallyProperty = DependencyProperty.Register("ExtendedZoomAndPanScaleToFitHorizontally", typeof(bool), typeof(NewPreviewControl), new FrameworkPropertyMetadata(false, ExtendedZoomAndPanScaleToFitHorizontallyPropertyChangedCallback));
+            ExtendedZoomAndPanScaleToFitVerticallyProperty = DependencyProperty.Register("ExtendedZoomAndPanScaleToFitVertically", typeof(bool), typeof(NewPreviewControl), new FrameworkPropertyMetadata(false, ExtendedZoomAndPanScaleToFitVerticallyPropertyChangedCallback));
+            // The percentual zoom step defaults to 10 percentage points, for example 100% to 110%.
+            // The coerce callback keeps it at 0.1 or more.
+            ExtendedZoomAndPanPercentualZoomStepProperty = DependencyProperty.Register("ExtendedZoomAndPanPercentualZoomStep", typeof(double), typeof(NewPreviewControl), new FrameworkPropertyMetadata(10.0, null, ExtendedZoomAndPanPercentualZoomStepCoerceValueCallback));
 
             // No metadata is given, so the default is null rather than an empty collection.
             // Readers of ExtendedZoomAndPanPercentualZoomSteps must handle null.
@@ -86,10 +80,9 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             // ZoomPercentageChanged runs only when the effective value actually changes. Setting
             // null again while it is already null does not raise it.
             ExtendedZoomAndPanZoomPercentageProperty = DependencyProperty.Register("ExtendedZoomAndPanZoomPercentage", typeof(double?), typeof(NewPreviewControl), new FrameworkPropertyMetadata(ZoomPercentageChanged));
-            // The alignment properties have no metadata, so they default to the enum's zero value.
-            // For VerticalAlignment that is Top, and for HorizontalAlignment that is Left.
-            ExtendedZoomAndPanContentVerticalAlignmentProperty = DependencyProperty.Register("ExtendedZoomAndPanContentVerticalAlignment", typeof(VerticalAlignment), typeof(NewPreviewControl));
-            ExtendedZoomAndPanContentHorizontalAlignmentProperty = DependencyProperty.Register("ExtendedZoomAndPanContentHorizontalAlignment", typeof(HorizontalAlignment), typeof(NewPreviewControl));
+            // The content is centered in the viewport by default.
+            ExtendedZoomAndPanContentVerticalAlignmentProperty = DependencyProperty.Register("ExtendedZoomAndPanContentVerticalAlignment", typeof(VerticalAlignment), typeof(NewPreviewControl), new FrameworkPropertyMetadata(VerticalAlignment.Center));
+            ExtendedZoomAndPanContentHorizontalAlignmentProperty = DependencyProperty.Register("ExtendedZoomAndPanContentHorizontalAlignment", typeof(HorizontalAlignment), typeof(NewPreviewControl), new FrameworkPropertyMetadata(HorizontalAlignment.Center));
             ExtendedZoomAndPanScrollViewerStyleProperty = DependencyProperty.Register("ExtendedZoomAndPanScrollViewerStyle", typeof(Style), typeof(NewPreviewControl));
             ExtendedZoomAndPanZoomAndPanControlStyleProperty = DependencyProperty.Register("ExtendedZoomAndPanZoomAndPanControlStyle", typeof(Style), typeof(NewPreviewControl));
             ExtendedZoomAndPanStyleProperty = DependencyProperty.Register("ExtendedZoomAndPanStyle", typeof(Style), typeof(NewPreviewControl));
@@ -98,28 +91,28 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             // all of them. Assign a new brush instead.
             ExtendedZoomAndPanZoomRectangleFillProperty = DependencyProperty.Register("ExtendedZoomAndPanZoomRectangleFill", typeof(Brush), typeof(NewPreviewControl), new FrameworkPropertyMetadata(new SolidColorBrush(Colors.Silver)));
             // Content offsets start at 0.0, so the view opens at the content origin.
-            ExtendedZoomAndPanContentOffsetXProperty = DependencyProperty.Register("ExtendedZoomAndPanContentOffsetX", typeof(double), typeof(NewPreviewControl), new FrameworkPropertyMetadata(0.0));
-            ExtendedZoomAndPanContentOffsetYProperty = DependencyProperty.Register("ExtendedZoomAndPanContentOffsetY", typeof(double), typeof(NewPreviewControl), new FrameworkPropertyMetadata(0.0));
+            ExtendedZoomAndPanContentOffsetXProperty = DependencyProperty.Register("ExtendedZoomAndPanContentOffsetX", typeof(double), typeof(NewPreviewControl), new FrameworkPropertyMetadata(0.0, ExtendedZoomAndPanContentOffsetXPropertyChangedCallback));
+            ExtendedZoomAndPanContentOffsetYProperty = DependencyProperty.Register("ExtendedZoomAndPanContentOffsetY", typeof(double), typeof(NewPreviewControl), new FrameworkPropertyMetadata(0.0, ExtendedZoomAndPanContentOffsetYPropertyChangedCallback, ExtendedZoomAndPanContentOffsetYCoerceValueCallback));
             // Content scale defaults to 1.0 so the content starts unscaled. ContentScaleChanged
             // fires on every effective change. There is no coerce or validate callback, so zero or
             // negative scales reach the handler unfiltered.
             ExtendedZoomAndPanContentScaleProperty = DependencyProperty.Register("ExtendedZoomAndPanContentScale", typeof(double), typeof(NewPreviewControl), new FrameworkPropertyMetadata(1.0, ContentScaleChanged));
             // Viewport size defaults to 0.0. Any code that divides by these values must expect
             // zero until layout has assigned real sizes.
-            ExtendedZoomAndPanContentViewportWidthProperty = DependencyProperty.Register("ExtendedZoomAndPanContentViewportWidth", typeof(double), typeof(NewPreviewControl), new FrameworkPropertyMetadata(0.0));
-            ExtendedZoomAndPanContentViewportHeightProperty = DependencyProperty.Register("ExtendedZoomAndPanContentViewportHeight", typeof(double), typeof(NewPreviewControl), new FrameworkPropertyMetadata(0.0));
+            ExtendedZoomAndPanContentViewportWidthProperty = DependencyProperty.Register("ExtendedZoomAndPanContentViewportWidth", typeof(double), typeof(NewPreviewControl), new FrameworkPropertyMetadata(0.0, ExtendedZoomAndPanContentViewportWidthPropertyChangedCallback));
+            ExtendedZoomAndPanContentViewportHeightProperty = DependencyProperty.Register("ExtendedZoomAndPanContentViewportHeight", typeof(double), typeof(NewPreviewControl), new FrameworkPropertyMetadata(0.0, ExtendedZoomAndPanContentViewportHeightPropertyChangedCallback));
             // Rotation is an int defaulting to 0, so only whole-number angles can be represented.
-            ExtendedZoomAndPanContentRotationProperty = DependencyProperty.Register("ExtendedZoomAndPanContentRotation", typeof(int), typeof(NewPreviewControl), new FrameworkPropertyMetadata(0));
-            // With no metadata, the active tool starts at PreviewTool's zero value.
-            ExtendedZoomAndPanActivePreviewToolProperty = DependencyProperty.Register("ExtendedZoomAndPanActivePreviewTool", typeof(PreviewTool), typeof(NewPreviewControl));
-            ExtendedZoomAndPanNoToolCursorProperty = DependencyProperty.Register("ExtendedZoomAndPanNoToolCursor", typeof(Cursor), typeof(NewPreviewControl));
-            ExtendedZoomAndPanAllowPanningCursorProperty = DependencyProperty.Register("ExtendedZoomAndPanAllowPanningCursor", typeof(Cursor), typeof(NewPreviewControl));
+            ExtendedZoomAndPanContentRotationProperty = DependencyProperty.Register("ExtendedZoomAndPanContentRotation", typeof(int), typeof(NewPreviewControl), new FrameworkPropertyMetadata(0, ExtendedZoomAndPanContentRotationPropertyChangedCallback));
+            // The active tool starts at PreviewTool's zero value.
+            ExtendedZoomAndPanActivePreviewToolProperty = DependencyProperty.Register("ExtendedZoomAndPanActivePreviewTool", typeof(PreviewTool), typeof(NewPreviewControl), new FrameworkPropertyMetadata(ExtendedZoomAndPanActivePreviewToolPropertyChangedCallback));
+            ExtendedZoomAndPanNoToolCursorProperty = DependencyProperty.Register("ExtendedZoomAndPanNoToolCursor", typeof(Cursor), typeof(NewPreviewControl), new FrameworkPropertyMetadata(Cursors.Arrow));
+            ExtendedZoomAndPanAllowPanningCursorProperty = DependencyProperty.Register("ExtendedZoomAndPanAllowPanningCursor", typeof(Cursor), typeof(NewPreviewControl), new FrameworkPropertyMetadata(Cursors.ScrollAll));
             ExtendedZoomAndPanActualPanningCursorProperty = DependencyProperty.Register("ExtendedZoomAndPanActualPanningCursor", typeof(Cursor), typeof(NewPreviewControl));
-            ExtendedZoomAndPanAllowZoomCursorProperty = DependencyProperty.Register("ExtendedZoomAndPanAllowZoomCursor", typeof(Cursor), typeof(NewPreviewControl));
+            ExtendedZoomAndPanAllowZoomCursorProperty = DependencyProperty.Register("ExtendedZoomAndPanAllowZoomCursor", typeof(Cursor), typeof(NewPreviewControl), new FrameworkPropertyMetadata(Cursors.SizeAll));
             ExtendedZoomAndPanAllowZoomInCursorProperty = DependencyProperty.Register("ExtendedZoomAndPanAllowZoomInCursor", typeof(Cursor), typeof(NewPreviewControl));
             ExtendedZoomAndPanAllowZoomOutCursorProperty = DependencyProperty.Register("ExtendedZoomAndPanAllowZoomOutCursor", typeof(Cursor), typeof(NewPreviewControl));
-            // Area selection is the only cursor with a registered default, Cursors.Cross. The
-            // other cursors default to null, which WPF treats as inheriting the parent's cursor.
+            // The no-tool, panning, zoom and area selection cursors have defaults. The other
+            // cursors default to null, which WPF treats as inheriting the parent's cursor.
             ExtendedZoomAndPanAreaSelectionCursorProperty = DependencyProperty.Register("ExtendedZoomAndPanAreaSelectionCursor", typeof(Cursor), typeof(NewPreviewControl), new FrameworkPropertyMetadata(Cursors.Cross));
             ExtendedZoomAndPanOuterBorderStyleProperty = DependencyProperty.Register("ExtendedZoomAndPanOuterBorderStyle", typeof(Style), typeof(NewPreviewControl));
             ExtendedZoomAndPanInnerBorderStyleProperty = DependencyProperty.Register("ExtendedZoomAndPanInnerBorderStyle", typeof(Style), typeof(NewPreviewControl));
@@ -131,10 +124,9 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             #region Base Preview Control Dependency Properties
 
-            // The root item is typed as object so any business-object hierarchy can be bound. It
-            // has no change callback, so changing it does not run
-            // BasePreviewControlItemBindingChanged directly.
-            BasePreviewControlRootItemProperty = DependencyProperty.Register("BasePreviewControlRootItem", typeof(object), typeof(NewPreviewControl));
+            // The root item is typed as object so any business-object hierarchy can be bound.
+            // Changing it binds the preview controls again to the new item.
+            BasePreviewControlRootItemProperty = DependencyProperty.Register("BasePreviewControlRootItem", typeof(object), typeof(NewPreviewControl), new FrameworkPropertyMetadata(BasePreviewControlRootItemPropertyChangedCallback));
             // All the *Path properties share BasePreviewControlItemBindingChanged, so changing any
             // single path re-runs the same item binding logic. When several paths are set in
             // sequence, the handler runs once per change. The default is null, which differs from

@@ -1,14 +1,20 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
+using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using System.Windows.Threading;
 
 namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 {
@@ -221,12 +227,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// Preview scroll wheel speed in the range from 0.1 to 2.0 in which a 0.1 means zoom in/out of 10% of our current zoom level, and 2.0 means 200% 
         /// so 2 for 2 times etc. For scrolling, the speed multiplies the "step" or amount that will be scrolled in pixels at once. 
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanPreviewScrollWheelSpeedProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanPreviewScrollWheelSpeed",
-                typeof(double),
-                typeof(NewPreviewControl),
-                new FrameworkPropertyMetadata(0.5, null, PreviewScrollWheelSpeedCoerceValueCallback));
+        public static readonly DependencyProperty ExtendedZoomAndPanPreviewScrollWheelSpeedProperty;
 
         /// <summary>
         /// Gets or sets the mouse wheel speed.
@@ -253,12 +254,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Allows us to force horizontal fit mode.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanScaleToFitHorizontallyProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanScaleToFitHorizontally",
-                typeof(bool),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(ExtendedZoomAndPanScaleToFitHorizontallyPropertyChangedCallback));
+        public static readonly DependencyProperty ExtendedZoomAndPanScaleToFitHorizontallyProperty;
 
         /// <summary>
         /// If this property is true, the content is zoomed (if needed) to fit in the viewport automatically until it is changed to false. 
@@ -288,12 +284,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Allows us to force vertical fit mode to fit the preview vertically.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanScaleToFitVerticallyProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanScaleToFitVertically",
-                typeof(bool),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(ExtendedZoomAndPanScaleToFitVerticallyPropertyChangedCallback));
+        public static readonly DependencyProperty ExtendedZoomAndPanScaleToFitVerticallyProperty;
 
         /// <summary>
         /// When true, the preview fits its content vertically. Like its horizontal counterpart, it
@@ -321,12 +312,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The step by which the zoom percentage changes in percentual mode.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanPercentualZoomStepProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanPercentualZoomStep",
-                typeof(double),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(10.0, ExtendedZoomAndPanPercentualZoomStepPropertyChangedCallback, ExtendedZoomAndPanPercentualZoomStepCoerceValueCallback));
+        public static readonly DependencyProperty ExtendedZoomAndPanPercentualZoomStepProperty;
 
         /// <summary>
         /// Percentual Zoom Step must be a number between 0 and 100 (both not allowed) and represents the step by which the zoom percentage will change in precentual mode.
@@ -352,12 +338,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Zoom step values to be used on percentual mode.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanPercentualZoomStepsProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanPercentualZoomSteps",
-                typeof(Collection<double>),
-                typeof(NewPreviewControl),
-                new PropertyMetadata());
+        public static readonly DependencyProperty ExtendedZoomAndPanPercentualZoomStepsProperty;
 
         /// <summary>
         /// Zoom step values to be used on percentual mode in the order we want them to be used. Each value must be greater than 0 (zero included) and less than 100 (100 included) and represents the step by which the zoom percentage will change in precentual mode. If this collection is assigned it will be used instead of the ScaleToFitPercentualZoomStep values
@@ -386,12 +367,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Allows us to change the percentage to which the content is zoomed. Takes precedence over fit modes.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanZoomPercentageProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanZoomPercentage",
-                typeof(double?),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(ExtendedZoomAndPanZoomPercentagePropertyChangedCallback));
+        public static readonly DependencyProperty ExtendedZoomAndPanZoomPercentageProperty;
 
         /// <summary>
         /// Gets or sets the zoom percentage applied to the whole preview.
@@ -417,12 +393,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Vertical alignment of the zoombox/content - specifies how the content will be aligned along the Viewport's vertical axis - it works in the same way the normal alignment property does.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanContentVerticalAlignmentProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanContentVerticalAlignment",
-                typeof(VerticalAlignment),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(VerticalAlignment.Center));
+        public static readonly DependencyProperty ExtendedZoomAndPanContentVerticalAlignmentProperty;
 
         /// <summary>
         /// Gets or sets the vertical alignment of the preview content.
@@ -447,12 +418,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Horizontal alignment of the zoombox/content - specifies how the content will be aligned along the Viewport's horizontal axis - it works in the same way the normal alignment property does.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanContentHorizontalAlignmentProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanContentHorizontalAlignment",
-                typeof(HorizontalAlignment),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(HorizontalAlignment.Center));
+        public static readonly DependencyProperty ExtendedZoomAndPanContentHorizontalAlignmentProperty;
 
         /// <summary>
         /// Gets or sets the horizontal alignment of the preview content.
@@ -475,12 +441,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Preview scroll viewer control style.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanScrollViewerStyleProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanScrollViewerStyle",
-                typeof(Style),
-                typeof(NewPreviewControl),
-                new PropertyMetadata());
+        public static readonly DependencyProperty ExtendedZoomAndPanScrollViewerStyleProperty;
 
         /// <summary>
         /// Gets or sets the style of preview scroll viewer.
@@ -505,12 +466,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Preview zoom and pan control style.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanZoomAndPanControlStyleProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanZoomAndPanControlStyle",
-                typeof(Style),
-                typeof(NewPreviewControl),
-                new PropertyMetadata());
+        public static readonly DependencyProperty ExtendedZoomAndPanZoomAndPanControlStyleProperty;
 
         /// <summary>
         /// Gets or sets the style of preview zoom and pan control.
@@ -534,9 +490,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Preview extended zoom and pan style.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanStyleProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanStyle", typeof(Style), typeof(NewPreviewControl), new PropertyMetadata());
+        public static readonly DependencyProperty ExtendedZoomAndPanStyleProperty;
 
         /// <summary>
         /// Gets or sets the style of preview zoom and pan control.
@@ -562,12 +516,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The preview zoom rectangle fill.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanZoomRectangleFillProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanZoomRectangleFill",
-                typeof(Brush),
-                typeof(NewPreviewControl),
-                new PropertyMetadata());
+        public static readonly DependencyProperty ExtendedZoomAndPanZoomRectangleFillProperty;
 
         /// <summary>
         /// Gets or sets the fill of the zoom rectangle used to draw a mouse zoom operation.
@@ -590,11 +539,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Horizontal offset to apply to the content in the range 0 to 1.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanContentOffsetXProperty =
-            DependencyProperty.Register("ExtendedZoomAndPanContentOffsetX",
-                typeof(double),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(0.0, ExtendedZoomAndPanContentOffsetXPropertyChangedCallback));
+        public static readonly DependencyProperty ExtendedZoomAndPanContentOffsetXProperty;
 
         /// <summary>
         /// Allows us to change the horizontal scroll of the preview. Takes precedence over fit modes.
@@ -619,11 +564,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Vertical offset to apply to the content in the range 0 to 1.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanContentOffsetYProperty =
-            DependencyProperty.Register("ExtendedZoomAndPanContentOffsetY",
-                typeof(double),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(0.0, ExtendedZoomAndPanContentOffsetYPropertyChangedCallback, ExtendedZoomAndPanContentOffsetYCoerceValueCallback));
+        public static readonly DependencyProperty ExtendedZoomAndPanContentOffsetYProperty;
 
         /// <summary>
         /// Allows us to change the vertical scroll of the preview. Takes precedence over fit modes.
@@ -649,11 +590,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Scale to apply to the content.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanContentScaleProperty =
-            DependencyProperty.Register("ExtendedZoomAndPanContentScale",
-                typeof(double),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(0.0, ExtendedZoomAndPanContentScalePropertyChangedCallback));
+        public static readonly DependencyProperty ExtendedZoomAndPanContentScaleProperty;
 
         /// <summary>
         /// Allows us to change the zoom of the preview. Takes precedence over fit modes.
@@ -678,12 +615,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Width of the ExtendedZoomAndPanViewport.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanContentViewportWidthProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanContentViewportWidth",
-                typeof(double),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(ExtendedZoomAndPanContentViewportWidthPropertyChangedCallback));
+        public static readonly DependencyProperty ExtendedZoomAndPanContentViewportWidthProperty;
 
         /// <summary>
         /// Gets or sets the content viewport width.
@@ -708,12 +640,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Height of the ExtendedZoomAndPanViewport.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanContentViewportHeightProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanContentViewportHeight",
-                typeof(double),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(ExtendedZoomAndPanContentViewportHeightPropertyChangedCallback));
+        public static readonly DependencyProperty ExtendedZoomAndPanContentViewportHeightProperty;
 
         /// <summary>
         /// Gets or sets the content viewport height.
@@ -736,12 +663,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The content rotation.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanContentRotationProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanContentRotation",
-                typeof(int),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(ExtendedZoomAndPanContentRotationPropertyChangedCallback));        
+        public static readonly DependencyProperty ExtendedZoomAndPanContentRotationProperty;        
 
         /// <summary>
         /// Rotation to apply to the content in horizontal or vertical (90, 270) values.
@@ -766,12 +688,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The active preview tool.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanActivePreviewToolProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanActivePreviewTool",
-                typeof(PreviewTool),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(ExtendedZoomAndPanActivePreviewToolPropertyChangedCallback));        
+        public static readonly DependencyProperty ExtendedZoomAndPanActivePreviewToolProperty;        
 
         /// <summary>
         /// Which tool is active on the preview.
@@ -796,12 +713,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The no tool cursor.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanNoToolCursorProperty =
-                    DependencyProperty.Register(
-                        "ExtendedZoomAndPanNoToolCursor",
-                        typeof(Cursor),
-                        typeof(NewPreviewControl),
-                        new PropertyMetadata(Cursors.Arrow));
+        public static readonly DependencyProperty ExtendedZoomAndPanNoToolCursorProperty;
 
         /// <summary>
         /// The mouse cursor to use when ExtendedZoomAndPanActivePreviewTool is None.
@@ -825,12 +737,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The allow panning cursor.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanAllowPanningCursorProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanAllowPanningCursor", 
-                typeof(Cursor), 
-                typeof(NewPreviewControl), 
-                new PropertyMetadata(Cursors.ScrollAll));
+        public static readonly DependencyProperty ExtendedZoomAndPanAllowPanningCursorProperty;
 
         /// <summary>
         /// The mouse cursor to use when ExtendedZoomAndPanActivePreviewTool is Pan and when, according to the Move Validation Strategy, it is possible to pan.
@@ -853,12 +760,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The actual panning cursor.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanActualPanningCursorProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanActualPanningCursor",
-                typeof(Cursor),
-                typeof(NewPreviewControl),
-                new PropertyMetadata());
+        public static readonly DependencyProperty ExtendedZoomAndPanActualPanningCursorProperty;
 
         /// <summary>
         /// The mouse cursor to show while the preview is panning.
@@ -882,12 +784,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The allow zoom cursor.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanAllowZoomCursorProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanAllowZoomCursor", 
-                typeof(Cursor), 
-                typeof(NewPreviewControl), 
-                new PropertyMetadata(Cursors.SizeAll));        
+        public static readonly DependencyProperty ExtendedZoomAndPanAllowZoomCursorProperty;        
 
         /// <summary>
         /// The mouse cursor to use when it is possible to zoom.
@@ -910,12 +807,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The allow zoom in cursor.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanAllowZoomInCursorProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanAllowZoomInCursor",
-                typeof(Cursor),
-                typeof(NewPreviewControl),
-                new PropertyMetadata());
+        public static readonly DependencyProperty ExtendedZoomAndPanAllowZoomInCursorProperty;
 
         /// <summary>
         /// The mouse cursor to use when ExtendedZoomAndPanActivePreviewTool is ZoomIn and when, according to the Move Validation Strategy, it is possible to zoom in.
@@ -938,12 +830,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The allow zoom out cursor.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanAllowZoomOutCursorProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanAllowZoomOutCursor", 
-                typeof(Cursor), 
-                typeof(NewPreviewControl), 
-                new PropertyMetadata());
+        public static readonly DependencyProperty ExtendedZoomAndPanAllowZoomOutCursorProperty;
 
         /// <summary>
         /// The mouse cursor to use when ExtendedZoomAndPanActivePreviewTool is ZoomOut and when, according to the Move Validation Strategy, it is possible to zoom out.
@@ -966,12 +853,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The allow area selection cursor.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanAreaSelectionCursorProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanAreaSelectionCursor", 
-                typeof(Cursor), 
-                typeof(NewPreviewControl), 
-                new PropertyMetadata(Cursors.Cross));  
+        public static readonly DependencyProperty ExtendedZoomAndPanAreaSelectionCursorProperty;  
         
         /// <summary>
         /// The mouse cursor to use when ExtendedZoomAndPanActivePreviewTool is ZoomSelect and the mouse is above the preview.
@@ -994,9 +876,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The outer border style.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanOuterBorderStyleProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanOuterBorderStyle", typeof(Style), typeof(NewPreviewControl), new PropertyMetadata());
+        public static readonly DependencyProperty ExtendedZoomAndPanOuterBorderStyleProperty;
 
         /// <summary>
         /// Gets or sets the style of the preview outer border.
@@ -1019,9 +899,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The inner border style.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanInnerBorderStyleProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanInnerBorderStyle", typeof(Style), typeof(NewPreviewControl), new PropertyMetadata());
+        public static readonly DependencyProperty ExtendedZoomAndPanInnerBorderStyleProperty;
 
         /// <summary>
         /// Gets or sets the style of the preview inner border.
@@ -1044,12 +922,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Disable zooming and panning keys.
         /// </summary>
-        public static readonly DependencyProperty ExtendedZoomAndPanDisableDirectionalZoomAndPageMovementKeysProperty =
-            DependencyProperty.Register(
-                "ExtendedZoomAndPanDisableDirectionalZoomAndPageMovementKeys",
-                typeof(bool),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(false));
+        public static readonly DependencyProperty ExtendedZoomAndPanDisableDirectionalZoomAndPageMovementKeysProperty;
 
         /// <summary>
         /// Gets or sets a value indicating whether directional keys allow preview zoom and pan.
@@ -1078,12 +951,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The root item of the Base Preview Control.
         /// </summary>
-        public static readonly DependencyProperty BasePreviewControlRootItemProperty =
-            DependencyProperty.Register(
-                "BasePreviewControlRootItem", 
-                typeof(object), 
-                typeof(NewPreviewControl), 
-                new PropertyMetadata(BasePreviewControlRootItemPropertyChangedCallback));
+        public static readonly DependencyProperty BasePreviewControlRootItemProperty;
 
         /// <summary>
         /// Gets or sets the root item displayed on preview (SheetInformationBroker for example).
@@ -1109,12 +977,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The absolute coordinates path string
         /// </summary>
-        public static readonly DependencyProperty BasePreviewControlAbsoluteCoordinatesPathProperty =
-            DependencyProperty.Register(
-                "BasePreviewControlAbsoluteCoordinatesPath",
-                typeof(string),
-                typeof(NewPreviewControl),
-                new PropertyMetadata(BasePreviewControlAbsoluteCoordinatesPathPropertyChangedCallback));
+        public static readonly DependencyProperty BasePreviewControlAbsoluteCoordinatesPathProperty;
 
         /// <summary>
         /// Gets or sets the path string for item x and y positions, width and height on absolute coordinates.
@@ -1140,9 +1003,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The X position path string
         /// </summary>
-        public static readonly DependencyProperty BasePreviewControlXPositionPathProperty =
-            DependencyProperty.Register(
-                "BasePreviewControlXPositionPath", typeof(string), typeof(NewPreviewControl), new PropertyMetadata());
+        public static readonly DependencyProperty BasePreviewControlXPositionPathProperty;
 
         /// <summary>
         /// Gets or sets the path string for item x position.
@@ -1167,9 +1028,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// The Y position path string
         /// </summary>
-        public static readonly DependencyProperty BasePreviewControlYPositionPathProperty =
-            DependencyProperty.Register(
-                "BasePreviewControlYPositionPath", typeof(string), typeof(NewPreviewControl), new PropertyMetadata());
+        public static readonly DependencyProperty BasePreviewControlYPositionPathProperty;
 
         /// <summary>
         /// Gets or sets the path string for item y position.
@@ -1577,5 +1436,1261 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         #endregion Others
 
         #endregion Dependency properties
+
+        #region Wrappers
+
+        public double PaperMarginBorderLeftMargin
+        {
+            get { return (double)GetValue(PaperMarginBorderLeftMarginProperty); }
+            set { SetValue(PaperMarginBorderLeftMarginProperty, value); }
+        }
+
+        public double PaperMarginBorderRightMargin
+        {
+            get { return (double)GetValue(PaperMarginBorderRightMarginProperty); }
+            set { SetValue(PaperMarginBorderRightMarginProperty, value); }
+        }
+
+        public bool ShowPaperMarginBorder
+        {
+            get { return (bool)GetValue(ShowPaperMarginBorderProperty); }
+            set { SetValue(ShowPaperMarginBorderProperty, value); }
+        }
+
+        public bool PaperMarginOnChildren
+        {
+            get { return (bool)GetValue(PaperMarginOnChildrenProperty); }
+            set { SetValue(PaperMarginOnChildrenProperty, value); }
+        }
+
+        public Rect FoldingBox
+        {
+            get { return (Rect)GetValue(FoldingBoxProperty); }
+            set { SetValue(FoldingBoxProperty, value); }
+        }
+
+        public Brush FoldingBrush
+        {
+            get { return (Brush)GetValue(FoldingBrushProperty); }
+            set { SetValue(FoldingBrushProperty, value); }
+        }
+
+        public double FoldingBorderThickness
+        {
+            get { return (double)GetValue(FoldingBorderThicknessProperty); }
+            set { SetValue(FoldingBorderThicknessProperty, value); }
+        }
+
+        public bool FoldingBoxOnChildren
+        {
+            get { return (bool)GetValue(FoldingBoxOnChildrenProperty); }
+            set { SetValue(FoldingBoxOnChildrenProperty, value); }
+        }
+
+        public bool HideFoldingBox
+        {
+            get { return (bool)GetValue(HideFoldingBoxProperty); }
+            set { SetValue(HideFoldingBoxProperty, value); }
+        }
+
+        public double FoldingBoxOpacity
+        {
+            get { return (double)GetValue(FoldingBoxOpacityProperty); }
+            set { SetValue(FoldingBoxOpacityProperty, value); }
+        }
+
+        public bool TrackerEnabled
+        {
+            get { return (bool)GetValue(TrackerEnabledProperty); }
+            set { SetValue(TrackerEnabledProperty, value); }
+        }
+
+        public Style OuterTrackerStyle
+        {
+            get { return (Style)GetValue(OuterTrackerStyleProperty); }
+            set { SetValue(OuterTrackerStyleProperty, value); }
+        }
+
+        public Style InnerTrackerStyle
+        {
+            get { return (Style)GetValue(InnerTrackerStyleProperty); }
+            set { SetValue(InnerTrackerStyleProperty, value); }
+        }
+
+        public Cursor TrackerAllowDragCursor
+        {
+            get { return (Cursor)GetValue(TrackerAllowDragCursorProperty); }
+            set { SetValue(TrackerAllowDragCursorProperty, value); }
+        }
+
+        public Cursor TrackerActualDragCursor
+        {
+            get { return (Cursor)GetValue(TrackerActualDragCursorProperty); }
+            set { SetValue(TrackerActualDragCursorProperty, value); }
+        }
+
+        public double TrackerWidth
+        {
+            get { return (double)GetValue(TrackerWidthProperty); }
+            set { SetValue(TrackerWidthProperty, value); }
+        }
+
+        public double TrackerHeight
+        {
+            get { return (double)GetValue(TrackerHeightProperty); }
+            set { SetValue(TrackerHeightProperty, value); }
+        }
+
+        public double TrackerTop
+        {
+            get { return (double)GetValue(TrackerTopProperty); }
+            set { SetValue(TrackerTopProperty, value); }
+        }
+
+        public double TrackerLeft
+        {
+            get { return (double)GetValue(TrackerLeftProperty); }
+            set { SetValue(TrackerLeftProperty, value); }
+        }
+
+        public double TrackerMinWidth
+        {
+            get { return (double)GetValue(TrackerMinWidthProperty); }
+            set { SetValue(TrackerMinWidthProperty, value); }
+        }
+
+        public double TrackerMinHeight
+        {
+            get { return (double)GetValue(TrackerMinHeightProperty); }
+            set { SetValue(TrackerMinHeightProperty, value); }
+        }
+
+        public bool TrackerPositionChanged
+        {
+            get { return (bool)GetValue(TrackerPositionChangedProperty); }
+            set { SetValue(TrackerPositionChangedProperty, value); }
+        }
+
+        public bool RollFittedOnPreview
+        {
+            get { return (bool)GetValue(RollFittedOnPreviewProperty); }
+            set { SetValue(RollFittedOnPreviewProperty, value); }
+        }
+
+        public bool PrinterFittedOnPreview
+        {
+            get { return (bool)GetValue(PrinterFittedOnPreviewProperty); }
+            set { SetValue(PrinterFittedOnPreviewProperty, value); }
+        }
+
+        public bool ScreenFittedOnPreview
+        {
+            get { return (bool)GetValue(ScreenFittedOnPreviewProperty); }
+            set { SetValue(ScreenFittedOnPreviewProperty, value); }
+        }
+
+        public bool ElementFittedOnPreview
+        {
+            get { return (bool)GetValue(ElementFittedOnPreviewProperty); }
+            set { SetValue(ElementFittedOnPreviewProperty, value); }
+        }
+
+        public object ElementFittedOnPreviewReference
+        {
+            get { return (object)GetValue(ElementFittedOnPreviewReferenceProperty); }
+            set { SetValue(ElementFittedOnPreviewReferenceProperty, value); }
+        }
+
+        public bool AvoidApplyingFitToModes
+        {
+            get { return (bool)GetValue(AvoidApplyingFitToModesProperty); }
+            set { SetValue(AvoidApplyingFitToModesProperty, value); }
+        }
+
+        public Visibility WarningImageVisibility
+        {
+            get { return (Visibility)GetValue(WarningImageVisibilityProperty); }
+            set { SetValue(WarningImageVisibilityProperty, value); }
+        }
+
+        public ImageSource WarningImageImageSource
+        {
+            get { return (ImageSource)GetValue(WarningImageImageSourceProperty); }
+            set { SetValue(WarningImageImageSourceProperty, value); }
+        }
+
+        public Brush AreaSelectionBrush
+        {
+            get { return (Brush)GetValue(AreaSelectionBrushProperty); }
+            set { SetValue(AreaSelectionBrushProperty, value); }
+        }
+
+        public ICommand AreaSelectionCommand
+        {
+            get { return (ICommand)GetValue(AreaSelectionCommandProperty); }
+            set { SetValue(AreaSelectionCommandProperty, value); }
+        }
+
+        public IEnumerable AreaSelections
+        {
+            get { return (IEnumerable)GetValue(AreaSelectionsProperty); }
+            set { SetValue(AreaSelectionsProperty, value); }
+        }
+
+        public object SelectedAreaSelection
+        {
+            get { return (object)GetValue(SelectedAreaSelectionProperty); }
+            set { SetValue(SelectedAreaSelectionProperty, value); }
+        }
+
+        public bool BringSelectedAreaSelectionIntoView
+        {
+            get { return (bool)GetValue(BringSelectedAreaSelectionIntoViewProperty); }
+            set { SetValue(BringSelectedAreaSelectionIntoViewProperty, value); }
+        }
+
+        public bool AreaSelectionEnabled
+        {
+            get { return (bool)GetValue(AreaSelectionEnabledProperty); }
+            set { SetValue(AreaSelectionEnabledProperty, value); }
+        }
+
+        public Point CursorPosition
+        {
+            get { return (Point)GetValue(CursorPositionProperty); }
+            set { SetValue(CursorPositionProperty, value); }
+        }
+
+        public double ContentWidth
+        {
+            get { return (double)GetValue(ContentWidthProperty); }
+            set { SetValue(ContentWidthProperty, value); }
+        }
+
+        public double ContentHeight
+        {
+            get { return (double)GetValue(ContentHeightProperty); }
+            set { SetValue(ContentHeightProperty, value); }
+        }
+
+        public NewPreviewControlZoomMode InitialViewZoomMode
+        {
+            get { return (NewPreviewControlZoomMode)GetValue(InitialViewZoomModeProperty); }
+            set { SetValue(InitialViewZoomModeProperty, value); }
+        }
+
+        public bool RequestHighResolutionCacheClear
+        {
+            get { return (bool)GetValue(RequestHighResolutionCacheClearProperty); }
+            set { SetValue(RequestHighResolutionCacheClearProperty, value); }
+        }
+
+        public double KeyMoveSpeed
+        {
+            get { return (double)GetValue(KeyMoveSpeedProperty); }
+            set { SetValue(KeyMoveSpeedProperty, value); }
+        }
+
+        public double MultiplierKeyMoveSpeed
+        {
+            get { return (double)GetValue(MultiplierKeyMoveSpeedProperty); }
+            set { SetValue(MultiplierKeyMoveSpeedProperty, value); }
+        }
+
+        public bool SwitchToInteractiveToolOnDoubleClick
+        {
+            get { return (bool)GetValue(SwitchToInteractiveToolOnDoubleClickProperty); }
+            set { SetValue(SwitchToInteractiveToolOnDoubleClickProperty, value); }
+        }
+
+        public ICommand HighResolutionRequestCommand
+        {
+            get { return (ICommand)GetValue(HighResolutionRequestCommandProperty); }
+            set { SetValue(HighResolutionRequestCommandProperty, value); }
+        }
+
+        public IInputElement HighResolutionRequestCommandTarget
+        {
+            get { return (IInputElement)GetValue(HighResolutionRequestCommandTargetProperty); }
+            set { SetValue(HighResolutionRequestCommandTargetProperty, value); }
+        }
+
+        public ICommand MoveStartedCommand
+        {
+            get { return (ICommand)GetValue(MoveStartedCommandProperty); }
+            set { SetValue(MoveStartedCommandProperty, value); }
+        }
+
+        public ICommand MoveFinishedCommand
+        {
+            get { return (ICommand)GetValue(MoveFinishedCommandProperty); }
+            set { SetValue(MoveFinishedCommandProperty, value); }
+        }
+
+        #endregion Wrappers
+
+        #region Behaviour
+
+        /// <summary>
+        /// The settings of the inner zoom and pan host; each mirrors this control's
+        /// ExtendedZoomAndPan-prefixed property of the same name.
+        /// </summary>
+        private static readonly string[] ZoomAndPanSettings =
+        {
+            "PreviewScrollWheelSpeed", "ScaleToFitHorizontally", "ScaleToFitVertically", "PercentualZoomStep", "PercentualZoomSteps", "ZoomPercentage",
+            "ContentVerticalAlignment", "ContentHorizontalAlignment", "ScrollViewerStyle", "ZoomAndPanControlStyle", "ZoomRectangleFill", "ContentOffsetX",
+            "ContentOffsetY", "ContentScale", "ContentViewportWidth", "ContentViewportHeight", "ContentRotation", "ActivePreviewTool", "NoToolCursor",
+            "AllowPanningCursor", "ActualPanningCursor", "AllowZoomCursor", "AllowZoomInCursor", "AllowZoomOutCursor", "AreaSelectionCursor",
+            "OuterBorderStyle", "InnerBorderStyle", "DisableDirectionalZoomAndPageMovementKeys"
+        };
+
+        /// <summary>
+        /// The high-resolution request runs once the view has stayed still for this long.
+        /// </summary>
+        private readonly DispatcherTimer m_highResolutionRequestTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(500) };
+
+        public NewPreviewControl()
+        {
+            m_paperMarginBorders = new Dictionary<Border, BasePreviewControl>();
+            m_foldingBorders = new Dictionary<Border, BasePreviewControl>();
+            m_areaSelectionsTrackingList = new List<BasePreviewControl>();
+            m_highResolutionRequestTimer.Tick += (sender, e) =>
+            {
+                m_highResolutionRequestTimer.Stop();
+                ExecuteHighResolutionRequestCommand();
+            };
+            Focusable = true;
+            Loaded += (sender, e) => ApplyInitialViewZoomMode();
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            m_extendedZoomAndPan = GetTemplateChild("PART_ExtendedZoomAndPan") as ExtendedZoomAndPan;
+            m_previewCanvas = GetTemplateChild("PART_PreviewCanvas") as Canvas;
+            m_printerImage = GetTemplateChild("PART_PrinterImage") as Grid;
+            m_printerPlatenGrooveBorder = GetTemplateChild("PART_PrinterPlatenGroove") as Border;
+            m_basePreviewControl = GetTemplateChild("PART_BasePreviewControl") as BasePreviewControl;
+            m_topRuler = GetTemplateChild("PART_TopRuler") as Ruler;
+            m_topRulerScrollViewer = GetTemplateChild("PART_TopRulerScrollViewer") as ScrollViewer;
+            m_leftRuler = GetTemplateChild("PART_LeftRuler") as Ruler;
+            m_leftRulerScrollViewer = GetTemplateChild("PART_LeftRulerScrollViewer") as ScrollViewer;
+            m_paperMarginCanvas = GetTemplateChild("PART_PaperMarginCanvas") as Canvas;
+            m_foldingCanvas = GetTemplateChild("PART_FoldingCanvas") as Canvas;
+            m_previewTracker = GetTemplateChild("PART_PreviewTracker") as Canvas;
+            m_previewTrackerOuterObject = GetTemplateChild("PART_PreviewTrackerOuterObject") as Thumb;
+            m_previewTrackerObject = GetTemplateChild("PART_PreviewTrackerObject") as Thumb;
+            if (m_extendedZoomAndPan == null || m_previewCanvas == null || m_basePreviewControl == null)
+            {
+                return;
+            }
+
+            foreach (string name in ZoomAndPanSettings)
+            {
+                var target = (DependencyProperty)typeof(ExtendedZoomAndPan).GetField(name + "Property").GetValue(null);
+                m_extendedZoomAndPan.SetBinding(target, new Binding("ExtendedZoomAndPan" + name) { Source = this, Mode = BindingMode.TwoWay });
+            }
+
+            m_extendedZoomAndPan.SetBinding(StyleProperty, new Binding("ExtendedZoomAndPanStyle") { Source = this });
+            m_previewCanvas.PreviewMouseLeftButtonDown += PreviewCanvasMouseLeftButtonDown;
+            m_previewCanvas.MouseMove += PreviewCanvasMouseMove;
+            m_previewCanvas.MouseLeftButtonUp += PreviewCanvasMouseLeftButtonUp;
+            m_previewCanvas.SizeChanged += (sender, e) => ApplyFitModes();
+            m_basePreviewControl.HierarchicalItemSelected += BasePreviewControlSelected;
+            m_basePreviewControl.SizeChanged += (sender, e) => UpdatePrinter();
+            if (m_previewTrackerOuterObject != null && m_previewTrackerObject != null)
+            {
+                m_previewTrackerOuterObject.DragDelta += (sender, e) => MoveTracker(e.HorizontalChange, e.VerticalChange, 0, 0);
+                m_previewTrackerObject.DragDelta += (sender, e) => MoveTracker(0, 0, e.HorizontalChange, e.VerticalChange);
+            }
+
+            ApplyBindings(m_basePreviewControl, BasePreviewControlRootItem);
+            UpdateAreaSelections();
+            UpdatePrinter();
+            UpdateTracker();
+        }
+
+        private IEnumerable<BasePreviewControl> AllPreviewControls(BasePreviewControl control)
+        {
+            return control == null ? Enumerable.Empty<BasePreviewControl>() : new[] { control }.Concat(control.ChildControls.SelectMany(AllPreviewControls));
+        }
+
+        private static DependencyProperty TargetProperty(string name)
+        {
+            FieldInfo field = typeof(BasePreviewControl).GetField((name == "ChildrenImage" ? "ChildrenImageSource" : name) + "Property", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
+            return field == null ? null : (DependencyProperty)field.GetValue(null);
+        }
+
+        private IValueConverter ConverterFor(string name)
+        {
+            name = name == "TextHorizontalMargin" || name == "TextVerticalMargin" ? "TextMargin" : name == "TextMainRotation" ? "TextRotation" : name == "TextRotation" ? string.Empty : name;
+            FieldInfo field = typeof(NewPreviewControl).GetField("BasePreviewControl" + name + "ConverterProperty");
+            return field == null ? null : (IValueConverter)GetValue((DependencyProperty)field.GetValue(null));
+        }
+
+        /// <summary>
+        /// Binds each property of the preview control whose path is given to that path on the
+        /// item, hands on the settings common to all controls, and builds a child control per item
+        /// of its Items.
+        /// </summary>
+        private void ApplyBindings(BasePreviewControl control, object item)
+        {
+            control.ChildrenCollectionChanged -= BasePreviewControlChildrenChanged;
+            control.InteractionEvent -= BasePreviewControlInteraction;
+            control.LayoutChanged -= BasePreviewControlLayoutChanged;
+            control.DataContext = item;
+            foreach (FieldInfo field in typeof(NewPreviewControl).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.Name.StartsWith("BasePreviewControl", StringComparison.Ordinal) && f.Name.EndsWith("PathProperty", StringComparison.Ordinal)))
+            {
+                DependencyProperty target = TargetProperty(field.Name.Substring(18, field.Name.Length - 30));
+                string path = (string)GetValue((DependencyProperty)field.GetValue(null));
+                if (target == null)
+                {
+                    continue;
+                }
+
+                if (item == null || string.IsNullOrEmpty(path))
+                {
+                    BindingOperations.ClearBinding(control, target);
+                }
+                else
+                {
+                    control.SetBinding(target, new Binding(path) { Source = item, Converter = ConverterFor(field.Name.Substring(18, field.Name.Length - 30)) });
+                }
+            }
+
+            control.Style = BasePreviewControlStyle;
+            control.IsInteractionEnabled = BasePreviewControlIsInteractionEnabled;
+            control.AllowDragCursor = BasePreviewControlAllowDragCursor;
+            control.ActualDragCursor = BasePreviewControlActualDragCursor;
+            control.ShowTextBorder = BasePreviewControlShowTextBorders;
+            control.AllowOffCenteredTexts = BasePreviewControlAllowOffCenteredTexts;
+            control.ChildrenCollectionChanged += BasePreviewControlChildrenChanged;
+            control.InteractionEvent += BasePreviewControlInteraction;
+            control.LayoutChanged += BasePreviewControlLayoutChanged;
+            if (!m_areaSelectionsTrackingList.Contains(control))
+            {
+                BuildChildren(control);
+            }
+        }
+
+        private void BuildChildren(BasePreviewControl control)
+        {
+            foreach (BasePreviewControl child in control.ChildControls.Except(m_areaSelectionsTrackingList).ToList())
+            {
+                control.Children.Remove(child);
+            }
+
+            if (control.Items != null)
+            {
+                foreach (object item in control.Items)
+                {
+                    var child = new BasePreviewControl();
+                    control.Children.Add(child);
+                    ApplyBindings(child, item);
+                }
+            }
+
+            UpdateDecorations();
+        }
+
+        private void BasePreviewControlChildrenChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            BuildChildren((BasePreviewControl)sender);
+        }
+
+        private void BasePreviewControlLayoutChanged(object sender, EventArgs e)
+        {
+            UpdateDecorations();
+        }
+
+        private void RebindAll()
+        {
+            if (m_basePreviewControl != null)
+            {
+                ApplyBindings(m_basePreviewControl, BasePreviewControlRootItem);
+                UpdateAreaSelections();
+            }
+        }
+
+        /// <summary>
+        /// A click on a control selects it (an area selection becomes SelectedAreaSelection) and
+        /// deselects the one selected before.
+        /// </summary>
+        private void BasePreviewControlSelected(object sender, EventArgs e)
+        {
+            var control = sender as BasePreviewControl;
+            if (control == null)
+            {
+                return;
+            }
+
+            if (m_selectedBasePreviewControl != null && m_selectedBasePreviewControl != control)
+            {
+                m_selectedBasePreviewControl.IsSelected = false;
+            }
+
+            m_selectedBasePreviewControl = control;
+            if (m_areaSelectionsTrackingList.Contains(control))
+            {
+                SetCurrentValue(SelectedAreaSelectionProperty, control.DataContext);
+            }
+        }
+
+        /// <summary>
+        /// A control moved by the mouse runs MoveStartedCommand with its item, then
+        /// MoveFinishedCommand with the item and the horizontal and vertical change in pixels.
+        /// </summary>
+        private void BasePreviewControlInteraction(object sender, BasePreviewControlInteractionEventArgs e)
+        {
+            if (e.InteractionType != BasePreviewControlGroupInteractionType.Movement)
+            {
+                return;
+            }
+
+            m_selectedBasePreviewControl = (BasePreviewControl)sender;
+            m_interactingWithPreview = !e.IsFinished;
+            if (!e.IsFinished)
+            {
+                StartMove();
+            }
+            else
+            {
+                m_cumulativeHorizontalMovement = e.HorizontalChange;
+                m_cumulativeVerticalMovement = e.VerticalChange;
+                FinishMove();
+            }
+        }
+
+        private void StartMove()
+        {
+            m_moveStarted = true;
+            m_cumulativeHorizontalMovement = 0;
+            m_cumulativeVerticalMovement = 0;
+            ExecuteCommand(MoveStartedCommand, m_selectedBasePreviewControl.DataContext);
+        }
+
+        private void FinishMove()
+        {
+            m_moveStarted = false;
+            ExecuteCommand(MoveFinishedCommand, new[] { m_selectedBasePreviewControl.DataContext, m_cumulativeHorizontalMovement, m_cumulativeVerticalMovement });
+        }
+
+        private static void ExecuteCommand(ICommand command, object parameter)
+        {
+            if (command != null && command.CanExecute(parameter))
+            {
+                command.Execute(parameter);
+            }
+        }
+
+        /// <summary>
+        /// The arrow keys move the selected control by KeyMoveSpeed, or MultiplierKeyMoveSpeed
+        /// with Ctrl; releasing the key finishes the move.
+        /// </summary>
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            BasePreviewControl control = m_selectedBasePreviewControl;
+            BasePreviewControlMoveDirection? direction = e.Key == Key.Left ? BasePreviewControlMoveDirection.Left : e.Key == Key.Right ? BasePreviewControlMoveDirection.Right : e.Key == Key.Up ? BasePreviewControlMoveDirection.Up : e.Key == Key.Down ? BasePreviewControlMoveDirection.Down : (BasePreviewControlMoveDirection?)null;
+            if (e.Handled || direction == null || control == null || !control.IsSelected || !control.IsInteractionEnabled || control.IgnoredForUserInteraction)
+            {
+                return;
+            }
+
+            if (!m_moveStarted)
+            {
+                StartMove();
+            }
+
+            double distance = Keyboard.Modifiers == ModifierKeys.Control ? MultiplierKeyMoveSpeed : KeyMoveSpeed;
+            double horizontal = direction == BasePreviewControlMoveDirection.Left ? -distance : direction == BasePreviewControlMoveDirection.Right ? distance : 0;
+            double vertical = direction == BasePreviewControlMoveDirection.Up ? -distance : direction == BasePreviewControlMoveDirection.Down ? distance : 0;
+            control.MoveBy(horizontal, vertical);
+            m_cumulativeHorizontalMovement += horizontal;
+            m_cumulativeVerticalMovement += vertical;
+            e.Handled = true;
+        }
+
+        protected override void OnKeyUp(KeyEventArgs e)
+        {
+            base.OnKeyUp(e);
+            if (m_moveStarted && !m_interactingWithPreview && (e.Key == Key.Left || e.Key == Key.Right || e.Key == Key.Up || e.Key == Key.Down))
+            {
+                FinishMove();
+                e.Handled = true;
+            }
+        }
+
+        private Point ToRoot(MouseEventArgs e)
+        {
+            return e.GetPosition(m_basePreviewControl);
+        }
+
+        private void PreviewCanvasMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            Focus();
+            if (e.ClickCount == 2 && SwitchToInteractiveToolOnDoubleClick)
+            {
+                ExtendedZoomAndPanActivePreviewTool = PreviewTool.InteractiveContent;
+                return;
+            }
+
+            if (!AreaSelectionEnabled || ExtendedZoomAndPanActivePreviewTool != PreviewTool.AreaSelection)
+            {
+                return;
+            }
+
+            m_areasSelectionBoundariesSource = AllPreviewControls(m_basePreviewControl).FirstOrDefault(c => c.IsAreaSelectionsBoundariesSource) ?? m_basePreviewControl;
+            Point origin = m_areasSelectionBoundariesSource.TranslatePoint(new Point(), m_basePreviewControl);
+            m_areaSelectionBoundaries = new Rect(origin, m_areasSelectionBoundariesSource.RenderSize);
+            m_areaSelectionStartPoint = ToRoot(e);
+            if (!m_areaSelectionBoundaries.Contains(m_areaSelectionStartPoint))
+            {
+                return;
+            }
+
+            m_areaSelectionInProgress = true;
+            m_areaSelectionBeingDrawnRectangle = new Rectangle { Fill = AreaSelectionBrush, Stroke = Brushes.Gray, StrokeDashArray = new DoubleCollection { 4, 2 }, IsHitTestVisible = false };
+            Panel.SetZIndex(m_areaSelectionBeingDrawnRectangle, HugeZIndex);
+            m_basePreviewControl.Children.Add(m_areaSelectionBeingDrawnRectangle);
+            m_previewCanvas.CaptureMouse();
+            e.Handled = true;
+        }
+
+        private Rect DrawnArea(MouseEventArgs e)
+        {
+            Point point = ToRoot(e);
+            point.X = Math.Min(Math.Max(point.X, m_areaSelectionBoundaries.Left), m_areaSelectionBoundaries.Right);
+            point.Y = Math.Min(Math.Max(point.Y, m_areaSelectionBoundaries.Top), m_areaSelectionBoundaries.Bottom);
+            return new Rect(m_areaSelectionStartPoint, point);
+        }
+
+        private void PreviewCanvasMouseMove(object sender, MouseEventArgs e)
+        {
+            CursorPosition = ToRoot(e);
+            if (m_areaSelectionInProgress)
+            {
+                Rect area = DrawnArea(e);
+                Canvas.SetLeft(m_areaSelectionBeingDrawnRectangle, area.X);
+                Canvas.SetTop(m_areaSelectionBeingDrawnRectangle, area.Y);
+                m_areaSelectionBeingDrawnRectangle.Width = area.Width;
+                m_areaSelectionBeingDrawnRectangle.Height = area.Height;
+            }
+        }
+
+        /// <summary>
+        /// Ends a drawn area selection: AreaSelectionCommand gets the area relative to the
+        /// boundaries source, in pixels.
+        /// </summary>
+        private void PreviewCanvasMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            if (!m_areaSelectionInProgress)
+            {
+                return;
+            }
+
+            m_areaSelectionInProgress = false;
+            m_previewCanvas.ReleaseMouseCapture();
+            m_basePreviewControl.Children.Remove(m_areaSelectionBeingDrawnRectangle);
+            Rect area = DrawnArea(e);
+            area.Offset(-m_areaSelectionBoundaries.X, -m_areaSelectionBoundaries.Y);
+            if (area.Width > 0 && area.Height > 0)
+            {
+                ExecuteCommand(AreaSelectionCommand, area);
+            }
+        }
+
+        /// <summary>
+        /// Each item of AreaSelections is shown as a preview control on the root item, bound like
+        /// the others.
+        /// </summary>
+        private void UpdateAreaSelections()
+        {
+            if (m_basePreviewControl == null)
+            {
+                return;
+            }
+
+            foreach (BasePreviewControl control in m_areaSelectionsTrackingList)
+            {
+                m_basePreviewControl.Children.Remove(control);
+            }
+
+            m_areaSelectionsTrackingList.Clear();
+            if (AreaSelections != null)
+            {
+                foreach (object item in AreaSelections)
+                {
+                    var control = new BasePreviewControl { Background = AreaSelectionBrush };
+                    Panel.SetZIndex(control, HugeZIndex);
+                    m_areaSelectionsTrackingList.Add(control);
+                    m_basePreviewControl.Children.Add(control);
+                    ApplyBindings(control, item);
+                }
+            }
+
+            SelectAreaSelection();
+        }
+
+        private void AreaSelectionsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            UpdateAreaSelections();
+        }
+
+        private void SelectAreaSelection()
+        {
+            m_selectedAreaSelection = null;
+            foreach (BasePreviewControl control in m_areaSelectionsTrackingList)
+            {
+                control.IsSelected = SelectedAreaSelection != null && Equals(control.DataContext, SelectedAreaSelection);
+                if (control.IsSelected)
+                {
+                    m_selectedAreaSelection = control;
+                }
+            }
+
+            if (m_selectedAreaSelection != null && BringSelectedAreaSelectionIntoView)
+            {
+                m_selectedAreaSelection.BringIntoView();
+            }
+        }
+
+        /// <summary>
+        /// Sizes the printer image and puts the root item right under it, on the platen as
+        /// RootItemPositionOnPrinter says; the content size follows.
+        /// </summary>
+        private void UpdatePrinter()
+        {
+            if (m_basePreviewControl == null || m_previewCanvas == null)
+            {
+                return;
+            }
+
+            bool showPrinter = !HidePrinter && m_printerImage != null;
+            double rootWidth = m_basePreviewControl.ActualWidth, rootHeight = m_basePreviewControl.ActualHeight, left = 0, top = 0;
+            if (m_printerImage != null)
+            {
+                m_printerImage.Visibility = showPrinter ? Visibility.Visible : Visibility.Collapsed;
+                m_printerImage.Width = PrinterWidth;
+                m_printerImage.Height = PrinterHeight;
+            }
+
+            if (m_printerPlatenGrooveBorder != null)
+            {
+                m_printerPlatenGrooveBorder.Width = PrinterPlatenWidth;
+            }
+
+            if (showPrinter)
+            {
+                double platenLeft = (PrinterWidth - PrinterPlatenWidth) / 2;
+                left = platenLeft + (RootItemPositionOnPrinter == HorizontalAlignment.Right ? PrinterPlatenWidth - rootWidth : RootItemPositionOnPrinter == HorizontalAlignment.Left ? 0 : (PrinterPlatenWidth - rootWidth) / 2);
+                top = PrinterHeight;
+            }
+
+            double shift = Math.Max(0, -left);
+            Canvas.SetLeft(m_printerImage, shift);
+            Canvas.SetLeft(m_basePreviewControl, left + shift);
+            Canvas.SetTop(m_basePreviewControl, top);
+            ContentWidth = Math.Max(showPrinter ? PrinterWidth + shift : 0, left + shift + rootWidth);
+            ContentHeight = top + rootHeight;
+            m_previewCanvas.Width = ContentWidth;
+            m_previewCanvas.Height = ContentHeight;
+            UpdateRulers();
+            UpdateDecorations();
+            UpdateTracker();
+        }
+
+        /// <summary>
+        /// The rulers count from the root item's corner, at the current zoom, and scroll with the
+        /// view.
+        /// </summary>
+        private void UpdateRulers()
+        {
+            if (m_topRuler == null || m_leftRuler == null || m_topRulerScrollViewer == null || m_leftRulerScrollViewer == null || m_basePreviewControl == null)
+            {
+                return;
+            }
+
+            Visibility visibility = HideRulers ? Visibility.Collapsed : Visibility.Visible;
+            m_topRulerScrollViewer.Visibility = visibility;
+            m_leftRulerScrollViewer.Visibility = visibility;
+            double scale = ExtendedZoomAndPanContentScale;
+            double left = Canvas.GetLeft(m_basePreviewControl), top = Canvas.GetTop(m_basePreviewControl);
+            m_topRuler.Zoom = scale;
+            m_leftRuler.Zoom = scale;
+            m_topRuler.Origin = double.IsNaN(left) ? 0 : left;
+            m_leftRuler.Origin = double.IsNaN(top) ? 0 : top;
+            m_topRuler.Width = (ContentWidth + ExtendedZoomAndPanContentViewportWidth) * scale;
+            m_leftRuler.Height = (ContentHeight + ExtendedZoomAndPanContentViewportHeight) * scale;
+            m_topRulerScrollViewer.ScrollToHorizontalOffset(ExtendedZoomAndPanContentOffsetX * scale);
+            m_leftRulerScrollViewer.ScrollToVerticalOffset(ExtendedZoomAndPanContentOffsetY * scale);
+        }
+
+        /// <summary>
+        /// Draws the paper margin borders and the folding boxes over the root item, or over each
+        /// of its children when asked to.
+        /// </summary>
+        private void UpdateDecorations()
+        {
+            if (m_basePreviewControl == null || m_previewCanvas == null)
+            {
+                return;
+            }
+
+            IList<BasePreviewControl> marginTargets = PaperMarginOnChildren ? m_basePreviewControl.ChildControls.Except(m_areaSelectionsTrackingList).ToList() : new List<BasePreviewControl> { m_basePreviewControl };
+            IList<BasePreviewControl> foldingTargets = FoldingBoxOnChildren ? m_basePreviewControl.ChildControls.Except(m_areaSelectionsTrackingList).ToList() : new List<BasePreviewControl> { m_basePreviewControl };
+            if (m_paperMarginCanvas != null)
+            {
+                m_paperMarginCanvas.Children.Clear();
+                m_paperMarginBorders.Clear();
+                foreach (BasePreviewControl target in ShowPaperMarginBorder ? marginTargets : new List<BasePreviewControl>())
+                {
+                    Rect bounds = BoundsOf(target);
+                    var border = PaperMarginBorderStyle != null ? new Border { Style = PaperMarginBorderStyle, IsHitTestVisible = false } : new Border { BorderBrush = Brushes.Gray, BorderThickness = new Thickness(1), IsHitTestVisible = false };
+                    Place(m_paperMarginCanvas, border, new Rect(bounds.X + PaperMarginBorderLeftMargin, bounds.Y + PaperMarginBorderTopMargin, Math.Max(0, bounds.Width - PaperMarginBorderLeftMargin - PaperMarginBorderRightMargin), Math.Max(0, bounds.Height - PaperMarginBorderTopMargin - PaperMarginBorderBottomMargin)));
+                    m_paperMarginBorders.Add(border, target);
+                }
+            }
+
+            if (m_foldingCanvas != null)
+            {
+                m_foldingCanvas.Children.Clear();
+                m_foldingBorders.Clear();
+                Rect box = FoldingBox;
+                foreach (BasePreviewControl target in !HideFoldingBox && box.Width > 0 && box.Height > 0 ? foldingTargets : new List<BasePreviewControl>())
+                {
+                    Rect bounds = BoundsOf(target);
+                    var border = new Border { BorderBrush = FoldingBrush, BorderThickness = new Thickness(FoldingBorderThickness), Opacity = FoldingBoxOpacity, IsHitTestVisible = false };
+                    Place(m_foldingCanvas, border, new Rect(bounds.X + box.X, bounds.Y + box.Y, box.Width, box.Height));
+                    m_foldingBorders.Add(border, target);
+                }
+            }
+        }
+
+        private Rect BoundsOf(FrameworkElement element)
+        {
+            return element.IsDescendantOf(m_previewCanvas) ? new Rect(element.TranslatePoint(new Point(), m_previewCanvas), element.RenderSize) : Rect.Empty;
+        }
+
+        private static void Place(Canvas canvas, FrameworkElement element, Rect area)
+        {
+            if (area.IsEmpty)
+            {
+                return;
+            }
+
+            Canvas.SetLeft(element, area.X);
+            Canvas.SetTop(element, area.Y);
+            element.Width = area.Width;
+            element.Height = area.Height;
+            canvas.Children.Add(element);
+        }
+
+        /// <summary>
+        /// The tracker frame (dragged to move it) and its corner handle (dragged to resize it),
+        /// in root item pixels.
+        /// </summary>
+        private void UpdateTracker()
+        {
+            if (m_previewTracker == null || m_previewTrackerOuterObject == null || m_previewTrackerObject == null || m_basePreviewControl == null)
+            {
+                return;
+            }
+
+            m_previewTracker.Visibility = TrackerEnabled ? Visibility.Visible : Visibility.Collapsed;
+            Rect root = BoundsOf(m_basePreviewControl);
+            Rect tracker = new Rect((root.IsEmpty ? 0 : root.X) + TrackerLeft, (root.IsEmpty ? 0 : root.Y) + TrackerTop, Math.Max(TrackerMinWidth, TrackerWidth), Math.Max(TrackerMinHeight, TrackerHeight));
+            m_previewTrackerOuterObject.Style = OuterTrackerStyle;
+            m_previewTrackerObject.Style = InnerTrackerStyle;
+            m_previewTrackerOuterObject.Cursor = TrackerActualDragCursor ?? TrackerAllowDragCursor;
+            m_previewTracker.Children.Clear();
+            Place(m_previewTracker, m_previewTrackerOuterObject, tracker);
+            double handle = 8;
+            Place(m_previewTracker, m_previewTrackerObject, new Rect(tracker.Right - handle, tracker.Bottom - handle, handle, handle));
+        }
+
+        private void MoveTracker(double horizontalChange, double verticalChange, double widthChange, double heightChange)
+        {
+            SetCurrentValue(TrackerLeftProperty, TrackerLeft + horizontalChange);
+            SetCurrentValue(TrackerTopProperty, TrackerTop + verticalChange);
+            SetCurrentValue(TrackerWidthProperty, Math.Max(TrackerMinWidth, TrackerWidth + widthChange));
+            SetCurrentValue(TrackerHeightProperty, Math.Max(TrackerMinHeight, TrackerHeight + heightChange));
+            SetCurrentValue(TrackerPositionChangedProperty, !TrackerPositionChanged);
+        }
+
+        /// <summary>
+        /// Zooms to the roll (the root item), the printer, the whole screen or the element whose
+        /// item is ElementFittedOnPreviewReference, whichever fit mode is on.
+        /// </summary>
+        private void ApplyFitModes()
+        {
+            if (AvoidApplyingFitToModes || m_extendedZoomAndPan == null || m_basePreviewControl == null || m_previewCanvas == null)
+            {
+                return;
+            }
+
+            BasePreviewControl element = ElementFittedOnPreview ? AllPreviewControls(m_basePreviewControl).FirstOrDefault(c => c.DataContext != null && Equals(c.DataContext, ElementFittedOnPreviewReference)) : null;
+            Rect target = RollFittedOnPreview ? BoundsOf(m_basePreviewControl)
+                : PrinterFittedOnPreview && m_printerImage != null && !HidePrinter ? BoundsOf(m_printerImage)
+                : ScreenFittedOnPreview ? new Rect(0, 0, ContentWidth, ContentHeight)
+                : element != null ? BoundsOf(element) : Rect.Empty;
+            if (target.IsEmpty)
+            {
+                return;
+            }
+
+            m_zoomChangedByFitOperation = true;
+            m_extendedZoomAndPan.ZoomToRectangle(target);
+            m_zoomChangedByFitOperation = false;
+        }
+
+        private void ApplyInitialViewZoomMode()
+        {
+            switch (InitialViewZoomMode)
+            {
+                case NewPreviewControlZoomMode.FitToPrinter:
+                    SetCurrentValue(PrinterFittedOnPreviewProperty, true);
+                    break;
+                case NewPreviewControlZoomMode.FitToRoll:
+                    SetCurrentValue(RollFittedOnPreviewProperty, true);
+                    break;
+                case NewPreviewControlZoomMode.FitWithin:
+                    SetCurrentValue(ScreenFittedOnPreviewProperty, true);
+                    break;
+                default:
+                    SetCurrentValue(ElementFittedOnPreviewProperty, true);
+                    break;
+            }
+
+            ApplyFitModes();
+        }
+
+        /// <summary>
+        /// HighResolutionRequestCommand gets the visible area of the root item, in its pixels.
+        /// </summary>
+        private void ExecuteHighResolutionRequestCommand()
+        {
+            ICommand command = HighResolutionRequestCommand;
+            if (command == null || m_basePreviewControl == null)
+            {
+                return;
+            }
+
+            Rect root = BoundsOf(m_basePreviewControl);
+            var visible = new Rect(ExtendedZoomAndPanContentOffsetX - (root.IsEmpty ? 0 : root.X), ExtendedZoomAndPanContentOffsetY - (root.IsEmpty ? 0 : root.Y), ExtendedZoomAndPanContentViewportWidth, ExtendedZoomAndPanContentViewportHeight);
+            var routedCommand = command as RoutedCommand;
+            if (routedCommand != null)
+            {
+                if (routedCommand.CanExecute(visible, HighResolutionRequestCommandTarget))
+                {
+                    routedCommand.Execute(visible, HighResolutionRequestCommandTarget);
+                }
+            }
+            else
+            {
+                ExecuteCommand(command, visible);
+            }
+        }
+
+        private void RestartHighResolutionRequest()
+        {
+            m_highResolutionRequestTimer.Stop();
+            m_highResolutionRequestTimer.Start();
+        }
+
+        private void HighResolutionRequestCanExecuteChanged(object sender, EventArgs e)
+        {
+            RestartHighResolutionRequest();
+        }
+
+        private static void HighResolutionRequestCommandChangedEventHandler(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (NewPreviewControl)d;
+            var oldCommand = e.OldValue as ICommand;
+            if (oldCommand != null)
+            {
+                oldCommand.CanExecuteChanged -= control.HighResolutionRequestCanExecuteChanged;
+            }
+
+            var newCommand = e.NewValue as ICommand;
+            if (newCommand != null)
+            {
+                newCommand.CanExecuteChanged += control.HighResolutionRequestCanExecuteChanged;
+                control.RestartHighResolutionRequest();
+            }
+        }
+
+        private static void BasePreviewControlItemBindingChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).RebindAll();
+        }
+
+        private static void BasePreviewControlRootItemPropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).RebindAll();
+        }
+
+        private static object PreviewScrollWheelSpeedCoerceValueCallback(DependencyObject d, object value)
+        {
+            return Math.Min(2.0, Math.Max(0.1, (double)value));
+        }
+
+        private static object ExtendedZoomAndPanPercentualZoomStepCoerceValueCallback(DependencyObject d, object value)
+        {
+            return Math.Max(0.1, (double)value);
+        }
+
+        private static object ExtendedZoomAndPanContentOffsetYCoerceValueCallback(DependencyObject d, object value)
+        {
+            return Math.Max(0.0, (double)value);
+        }
+
+        /// <summary>
+        /// Fitting horizontally and vertically exclude each other.
+        /// </summary>
+        private static void ExtendedZoomAndPanScaleToFitHorizontallyPropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if ((bool)e.NewValue)
+            {
+                d.SetCurrentValue(ExtendedZoomAndPanScaleToFitVerticallyProperty, false);
+            }
+        }
+
+        private static void ExtendedZoomAndPanScaleToFitVerticallyPropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if ((bool)e.NewValue)
+            {
+                d.SetCurrentValue(ExtendedZoomAndPanScaleToFitHorizontallyProperty, false);
+            }
+        }
+
+        private static void ZoomPercentageChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateRulers();
+        }
+
+        /// <summary>
+        /// A zoom made by the user, not by a fit mode, turns the fit modes off (manual zoom).
+        /// </summary>
+        private static void ContentScaleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (NewPreviewControl)d;
+            if (!control.m_zoomChangedByFitOperation)
+            {
+                control.SetCurrentValue(RollFittedOnPreviewProperty, false);
+                control.SetCurrentValue(PrinterFittedOnPreviewProperty, false);
+                control.SetCurrentValue(ScreenFittedOnPreviewProperty, false);
+                control.SetCurrentValue(ElementFittedOnPreviewProperty, false);
+            }
+
+            control.UpdateRulers();
+            control.RestartHighResolutionRequest();
+        }
+
+        private static void ExtendedZoomAndPanContentOffsetXPropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateRulers();
+            ((NewPreviewControl)d).RestartHighResolutionRequest();
+        }
+
+        private static void ExtendedZoomAndPanContentOffsetYPropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateRulers();
+            ((NewPreviewControl)d).RestartHighResolutionRequest();
+        }
+
+        private static void ExtendedZoomAndPanContentViewportWidthPropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateRulers();
+        }
+
+        private static void ExtendedZoomAndPanContentViewportHeightPropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateRulers();
+        }
+
+        private static void ExtendedZoomAndPanContentRotationPropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateRulers();
+        }
+
+        /// <summary>
+        /// Another tool cancels an area selection being drawn.
+        /// </summary>
+        private static void ExtendedZoomAndPanActivePreviewToolPropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (NewPreviewControl)d;
+            if (control.m_areaSelectionInProgress)
+            {
+                control.m_areaSelectionInProgress = false;
+                control.m_previewCanvas.ReleaseMouseCapture();
+                control.m_basePreviewControl.Children.Remove(control.m_areaSelectionBeingDrawnRectangle);
+            }
+        }
+
+        private static void PrinterDimensionsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdatePrinter();
+        }
+
+        private static void PrinterVisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdatePrinter();
+        }
+
+        private static void RootItemPositionOnPrinterChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdatePrinter();
+        }
+
+        private static void RulersVisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateRulers();
+        }
+
+        private static void ForceRulerResetChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if ((bool)e.NewValue)
+            {
+                ((NewPreviewControl)d).UpdateRulers();
+            }
+        }
+
+        private static void PaperMarginBorderMarginChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateDecorations();
+        }
+
+        private static void ShowPaperMarginBorderChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateDecorations();
+        }
+
+        private static void PaperMarginOnChildrenChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateDecorations();
+        }
+
+        private static void FoldingBoxChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateDecorations();
+        }
+
+        private static void FoldingBorderThicknessChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateDecorations();
+        }
+
+        private static void FoldingBoxOnChildrenChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateDecorations();
+        }
+
+        private static void HideFoldingBoxChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateDecorations();
+        }
+
+        private static void FoldingBoxOpacityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateDecorations();
+        }
+
+        private static void TrackerEnabledChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateTracker();
+        }
+
+        private static void TrackerWidthChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateTracker();
+        }
+
+        private static void TrackerHeightChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateTracker();
+        }
+
+        private static void TrackerTopChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateTracker();
+        }
+
+        private static void TrackerLeftChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateTracker();
+        }
+
+        private static void TrackerPositionChangedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).UpdateTracker();
+        }
+
+        private static void RollFittedOnPreviewChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).ApplyFitModes();
+        }
+
+        private static void PrinterFittedOnPreviewChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).ApplyFitModes();
+        }
+
+        private static void ScreenFittedOnPreviewChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).ApplyFitModes();
+        }
+
+        private static void ElementFittedOnPreviewReferenceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).ApplyFitModes();
+        }
+
+        private static void AreaSelectionsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (NewPreviewControl)d;
+            var oldItems = e.OldValue as INotifyCollectionChanged;
+            if (oldItems != null)
+            {
+                oldItems.CollectionChanged -= control.AreaSelectionsCollectionChanged;
+            }
+
+            var newItems = e.NewValue as INotifyCollectionChanged;
+            if (newItems != null)
+            {
+                newItems.CollectionChanged += control.AreaSelectionsCollectionChanged;
+            }
+
+            control.UpdateAreaSelections();
+        }
+
+        private static void SelectedAreaSelectionChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((NewPreviewControl)d).SelectAreaSelection();
+        }
+
+        private static void InitialViewZoomModeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (NewPreviewControl)d;
+            if (control.IsLoaded)
+            {
+                control.ApplyInitialViewZoomMode();
+            }
+        }
+
+        /// <summary>
+        /// Each change clears the high-resolution cache of every preview control.
+        /// </summary>
+        private static void RequestHighResolutionCacheClearChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (NewPreviewControl)d;
+            foreach (BasePreviewControl preview in control.AllPreviewControls(control.m_basePreviewControl))
+            {
+                preview.ClearHighResolutionCache = true;
+                preview.ClearHighResolutionCache = false;
+            }
+        }
+
+        #endregion Behaviour
     }
 }
