@@ -1,4 +1,6 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
+using Unity.Resolution;
 using Ixvevo.LorreVio.AppServices.Services;
 using Ixvevo.LorreVio.Common.Services;
 using Ixvevo.LorreVio.Common.Managers;

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
+using Unity.Resolution;
 
 namespace Ixvevo.LorreVio.DI.Container
 {

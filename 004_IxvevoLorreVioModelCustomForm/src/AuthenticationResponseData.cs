@@ -14,6 +14,7 @@ namespace Ixvevo.LorreVio.Model.CustomForm
         InvalidCredentials = 3,
         CanceledByUser = 4,
         UnknownError = 5,
+        MachineNotConfigured = 6,
     }
 
     /// <summary>

@@ -475,9 +475,9 @@ namespace Ixvevo.LorreVio.ViewModel
 			{
 				case GaldavelErrorType.PrinterUnreachable:
 					return "Printer unreachable";
-				case GaldavelErrorType.ServerUnreachableWithNoGracefulFailover:
+				case GaldavelErrorType.ServerUnreachableAndFailoverOff:
 					return "Server unreachable and graceful failover set to off";
-				case GaldavelErrorType.ServerUnreachableWithGracefulFailover:
+				case GaldavelErrorType.ServerUnreachableAndFailoverOn:
 					return "Server unreachable and graceful failover set to on";
 			}
 			return String.Empty;
@@ -545,7 +545,7 @@ namespace Ixvevo.LorreVio.ViewModel
             {
                 ServiceLocator.Get<ILoggerService>().Error("VIEW_MODEL: Printer web services related to Galdavel not responding.");
                 m_LorreVioService.GaldavelConfigurationTimeoutEvent -= GaldavelConfigurationTimeoutEventHandler;
-                OnCloseProgresDialogView(ClosureTypeApp.PrinterUnreachable);
+                OnCloseProgresDialogView(ClosureTypeApp.PrinterNotAvailable);
                 return;
             }
 
@@ -553,7 +553,7 @@ namespace Ixvevo.LorreVio.ViewModel
             {
                 ServiceLocator.Get<ILoggerService>().Error("VIEW_MODEL: Printer isn't in Galdavel mode.");
                 m_LorreVioService.GaldavelConfigurationTimeoutEvent -= GaldavelConfigurationTimeoutEventHandler;
-                OnCloseProgresDialogView(ClosureTypeApp.PrinterNotInGaldavelMode);
+                OnCloseProgresDialogView(ClosureTypeApp.PrinterIsNotGaldavelMode);
                 return;
             }
 
@@ -561,7 +561,7 @@ namespace Ixvevo.LorreVio.ViewModel
             {
                 ServiceLocator.Get<ILoggerService>().Error("VIEW_MODEL: Printer web services is sending a null value to the Galdavel server name.");
                 m_LorreVioService.GaldavelConfigurationTimeoutEvent -= GaldavelConfigurationTimeoutEventHandler;
-                OnCloseProgresDialogView(ClosureTypeApp.GaldavelServerNullInPrinterWebServices);
+                OnCloseProgresDialogView(ClosureTypeApp.UrlGaldavelServerIsNull);
                 return;
             }
 
@@ -597,23 +597,23 @@ namespace Ixvevo.LorreVio.ViewModel
                 ServiceLocator.Get<ILoggerService>().Warning("VIEWMODEL: Cannot contact Cost Recovery Server. Sending print job to \"Others\" project.");
 
                 GaldavelErrorType galdavelServiceError = galdavelStatus.GracefulFailover ?
-                        GaldavelErrorType.ServerUnreachableWithGracefulFailover : GaldavelErrorType.ServerUnreachableWithNoGracefulFailover;
+                        GaldavelErrorType.ServerUnreachableAndFailoverOn : GaldavelErrorType.ServerUnreachableAndFailoverOff;
 
                 ShowGaldavelErrorDialog(galdavelServiceError);
             }
-            else if (authenticationResponse.ErrorCode != AuthenticationErrorCode.NONE && (
-                     authenticationResponse.ErrorCode != AuthenticationErrorCode.DISPLAY_FORM))
+            else if (authenticationResponse.ErrorCode != AuthenticationErrorCode.Success && (
+                     authenticationResponse.ErrorCode != AuthenticationErrorCode.UserInteractionNeeded))
             {
                 ParseAuthenticationResponse(authenticationResponse);
             }
-            else if (authenticationResponse.ErrorCode == AuthenticationErrorCode.NONE && (
+            else if (authenticationResponse.ErrorCode == AuthenticationErrorCode.Success && (
                      CheckIfCredentialsUndefined(authenticationResponse.Credentials)))
             {
                 ServiceLocator.Get<ILoggerService>().Error("VIEWMODEL: The server has not configured credentials.");
                 SaveJobTokenWhenServerIsConfiguredToNoneCredentials(authenticationResponse);
                 ParseAuthenticationResponse(authenticationResponse);
             }
-            else if (authenticationResponse.ErrorCode == AuthenticationErrorCode.DISPLAY_FORM)
+            else if (authenticationResponse.ErrorCode == AuthenticationErrorCode.UserInteractionNeeded)
             {
                 ShowCostRecoveryDialog(authenticationResponse.CustomForm, galdavelStatus.ConfigurationServerUrl,
                         galdavelStatus.ConfigurationSetId, galdavelStatus.GracefulFailover, false);
@@ -634,7 +634,7 @@ namespace Ixvevo.LorreVio.ViewModel
             // the second case is only logged.
             if (formData != null)
             {
-                if (formData.ErrorCode.Equals(AuthenticationErrorCode.DISPLAY_FORM))
+                if (formData.ErrorCode.Equals(AuthenticationErrorCode.UserInteractionNeeded))
                 {
                     ServiceLocator.Get<ILoggerService>().Info("VIEWMODEL: Displaying cost recovery dialog.");
                     InitializeComponent(formData, configurationServerUrl, configurationSetId, gracefulFailover, isTestMode);
@@ -674,9 +674,9 @@ namespace Ixvevo.LorreVio.ViewModel
             // Si no nos dan un código por defecto en caso de que se caiga
             // el configuration server, la opción por defecto es que no haya failover
             if (m_gracefulFailover)
-                GaldavelErrorForClosing = GaldavelErrorType.ServerUnreachableWithGracefulFailover;
+                GaldavelErrorForClosing = GaldavelErrorType.ServerUnreachableAndFailoverOn;
             else
-                GaldavelErrorForClosing = GaldavelErrorType.ServerUnreachableWithNoGracefulFailover;
+                GaldavelErrorForClosing = GaldavelErrorType.ServerUnreachableAndFailoverOff;
 
 			OpenGaldavelMainView();
         }
@@ -736,7 +736,7 @@ namespace Ixvevo.LorreVio.ViewModel
             }
             else
             {
-                if (closeType == ClosureTypeApp.JobTimedOut)
+                if (closeType == ClosureTypeApp.CloseMainViewAndOpenProgress)
                 {
                     OpenGaldavelProgressBarView();
                 }
@@ -782,7 +782,7 @@ namespace Ixvevo.LorreVio.ViewModel
 					break;
 
 				// Error causados por el servidor
-				case GaldavelErrorType.ServerUnreachableWithNoGracefulFailover:
+				case GaldavelErrorType.ServerUnreachableAndFailoverOff:
 					WindowHeader = ServiceLocator.Get<ILocalizationService>().GetLocalization("CostRecoveryServerDownTitleLiteral");
 					ErrorMessage = ServiceLocator.Get<ILocalizationService>().GetLocalization("PrinterNotAvailableMessage");
 					ErrorDescription = ServiceLocator.Get<ILocalizationService>().GetLocalization("ServerUnreachableNoFailoverDescription");
@@ -790,7 +790,7 @@ namespace Ixvevo.LorreVio.ViewModel
 					ContinueAnywayButtonVisible = false;
 					break;
 
-				case GaldavelErrorType.ServerUnreachableWithGracefulFailover:
+				case GaldavelErrorType.ServerUnreachableAndFailoverOn:
 					WindowHeader = ServiceLocator.Get<ILocalizationService>().GetLocalization("CostRecoveryServerDownTitleLiteral");
 					ErrorMessage = ServiceLocator.Get<ILocalizationService>().GetLocalization("ServerUnreachableFailoverMessage");
 					ErrorDescription = ServiceLocator.Get<ILocalizationService>().GetLocalization("ServerUnreachableFailoverDescription");
@@ -799,7 +799,7 @@ namespace Ixvevo.LorreVio.ViewModel
 					break;
 
 				// Error causado por haber intentado re-imprimir un trabajo local
-				case GaldavelErrorType.JobNotInDatabase:
+				case GaldavelErrorType.CannotReprintRemoteJob:
 					WindowHeader = ServiceLocator.Get<ILocalizationService>().GetLocalization("CannotReprintRemoteTitleLiteral");
                     ErrorDescription = ServiceLocator.Get<ILocalizationService>().GetLocalization("CannotReprintRemoteDescription");
 					ShowWarningArea = false;
@@ -851,7 +851,7 @@ namespace Ixvevo.LorreVio.ViewModel
             if (authenticationResponse != null)
             {
                 if (authenticationResponse.Credentials != null &&
-                    authenticationResponse.ErrorCode == AuthenticationErrorCode.NONE)
+                    authenticationResponse.ErrorCode == AuthenticationErrorCode.Success)
                 {
                     INamedPipesService namedPipesService = ServiceLocator.Get<INamedPipesService>();
                     if (namedPipesService != null && namedPipesService.Status == NamedPipesServicestatus.Started)
@@ -889,7 +889,7 @@ namespace Ixvevo.LorreVio.ViewModel
                 // A null response here means the server could not be reached during submission;
                 // the failover flag saved when the form opened picks the error type.
                 GaldavelErrorType galdavelServiceError = m_gracefulFailover ?
-                        GaldavelErrorType.ServerUnreachableWithGracefulFailover : GaldavelErrorType.ServerUnreachableWithNoGracefulFailover;
+                        GaldavelErrorType.ServerUnreachableAndFailoverOn : GaldavelErrorType.ServerUnreachableAndFailoverOff;
 
                 ShowGaldavelErrorDialog(galdavelServiceError);
             }
@@ -965,28 +965,28 @@ namespace Ixvevo.LorreVio.ViewModel
             // Error codes not listed here are only logged, so the visible screen stays as it is.
             switch (authenticationResponse.ErrorCode)
             {
-                case AuthenticationErrorCode.NONE:
+                case AuthenticationErrorCode.Success:
                     ShowAuthenticationError = false;
                     // In test mode a successful response leaves the dialog open instead of closing
                     // it and continuing the print job.
                     if (m_isTestMode == false)
-                        OnCloseMainView(ClosureTypeApp.ContinuePrintJobWithoutErrors);
+                        OnCloseMainView(ClosureTypeApp.Successfully);
                     break;
 
-                case AuthenticationErrorCode.DISPLAY_FORM:
+                case AuthenticationErrorCode.UserInteractionNeeded:
                     UpdateFormData(authenticationResponse.CustomForm);
                     break;
 
-                case AuthenticationErrorCode.NO_ACCESS:
+                case AuthenticationErrorCode.InvalidCredentials:
                     ShowAuthenticationError = true;
                     ShowGaldavelErrorDialog(GaldavelErrorType.InvalidCredentials);
                     break;
 
-                case AuthenticationErrorCode.ILLEGAL_PARAMETERS:
+                case AuthenticationErrorCode.IllegalParameters:
                     ShowAuthenticationError = true;
                     ShowGaldavelErrorDialog(GaldavelErrorType.IllegalParameters);
                     break;
-                case AuthenticationErrorCode.FORM_DATA_ERROR:
+                case AuthenticationErrorCode.UnknownError:
                     ShowAuthenticationError = true;
                     ShowGaldavelErrorDialog(GaldavelErrorType.UnknownError);
                     break;
@@ -1060,7 +1060,7 @@ namespace Ixvevo.LorreVio.ViewModel
 					{
 						if (customFormField.Id.Equals(formValidationResult.InvalidFieldId))
 						{
-							customFormField.ValidationStatus = Common.Types.ValidationStatus.invalid;
+							customFormField.ValidationStatus = Common.Types.ValidationStatus.Error;
 						}
 					}
 				}
@@ -1069,14 +1069,14 @@ namespace Ixvevo.LorreVio.ViewModel
 
 		private async Task OnCancelMainWindow(Object button)
 		{
-			await Task.Run(() => OnCloseMainView(ClosureTypeApp.PrintJobCancelled));
+			await Task.Run(() => OnCloseMainView(ClosureTypeApp.CancelAuthenticationByUser));
 		}
 
 		private async Task OnContinueAnyway(Object button)
 		{
 			// Continue Anyway closes the error view with a closure type that prints the job
 			// without the cost recovery dialog.
-			await Task.Run(() => OnCloseErrorMessageDialogView(ClosureTypeApp.PrintJobButAvoidingCostRecoveryDialog));
+			await Task.Run(() => OnCloseErrorMessageDialogView(ClosureTypeApp.ContinueAnyway));
 		}
 
 		private void OnShowWarningGaldavelDialogLimitCharacters(Object value)
@@ -1112,7 +1112,7 @@ namespace Ixvevo.LorreVio.ViewModel
 				// Only IllegalParameters, InvalidCredentials and UnknownError have their own
 				// closure type; every other error, including the server-unreachable ones, closes
 				// as PrinterUnreachable.
-				ClosureTypeApp closureTypeApp = ClosureTypeApp.PrintJobButAvoidingCostRecoveryDialog;
+				ClosureTypeApp closureTypeApp = ClosureTypeApp.ContinueAnyway;
 				switch (GaldavelErrorForClosing)
 				{
 					case GaldavelErrorType.IllegalParameters:
@@ -1124,11 +1124,11 @@ namespace Ixvevo.LorreVio.ViewModel
 						break;
 
 					case GaldavelErrorType.UnknownError:
-						closureTypeApp = ClosureTypeApp.GaldavelServerEncounteredAnError;
+						closureTypeApp = ClosureTypeApp.UnknownError;
 						break;
 
 					default:
-						closureTypeApp = ClosureTypeApp.PrinterUnreachable;
+						closureTypeApp = ClosureTypeApp.PrinterNotAvailable;
 						break;
 				}
 				OnCloseErrorMessageDialogView(closureTypeApp);
@@ -1149,13 +1149,13 @@ namespace Ixvevo.LorreVio.ViewModel
             // handler.
             switch (closeType)
             {
-                case ClosureTypeApp.PrinterNotInGaldavelMode:
+                case ClosureTypeApp.PrinterIsNotGaldavelMode:
                     ShowGaldavelProgressDialog((ClosureTypeApp) sender, eventArgs.ShowDialog);
                     break;
 
                 // A timeout only switches to the progress bar once; if the bar is already showing,
                 // repeated timeout events are ignored so the view is not reset each time.
-                case ClosureTypeApp.JobTimedOut:
+                case ClosureTypeApp.CloseMainViewAndOpenProgress:
                     if (!IsProgressBarVisible)
                         ShowGaldavelProgressDialog((ClosureTypeApp) sender, eventArgs.ShowDialog);
                     break;

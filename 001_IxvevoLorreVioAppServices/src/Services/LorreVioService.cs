@@ -31,6 +31,8 @@ namespace Ixvevo.LorreVio.AppServices.Services
         public LorreVioService()
         {
             m_pathFileCredentials = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\HP\HPSmartTracker";
+            m_accountingThreadTimer = new Timer(GaldavelConfigurationTimeout) { AutoReset = false };
+            m_accountingThreadTimer.Elapsed += GetGaldavelConfigurationTimerOnElapsed;
         }
 
         public event EventHandler<TimeoutEventArgs> GaldavelConfigurationTimeoutEvent;
@@ -72,7 +74,9 @@ namespace Ixvevo.LorreVio.AppServices.Services
             if (printerWebServicesHelper != null)
             {
                 ServiceLocator.Get<ILoggerService>().Info("VIEW_MODEL: The GetGaldavelStatus request is launched this printer: " + ipAddress);
+                m_accountingThreadTimer.Start();
                 galdavelStatusResponse = printerWebServicesHelper.GetGaldavelStatus(ipAddress);
+                m_accountingThreadTimer.Stop();
 
                 if (galdavelStatusResponse == null)
                 {
@@ -200,7 +204,7 @@ namespace Ixvevo.LorreVio.AppServices.Services
 
             AuthenticationErrorCode errorCodeInFormat = authenticationResponseXmlParser.ParseErrorCode(xmlDocument);
 
-            if (errorCodeInFormat.Equals(AuthenticationErrorCode.EAuthErrorFormNeedsInput))
+            if (errorCodeInFormat.Equals(AuthenticationErrorCode.UserInteractionNeeded))
             {
                 UpdateCredentialsCache(authenticationResponseXmlParser, xmlDocument);
                 // The form is parsed from the cached document, not the raw response, so on a
@@ -257,14 +261,14 @@ namespace Ixvevo.LorreVio.AppServices.Services
 
             switch (authResponse.ErrorCode)
             {
-                case AuthenticationErrorCode.EAuthErrorFormNeedsInput:
+                case AuthenticationErrorCode.UserInteractionNeeded:
                     authResponse.CustomForm = GetInteractionForm(authenticationResponseXmlParser, response);
                     break;
-                case AuthenticationErrorCode.EAuthOk:
+                case AuthenticationErrorCode.Success:
                     authResponse.Credentials = authenticationResponseXmlParser.ParseAuthenticationCredentials(response);
                     m_lastCostRecoveryCredentials = saveCredentials ? this.m_currentCostRecoveryCredentials : string.Empty;
                     break;
-                case AuthenticationErrorCode.EAuthErrorMachineNotConfigured:
+                case AuthenticationErrorCode.MachineNotConfigured:
                     m_lastCostRecoveryCredentials = saveCredentials ? this.m_currentCostRecoveryCredentials : string.Empty;
                     break;
             }
@@ -293,6 +297,7 @@ namespace Ixvevo.LorreVio.AppServices.Services
                 // populated from them.
                 authenticationResponseXmlParser.SetXmlDocument(m_lastCostRecoveryCredentials);
                 authenticationRequestData = authenticationResponseXmlParser.PopulateFormWithCredentials(formData, m_lastCostRecoveryCredentials);
+                m_currentCostRecoveryCredentials = authenticationRequestData.PlainCredentials;
 
                 if (saveCredentials)
                 {

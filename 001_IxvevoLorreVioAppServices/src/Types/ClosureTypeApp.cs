@@ -69,5 +69,15 @@ namespace Ixvevo.LorreVio.AppServices.Types
         /// The URL galdavel sever is null
         /// </summary>
         UrlGaldavelServerIsNull = 12,
+
+        /// <summary>
+        /// The authentication failed
+        /// </summary>
+        AuthenticationKO = 13,
+
+        /// <summary>
+        /// The printer does not support galdavel mode
+        /// </summary>
+        ModeGaldavelNotSupported = 14,
     }
 }

@@ -65,15 +65,15 @@ namespace Hp.LorreVio.View.Sources
                 // An enum value not listed here falls through and returns null.
                 switch ((CustomFormFieldControlType)fieldControlType)
                 {
-                    case CustomFormFieldControlType.TextBoxLoginType:
+                    case CustomFormFieldControlType.TextBox:
                         return TextBoxCustomFieldTemplate;
-                    case CustomFormFieldControlType.PasswordType:
+                    case CustomFormFieldControlType.PasswordTextBox:
                         return PasswordCustomFieldTemplate;
-                    case CustomFormFieldControlType.ComboBoxType:
+                    case CustomFormFieldControlType.ComboBox:
                         return ComboBoxCustomFieldTemplate;
-                    case CustomFormFieldControlType.CheckBoxType:
+                    case CustomFormFieldControlType.CheckBox:
                         return CheckBoxCustomFieldTemplate;
-                    case CustomFormFieldControlType.SeparatorType:
+                    case CustomFormFieldControlType.Separator:
                         return SeparatorCustomFieldTemplate;
                 }
             }

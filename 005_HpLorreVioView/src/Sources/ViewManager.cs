@@ -244,7 +244,7 @@ namespace Hp.LorreVio.View.Sources
         /// </summary>
         protected override void MainDashboardWindowClosingEventHandler(object sender, CancelEventArgs eventArgs)
         {
-            OnCloseMainWindow(ClosureTypeApp.UserClosedMainWindow, null);
+            OnCloseMainWindow(ClosureTypeApp.CloseIconMainWindow, null);
         }
 
         [SuppressMessage("Microsoft.Naming", "CA2204:Literals should be spelled correctly", MessageId = "GracefulFailover", Justification = "Reviewed")]
@@ -254,20 +254,20 @@ namespace Hp.LorreVio.View.Sources
             // throws on this cast.
             switch ((ClosureTypeApp)sender)
             {
-                case ClosureTypeApp.UserCancelAuthentication:
+                case ClosureTypeApp.CancelAuthenticationByUser:
                     ServiceLocator.Get<ILoggerService>().Info("FINALIZE:  ----------> The user has canceled the authentication - Exit(1) <----------");
                     StopNamedPipesServiceKO();
                     // Environment.Exit does not return, so the break after it is never reached.
                     Environment.Exit(1);
                     break;
 
-                case ClosureTypeApp.AuthenticationOk:
+                case ClosureTypeApp.Successfully:
                     ServiceLocator.Get<ILoggerService>().Info("FINALIZE:  ----------> The authentication has finished successfully - Exit(0) <----------");
                     StopNamedPipesServiceOK();
                     Environment.Exit(0);
                     break;
 
-                case ClosureTypeApp.UserClosedMainWindow:
+                case ClosureTypeApp.CloseIconMainWindow:
                     ServiceLocator.Get<ILoggerService>().Info("FINALIZE:  ----------> The user has closed the main window - Exit(1) <----------");
                     StopNamedPipesServiceKO();
                     Environment.Exit(1);
@@ -275,7 +275,7 @@ namespace Hp.LorreVio.View.Sources
 
                 // Graceful failover counts as success, so the caller gets OK and exit code 0
                 // although authentication was cancelled.
-                case ClosureTypeApp.ContinueAnywayGracefulFailover:
+                case ClosureTypeApp.ServerUnreachableAndFailoverOn:
                     ServiceLocator.Get<ILoggerService>().Info("FINALIZE:  ----------> The user has canceled the authentication. GracefulFailover property is true. - Exit(0) <----------");
                     StopNamedPipesServiceOK();
                     Environment.Exit(0);
@@ -288,13 +288,13 @@ namespace Hp.LorreVio.View.Sources
             // Closures that are recoverable fall to default and leave the application running.
             switch ((ClosureTypeApp)sender)
             {
-                case ClosureTypeApp.UserCancelAuthentication:
+                case ClosureTypeApp.CancelAuthenticationByUser:
                 case ClosureTypeApp.AuthenticationKO:
-                case ClosureTypeApp.UserClosedMainWindow:
+                case ClosureTypeApp.CloseIconMainWindow:
                 default:
                     break;
 
-                case ClosureTypeApp.PrinterOffline:
+                case ClosureTypeApp.PrinterNotAvailable:
                     ServiceLocator.Get<ILoggerService>().Info("FINALIZE:  ----------> Printer not available - Exit(1) <----------");
                     StopNamedPipesServiceKO();
                     Environment.Exit(1);
@@ -314,7 +314,7 @@ namespace Hp.LorreVio.View.Sources
                     Environment.Exit(1);
                     break;
 
-                case ClosureTypeApp.InvalidCredentialSPC:
+                case ClosureTypeApp.InvalidCredentials:
                     ServiceLocator.Get<ILoggerService>().Info("FINALIZE:  ----------> Invalid credentials - Exit(1) <----------");
                     StopNamedPipesServiceKO();
                     Environment.Exit(1);
@@ -341,12 +341,12 @@ namespace Hp.LorreVio.View.Sources
                     Environment.Exit(0);
                     break;
 
-                case ClosureTypeApp.ModeGaldavelDisabled:
+                case ClosureTypeApp.PrinterIsNotGaldavelMode:
                     ServiceLocator.Get<ILoggerService>().Info("FINALIZE:  ----------> Printer isn't in Galdavel mode - Exit(0) <----------");
                     StopNamedPipesServiceOK();
                     Environment.Exit(0);
                     break;
-                case ClosureTypeApp.ServerSecureDataEmpty:
+                case ClosureTypeApp.UrlGaldavelServerIsNull:
                     ServiceLocator.Get<ILoggerService>().Info("FINALIZE:  ----------> Server name is null - Exit(1) <----------");
                     StopNamedPipesServiceKO();
                     Environment.Exit(1);

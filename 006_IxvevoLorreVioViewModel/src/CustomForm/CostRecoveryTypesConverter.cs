@@ -109,7 +109,7 @@ namespace Ixvevo.LorreVio.ViewModel.CustomForm
          fieldVM.DataType = field.DataType;
          // Every converted field starts as Success, so validation state never comes from the
          // model.
-         fieldVM.ValidationStatus = ValidationStatus.Success;
+         fieldVM.ValidationStatus = ValidationStatus.Ok;
          return fieldVM;
       }
 
@@ -146,7 +146,7 @@ namespace Ixvevo.LorreVio.ViewModel.CustomForm
          }
          else
          {
-            field = new CustomFormListField(); 
+            field = new CustomFormField();
          }
 
          // These shared properties are copied for both list and non-list fields.

@@ -38,17 +38,17 @@ namespace Hp.LorreVio.View.Sources.Converters
             {
                 // Each case maps by member name, not by numeric value, so the two enums may order
                 // or number their members differently without breaking this mapping.
-                case ValidationStatus.NoChange:
-                    validationControlState = ValidationStatusControl.NoChange;
+                case ValidationStatus.Ready:
+                    validationControlState = ValidationStatusControl.Ready;
                     break;
-                case ValidationStatus.Failed:
-                    validationControlState = ValidationStatusControl.Failed;
+                case ValidationStatus.Error:
+                    validationControlState = ValidationStatusControl.Error;
                     break;
-                case ValidationStatus.Success:
-                    validationControlState = ValidationStatusControl.Success;
+                case ValidationStatus.Ok:
+                    validationControlState = ValidationStatusControl.Ok;
                     break;
-                case ValidationStatus.Unknown:
-                    validationControlState = ValidationStatusControl.Unknown;
+                case ValidationStatus.Validating:
+                    validationControlState = ValidationStatusControl.Validating;
                     break;
                 // Null, a mismatched type or an unlisted member all leave
                 // default(ValidationStatusControl), the control enum's zero value. Nothing is
@@ -77,17 +77,17 @@ namespace Hp.LorreVio.View.Sources.Converters
             // boxed ValidationStatusControl reaches a case.
             switch((value as Nullable<ValidationStatusControl>))
             {
-                case ValidationStatusControl.NoChange:
-                    validationStatus = ValidationStatus.NoChange;
+                case ValidationStatusControl.Ready:
+                    validationStatus = ValidationStatus.Ready;
                     break;
-                case ValidationStatusControl.Failed:
-                    validationStatus = ValidationStatus.Failed;
+                case ValidationStatusControl.Error:
+                    validationStatus = ValidationStatus.Error;
                     break;
-                case ValidationStatusControl.Success:
-                    validationStatus = ValidationStatus.Success;
+                case ValidationStatusControl.Ok:
+                    validationStatus = ValidationStatus.Ok;
                     break;
-                case ValidationStatusControl.Unknown:
-                    validationStatus = ValidationStatus.Unknown;
+                case ValidationStatusControl.Validating:
+                    validationStatus = ValidationStatus.Validating;
                     break;
                 // Any unmatched input returns default(ValidationStatus), the zero value, and never
                 // null, so the binding never falls back to its XAML default.

@@ -34,8 +34,8 @@ namespace Hp.LorreVio.View.Sources.Converters
             // types and for a boxed WindowStatusSeverity, and each case maps by member name.
             switch ((value as Nullable<WindowSeverity>))
             {
-                case WindowSeverity.Normal:
-                    severity = WindowStatusSeverity.Normal;
+                case WindowSeverity.None:
+                    severity = WindowStatusSeverity.None;
                     break;
                 case WindowSeverity.Warning:
                     severity = WindowStatusSeverity.Warning;
@@ -43,8 +43,8 @@ namespace Hp.LorreVio.View.Sources.Converters
                 case WindowSeverity.Error:
                     severity = WindowStatusSeverity.Error;
                     break;
-                case WindowSeverity.ImportantInfo:
-                    severity = WindowStatusSeverity.ImportantInfo;
+                case WindowSeverity.Info:
+                    severity = WindowStatusSeverity.Info;
                     break;
                 // Unmatched input returns default(WindowStatusSeverity), the zero value, with no
                 // log entry.
@@ -72,8 +72,8 @@ namespace Hp.LorreVio.View.Sources.Converters
             // Reverse direction. Only a boxed WindowStatusSeverity reaches a case.
             switch ((value as Nullable<WindowStatusSeverity>))
             {
-                case WindowStatusSeverity.Normal:
-                    severity = WindowSeverity.Normal;
+                case WindowStatusSeverity.None:
+                    severity = WindowSeverity.None;
                     break;
                 case WindowStatusSeverity.Warning:
                     severity = WindowSeverity.Warning;
@@ -81,8 +81,8 @@ namespace Hp.LorreVio.View.Sources.Converters
                 case WindowStatusSeverity.Error:
                     severity = WindowSeverity.Error;
                     break;
-                case WindowStatusSeverity.ImportantInfo:
-                    severity = WindowSeverity.ImportantInfo;
+                case WindowStatusSeverity.Info:
+                    severity = WindowSeverity.Info;
                     break;
                 // Anything else gives default(WindowSeverity), the zero value, and never null.
                 default:
