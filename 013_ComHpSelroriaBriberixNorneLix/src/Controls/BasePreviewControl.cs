@@ -857,7 +857,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// <summary>
         /// Gets or sets a value indicating whether coordinates of this
         /// preview control are expressed in pixels, otherwise they are
-        /// expressed in a scale from 0 to 1. The default value is false.
+        /// expressed in a scale from 0 to 1. The default value is true.
         /// </summary>
         /// <value>True if the coordinates are expressed in pixels; false if
         /// scaled between 0 and 1.</value>
@@ -866,13 +866,13 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             get
             {
                 // Returns the effective value, which may come from a local value, a binding, a
-                // style or the false default.
+                // style or the true default.
                 return (bool)GetValue(AbsoluteCoordinatesProperty);
             }
 
             // Bindings, styles, animations and XAML write through SetValue directly and skip this
             // CLR setter, so no logic may be added here; it belongs in
-            // OnAbsoluteCoordinatesChanged. The same holds for every wrapper below.
+            // AbsoluteCoordinatesChanged. The same holds for every wrapper below.
             set
             {
                 SetValue(AbsoluteCoordinatesProperty, value);
@@ -910,7 +910,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                 return (double)GetValue(XPositionProperty);
             }
 
-            // Each change runs OnXPositionChanged. Setting X and then Y runs two separate
+            // Each change runs XPositionChanged. Setting X and then Y runs two separate
             // callbacks, the first while Y still holds its old value.
             set
             {
@@ -929,7 +929,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                 return (double)GetValue(YPositionProperty);
             }
 
-            // Each change runs OnYPositionChanged independently of X; the default is 0.0.
+            // Each change runs YPositionChanged independently of X; the default is NaN (unset).
             set
             {
                 SetValue(YPositionProperty, value);
@@ -946,7 +946,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                 return (IEnumerable)GetValue(ItemsProperty);
             }
 
-            // Only assigning a different object runs OnItemsChanged. Adding to or removing from
+            // Only assigning a different object runs ItemsChanged. Adding to or removing from
             // the current collection in place is not reported through this property.
             set
             {
@@ -987,7 +987,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             }
 
             // Also typed as BitmapSource, with the same rejection of other image kinds. A change
-            // runs OnHighResolutionImageSourceChanged, separately from changes to the area.
+            // runs HighResolutionImageSourceChanged, separately from changes to the area.
             set
             {
                 SetValue(HighResolutionImageSourceProperty, value);
@@ -1007,10 +1007,9 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                 return (Rect)GetValue(HighResolutionImageAreaProperty);
             }
 
-            // The default is Rect.Empty, so test with IsEmpty. An empty Rect reports infinite X
-            // and Y and negative infinity for Width and Height, so arithmetic on it gives
-            // infinities, not zeros. Assigning a Rect equal to the current one does not run
-            // OnHighResolutionImageAreaChanged.
+            // The default is a zero-sized Rect at 0,0, and an area without width covers the whole
+            // control. Assigning a Rect equal to the current one does not run
+            // HighResolutionImageAreaChanged.
             set
             {
                 SetValue(HighResolutionImageAreaProperty, value);
@@ -1030,7 +1029,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             }
 
             // A PropertyChangedCallback runs only when the effective value changes. Setting true
-            // while it is already true does not call OnClearHighResolutionCacheChanged again, so
+            // while it is already true does not call ClearHighResolutionCacheChanged again, so
             // the value must go back to false before another true is noticed. The true-to-false
             // change also runs the callback.
             set
@@ -1194,7 +1193,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // Default BackgroundImage; a change runs OnScalingModeChanged.
+                // Default None; a change runs ScalingSettingsChanged.
                 SetValue(ScalingModeProperty, value);
             }
         }
@@ -1211,8 +1210,8 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // The four edge flags have no callback. Changing one mid-interaction takes effect
-                // only when other code next reads it.
+                // The four edge flags run ScalingSettingsChanged, which rebuilds the scaling
+                // handles.
                 SetValue(LeftEdgeScalingProperty, value);
             }
         }
@@ -1277,7 +1276,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // Default 0.0 pixels, stored as given with no coercion.
+                // Default 10.0 pixels, stored as given with no coercion.
                 SetValue(ScalingThumbSizeProperty, value);
             }
         }
@@ -1445,7 +1444,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // Default 0.5 and not coerced, so values outside 0 to 1 are stored as given.
+                // Default 0.0 and not coerced, so values outside 0 to 1 are stored as given.
                 SetValue(EdgeScalingAdornerOpacityProperty, value);
             }
         }
@@ -1463,7 +1462,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // No change callback: setting it does not hide anything by itself.
+                // A change runs HideItemChanged, which hides the control.
                 SetValue(HideItemProperty, value);
             }
         }
@@ -1480,9 +1479,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // The default is the frozen Brushes.Black, shared by every instance. Editing its
-                // Color throws InvalidOperationException, so a new brush must be assigned to
-                // change the color.
+                // The default is null, so no border is drawn until a brush is set.
                 SetValue(BorderBrushProperty, value);
             }
         }
@@ -1499,7 +1496,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // Default 0.0; a change runs OnBorderThicknessChanged.
+                // Default 0.0; a change runs BorderThicknessChanged.
                 SetValue(BorderThicknessProperty, value);
             }
         }
@@ -1518,7 +1515,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // A change runs OnShowBorderChanged.
+                // A change runs ShowBorderChanged.
                 SetValue(ShowBorderProperty, value);
             }
         }
@@ -1536,7 +1533,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // Shares OnCuttingLinesBrushChanged with CuttingLinesWarningBrush, so that
+                // Shares CuttingLinesStyleChanged with CuttingLinesWarningBrush, so that
                 // callback runs when either brush changes.
                 SetValue(CuttingLinesBrushProperty, value);
             }
@@ -1556,8 +1553,8 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // The default is the frozen Brushes.Red. Assigning a new brush runs the same
-                // callback as CuttingLinesBrush.
+                // The default is null. Assigning a new brush runs the same callback as
+                // CuttingLinesBrush.
                 SetValue(CuttingLinesWarningBrushProperty, value);
             }
         }
@@ -1575,7 +1572,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             set
             {
                 // The default is null. Assigning a new collection runs
-                // OnCuttingLinesDashArrayChanged.
+                // CuttingLinesStyleChanged.
                 SetValue(CuttingLinesDashArrayProperty, value);
             }
         }
@@ -1593,7 +1590,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // Default 0.0; a change runs OnCuttingLinesThicknessChanged.
+                // Default 0.0; a change runs CuttingLinesStyleChanged.
                 SetValue(CuttingLinesThicknessProperty, value);
             }
         }
@@ -1758,7 +1755,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         {
             get
             {
-                // No callback, so changing only the margin redraws no trimmer.
+                // A change runs VTrimmerStyleChanged, which redraws the trimmers.
                 return (double)GetValue(VTrimmerMarginProperty);
             }
 
@@ -1781,8 +1778,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // The default is the frozen Brushes.Black; a new brush runs
-                // OnVTrimmerBrushChanged.
+                // The default is null; a new brush runs VTrimmerStyleChanged.
                 SetValue(VTrimmerBrushProperty, value);
             }
         }
@@ -1870,7 +1866,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // A change runs OnIsBorderlessChanged.
+                // A change runs CuttersIsBorderlessChanged.
                 SetValue(IsBorderlessProperty, value);
             }
         }
@@ -1888,8 +1884,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // The default is the frozen Brushes.Black; a new brush runs
-                // OnHorizontalCutterBrushChanged.
+                // The default is null; a new brush runs HorizontalCutterStyleChanged.
                 SetValue(HorizontalCutterBrushProperty, value);
             }
         }
@@ -1941,7 +1936,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // A change runs OnShowBottomHorizontalCutterChanged.
+                // A change runs BottomHorizontalCutterChanged.
                 SetValue(ShowBottomHorizontalCutterProperty, value);
             }
         }
@@ -1959,8 +1954,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // The default is the frozen Brushes.Red; a new brush runs
-                // OnWarningLinesBrushChanged.
+                // The default is null; a new brush runs WarningLinesStyleChanged.
                 SetValue(WarningLinesBrushProperty, value);
             }
         }
@@ -2068,8 +2062,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // The default is the frozen Brushes.Black; a new brush runs
-                // OnCropMarksBrushChanged.
+                // The default is null; a new brush runs CropMarksChanged.
                 SetValue(CropMarksBrushProperty, value);
             }
         }
@@ -2105,7 +2098,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             set
             {
-                // A change runs OnShowCropMarksChanged.
+                // A change runs CropMarksChanged.
                 SetValue(ShowCropMarksProperty, value);
             }
         }
@@ -2123,7 +2116,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             set
             {
                 // A local SetValue replaces a OneWay binding on this property; SetCurrentValue
-                // would keep it. A change runs OnIsSelectedChanged.
+                // would keep it. A change runs IsSelectedChanged.
                 SetValue(IsSelectedProperty, value);
             }
         }
@@ -2538,8 +2531,8 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                 }
                 else if (e.InteractionType == BasePreviewControlGroupInteractionType.Scaling && sibling.EnforceInteractionGroupForScaling)
                 {
-                    sibling.Width = Math.Max(sibling.MinimumScalingWidth, sibling.ActualWidth + e.WidthChange);
-                    sibling.Height = Math.Max(sibling.MinimumScalingHeight, sibling.ActualHeight + e.HeightChange);
+                    sibling.SetCurrentValue(WidthProperty, Math.Max(sibling.MinimumScalingWidth, sibling.ActualWidth + e.WidthChange));
+                    sibling.SetCurrentValue(HeightProperty, Math.Max(sibling.MinimumScalingHeight, sibling.ActualHeight + e.HeightChange));
                     if (sibling.EnforceDistancesOnInteractionGroup)
                     {
                         sibling.MoveBy(e.HorizontalChange, e.VerticalChange);
@@ -2591,7 +2584,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             if (IsSelectable)
             {
                 m_selectedOnMouseInteraction = !IsSelected;
-                IsSelected = true;
+                SetCurrentValue(IsSelectedProperty, true);
                 ExecuteSelectedItemCommand();
                 OnHierarchicalItemSelected(this, e);
             }
@@ -2602,7 +2595,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             }
             else if (e.OriginalSource == m_textBlock)
             {
-                TextIsSelected = !TextIsSelected;
+                SetCurrentValue(TextIsSelectedProperty, !TextIsSelected);
             }
 
             m_draggingStartPoint = e.GetPosition(m_parent ?? (IInputElement)this);
@@ -2640,9 +2633,9 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                     m_dragCommandExecuted = true;
                     ReleaseMouseCapture();
                     ExecuteDragItemCommand();
-                    IsBeingDragged = true;
+                    SetCurrentValue(IsBeingDraggedProperty, true);
                     DragDrop.DoDragDrop(this, new DataObject(typeof(BasePreviewControl), this), DragDropEffects.Move | DragDropEffects.Copy);
-                    IsBeingDragged = false;
+                    SetCurrentValue(IsBeingDraggedProperty, false);
                 }
 
                 return;
@@ -2655,7 +2648,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             if (!IsBeingDragged)
             {
-                IsBeingDragged = true;
+                SetCurrentValue(IsBeingDraggedProperty, true);
                 m_currentZIndex = GetZIndex(this);
                 SetZIndex(this, HugeZIndex);
                 m_image.Opacity = MovingImageAndTextOpacity;
@@ -2682,7 +2675,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             if (IsBeingDragged && !CanBeDragged)
             {
-                IsBeingDragged = false;
+                SetCurrentValue(IsBeingDraggedProperty, false);
                 SetZIndex(this, m_currentZIndex);
                 m_image.Opacity = 1;
                 m_textBlock.Opacity = TextOpacity;
@@ -2774,8 +2767,8 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             double horizontalMove = horizontalSide < 0 ? -widthChange : 0, verticalMove = verticalSide < 0 ? -heightChange : 0;
             SetLeft(this, left + horizontalMove);
             SetTop(this, top + verticalMove);
-            Width = width;
-            Height = height;
+            SetCurrentValue(WidthProperty, width);
+            SetCurrentValue(HeightProperty, height);
             if (InteractionGroup.HasValue)
             {
                 OnGroupInteraction(this, new BasePreviewControlGroupInteractionEventArgs(InteractionGroup.Value, BasePreviewControlGroupInteractionType.Scaling, horizontalMove, verticalMove, widthChange, heightChange));

@@ -186,8 +186,8 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             BasePreviewControlSelectedItemCommandPathProperty = DependencyProperty.Register("BasePreviewControlSelectedItemCommandPath", typeof(string), typeof(NewPreviewControl), new FrameworkPropertyMetadata(BasePreviewControlItemBindingChanged));
             BasePreviewControlSelectedItemDoubleClickCommandPathProperty = DependencyProperty.Register("BasePreviewControlSelectedItemDoubleClickCommandPath", typeof(string), typeof(NewPreviewControl), new FrameworkPropertyMetadata(BasePreviewControlItemBindingChanged));
             BasePreviewControlIsAreaSelectionsBoundariesSourcePathProperty = DependencyProperty.Register("BasePreviewControlIsAreaSelectionsBoundariesSourcePath", typeof(string), typeof(NewPreviewControl), new FrameworkPropertyMetadata(BasePreviewControlItemBindingChanged));
-            // This is a plain bool with no callback, unlike its neighbours. Toggling interaction
-            // does not trigger BasePreviewControlItemBindingChanged. It defaults to false.
+            // This is a plain bool that defaults to false. Unlike its neighbours it is not a path:
+            // a change is handed on to every preview control (see OnPropertyChanged).
             BasePreviewControlIsInteractionEnabledProperty = DependencyProperty.Register("BasePreviewControlIsInteractionEnabled", typeof(bool), typeof(NewPreviewControl));
             BasePreviewControlIgnoredForUserInteractionPathProperty = DependencyProperty.Register("BasePreviewControlIgnoredForUserInteractionPath", typeof(string), typeof(NewPreviewControl), new FrameworkPropertyMetadata(BasePreviewControlItemBindingChanged));
             BasePreviewControlInteractionGroupPathProperty = DependencyProperty.Register("BasePreviewControlInteractionGroupPath", typeof(string), typeof(NewPreviewControl), new FrameworkPropertyMetadata(BasePreviewControlItemBindingChanged));
@@ -227,8 +227,8 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             BasePreviewControlTextIsSelectedPathProperty = DependencyProperty.Register("BasePreviewControlTextIsSelectedPath", typeof(string), typeof(NewPreviewControl), new FrameworkPropertyMetadata(BasePreviewControlItemBindingChanged));
             BasePreviewControlAllowOffCenteredTextsProperty = DependencyProperty.Register("BasePreviewControlAllowOffCenteredTexts", typeof(bool), typeof(NewPreviewControl), new FrameworkPropertyMetadata(false));
 
-            // This style has no callback, so it is applied only through whatever reads it. It
-            // defaults to null.
+            // This style defaults to null. A change is applied to every preview control (see
+            // OnPropertyChanged).
             BasePreviewControlStyleProperty = DependencyProperty.Register("BasePreviewControlStyle", typeof(Style), typeof(NewPreviewControl));
             BasePreviewControlChildrenImagePathProperty = DependencyProperty.Register("BasePreviewControlChildrenImagePath", typeof(string), typeof(NewPreviewControl), new FrameworkPropertyMetadata(BasePreviewControlItemBindingChanged));
             BasePreviewControlChildrenImageWidthPathProperty = DependencyProperty.Register("BasePreviewControlChildrenImageWidthPath", typeof(string), typeof(NewPreviewControl), new FrameworkPropertyMetadata(BasePreviewControlItemBindingChanged));

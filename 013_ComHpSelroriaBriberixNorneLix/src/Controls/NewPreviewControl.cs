@@ -381,7 +381,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                 return (double?)GetValue(ExtendedZoomAndPanZoomPercentageProperty);
             }
 
-            // ExtendedZoomAndPanZoomPercentagePropertyChangedCallback runs only on a real change.
+            // ZoomPercentageChanged runs only on a real change.
             // For example, assigning 100 twice in a row fires once, and assigning null after 100
             // fires again.
             set
@@ -597,14 +597,13 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         /// </summary>
         public double ExtendedZoomAndPanContentScale
         {
-            // The unset default is 0.0. Code that divides by this scale or multiplies by it must
-            // expect zero before a real scale has been set.
+            // The unset default is 1.0, the content unscaled.
             get
             {
                 return (double)GetValue(ExtendedZoomAndPanContentScaleProperty);
             }
 
-            // ExtendedZoomAndPanContentScalePropertyChangedCallback runs only on an actual change.
+            // ContentScaleChanged runs only on an actual change.
             // Reassigning the current scale does not trigger it.
             set
             {
@@ -1873,6 +1872,19 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             }
         }
 
+        /// <summary>
+        /// The settings handed on to every preview control are applied again when they change.
+        /// </summary>
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            if (e.Property == BasePreviewControlIsInteractionEnabledProperty || e.Property == BasePreviewControlAllowDragCursorProperty || e.Property == BasePreviewControlActualDragCursorProperty
+                || e.Property == BasePreviewControlShowTextBordersProperty || e.Property == BasePreviewControlAllowOffCenteredTextsProperty || e.Property == BasePreviewControlStyleProperty)
+            {
+                RebindAll();
+            }
+        }
+
         private void BuildChildren(BasePreviewControl control)
         {
             foreach (BasePreviewControl child in control.ChildControls.Except(m_areaSelectionsTrackingList).ToList())
@@ -1926,7 +1938,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             if (m_selectedBasePreviewControl != null && m_selectedBasePreviewControl != control)
             {
-                m_selectedBasePreviewControl.IsSelected = false;
+                m_selectedBasePreviewControl.SetCurrentValue(BasePreviewControl.IsSelectedProperty, false);
             }
 
             m_selectedBasePreviewControl = control;
@@ -2031,7 +2043,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             Focus();
             if (e.ClickCount == 2 && SwitchToInteractiveToolOnDoubleClick)
             {
-                ExtendedZoomAndPanActivePreviewTool = PreviewTool.InteractiveContent;
+                SetCurrentValue(ExtendedZoomAndPanActivePreviewToolProperty, PreviewTool.InteractiveContent);
                 return;
             }
 
@@ -2067,7 +2079,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
         private void PreviewCanvasMouseMove(object sender, MouseEventArgs e)
         {
-            CursorPosition = ToRoot(e);
+            SetCurrentValue(CursorPositionProperty, ToRoot(e));
             if (m_areaSelectionInProgress)
             {
                 Rect area = DrawnArea(e);
@@ -2142,7 +2154,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             m_selectedAreaSelection = null;
             foreach (BasePreviewControl control in m_areaSelectionsTrackingList)
             {
-                control.IsSelected = SelectedAreaSelection != null && Equals(control.DataContext, SelectedAreaSelection);
+                control.SetCurrentValue(BasePreviewControl.IsSelectedProperty, SelectedAreaSelection != null && Equals(control.DataContext, SelectedAreaSelection));
                 if (control.IsSelected)
                 {
                     m_selectedAreaSelection = control;
@@ -2168,18 +2180,6 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
 
             bool showPrinter = !HidePrinter && m_printerImage != null;
             double rootWidth = m_basePreviewControl.ActualWidth, rootHeight = m_basePreviewControl.ActualHeight, left = 0, top = 0;
-            if (m_printerImage != null)
-            {
-                m_printerImage.Visibility = showPrinter ? Visibility.Visible : Visibility.Collapsed;
-                m_printerImage.Width = PrinterWidth;
-                m_printerImage.Height = PrinterHeight;
-            }
-
-            if (m_printerPlatenGrooveBorder != null)
-            {
-                m_printerPlatenGrooveBorder.Width = PrinterPlatenWidth;
-            }
-
             if (showPrinter)
             {
                 double platenLeft = (PrinterWidth - PrinterPlatenWidth) / 2;
@@ -2187,12 +2187,25 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                 top = PrinterHeight;
             }
 
+            // A root item wider than the platen may stick out left of the printer: all moves right.
             double shift = Math.Max(0, -left);
-            Canvas.SetLeft(m_printerImage, shift);
+            if (m_printerImage != null)
+            {
+                m_printerImage.Visibility = showPrinter ? Visibility.Visible : Visibility.Collapsed;
+                m_printerImage.Width = PrinterWidth;
+                m_printerImage.Height = PrinterHeight;
+                Canvas.SetLeft(m_printerImage, shift);
+            }
+
+            if (m_printerPlatenGrooveBorder != null)
+            {
+                m_printerPlatenGrooveBorder.Width = PrinterPlatenWidth;
+            }
+
             Canvas.SetLeft(m_basePreviewControl, left + shift);
             Canvas.SetTop(m_basePreviewControl, top);
-            ContentWidth = Math.Max(showPrinter ? PrinterWidth + shift : 0, left + shift + rootWidth);
-            ContentHeight = top + rootHeight;
+            SetCurrentValue(ContentWidthProperty, Math.Max(showPrinter ? PrinterWidth + shift : 0, left + shift + rootWidth));
+            SetCurrentValue(ContentHeightProperty, top + rootHeight);
             m_previewCanvas.Width = ContentWidth;
             m_previewCanvas.Height = ContentHeight;
             UpdateRulers();
@@ -2686,8 +2699,8 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             var control = (NewPreviewControl)d;
             foreach (BasePreviewControl preview in control.AllPreviewControls(control.m_basePreviewControl))
             {
-                preview.ClearHighResolutionCache = true;
-                preview.ClearHighResolutionCache = false;
+                preview.SetCurrentValue(BasePreviewControl.ClearHighResolutionCacheProperty, true);
+                preview.SetCurrentValue(BasePreviewControl.ClearHighResolutionCacheProperty, false);
             }
         }
 
