@@ -351,6 +351,13 @@ namespace Hp.LorreVio.View.Sources
                     StopNamedPipesServiceKO();
                     Environment.Exit(1);
                     break;
+
+                // An unreachable printer closes the progress view too; it ends as on the error route.
+                case ClosureTypeApp.PrinterNotAvailable:
+                    ServiceLocator.Get<ILoggerService>().Info("FINALIZE:  ----------> Printer not available - Exit(1) <----------");
+                    StopNamedPipesServiceKO();
+                    Environment.Exit(1);
+                    break;
             }
         }
     }
