@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
-using Hp.LorreVio.Common.Types;
+using Ixvevo.LorreVio.Common.Types;
 
 namespace Hp.LorreVio.View.Sources
 {

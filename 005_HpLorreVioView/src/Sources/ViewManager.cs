@@ -3,13 +3,13 @@ using System.Windows;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using Com.Hp.Selroria.Briberix.NorneLix.Utils;
-using Hp.LorreVio.DI.Container;
-using Hp.LorreVio.Common.Services;
-using Hp.LorreVio.AppServices.Events;
-using Hp.LorreVio.AppServices.Services;
-using Hp.LorreVio.AppServices.Types;
-using Hp.LorreVio.ViewModel;
-using Hp.LorreVio.ViewModel.Interfaces;
+using Ixvevo.LorreVio.DI.Container;
+using Ixvevo.LorreVio.Common.Services;
+using Ixvevo.LorreVio.AppServices.Events;
+using Ixvevo.LorreVio.AppServices.Services;
+using Ixvevo.LorreVio.AppServices.Types;
+using Ixvevo.LorreVio.ViewModel;
+using Ixvevo.LorreVio.ViewModel.Interfaces;
 using System.Threading.Tasks;
 
 namespace Hp.LorreVio.View.Sources
@@ -162,7 +162,7 @@ namespace Hp.LorreVio.View.Sources
             INamedPipesService namedPipesService = ServiceLocator.Get<INamedPipesService>();
             // If the pipe service is missing or not open, nothing is sent and the caller gets no
             // reply.
-            if (namedPipesService != null && namedPipesService.Status == NamedPipesServicestatus.Open)
+            if (namedPipesService != null && namedPipesService.Status == NamedPipesServicestatus.Started)
             {
                 ServiceLocator.Get<ILoggerService>().Info("   --> Sending OK");
                 namedPipesService.InBox.EnqueueFromString(9999, "OK");
@@ -170,7 +170,7 @@ namespace Hp.LorreVio.View.Sources
 
                 // Busy-waits with no timeout; if the service never reaches Close this call never
                 // returns.
-                while (namedPipesService.Status != NamedPipesServicestatus.Close)
+                while (namedPipesService.Status != NamedPipesServicestatus.Stopped)
                 {
                     ;
                 }
@@ -183,13 +183,13 @@ namespace Hp.LorreVio.View.Sources
         private static void StopNamedPipesServiceKO()
         {
             INamedPipesService namedPipesService = ServiceLocator.Get<INamedPipesService>();
-            if (namedPipesService != null && namedPipesService.Status == NamedPipesServicestatus.Open)
+            if (namedPipesService != null && namedPipesService.Status == NamedPipesServicestatus.Started)
             {
                 ServiceLocator.Get<ILoggerService>().Info("    --> Sending KO");
                 namedPipesService.InBox.EnqueueFromString(9999, "KO");
                 namedPipesService.Stop();
 
-                while (namedPipesService.Status != NamedPipesServicestatus.Close)
+                while (namedPipesService.Status != NamedPipesServicestatus.Stopped)
                 {
                     ;
                 }

@@ -1,9 +1,9 @@
 #region
 
 using log4net;
-using Ixvevo.GaldavelClient.DI.Container;
-using Ixvevo.GaldavelClient.Common.Helpers.Serialize;
-using Ixvevo.GaldavelClient.Common.Services;
+using Ixvevo.LorreVio.DI.Container;
+using Ixvevo.LorreVio.Common.Helpers.Serialize;
+using Ixvevo.LorreVio.Common.Services;
 
 #endregion
 

@@ -2,10 +2,10 @@
 
 using log4net;
 using System;
-using Ixvevo.GaldavelClient.Common.Services;
+using Ixvevo.LorreVio.Common.Services;
 using Ixvevo.GaldavelClient.App.Services;
 using System.Windows;
-using Ixvevo.GaldavelClient.Common.Helpers.Serialize;
+using Ixvevo.LorreVio.Common.Helpers.Serialize;
 using Ixvevo.GaldavelClient.View.Sources;
 
 #endregion

@@ -1,6 +1,6 @@
 using log4net;
 using System;
-using Ixvevo.GaldavelClient.Common.Services;
+using Ixvevo.LorreVio.Common.Services;
 using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Security;
@@ -87,7 +87,7 @@ namespace Ixvevo.GaldavelClient.App.Startup
         private static void ClosePipe()
         {
             var svcNamedPipe = ServiceLocator.Get<INamedPipesService>();
-            if (svcNamedPipe != null && svcNamedPipe.Status == NamedPipesServicestatus.Running)
+            if (svcNamedPipe != null && svcNamedPipe.Status == NamedPipesServicestatus.Started)
             {
                 ServiceLocator.Get<ILoggerService>().Info("    --> Sending KO");
                 svcNamedPipe.InBox.EnqueueFromString(9999, "KO");

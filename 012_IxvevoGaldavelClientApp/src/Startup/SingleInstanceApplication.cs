@@ -1,6 +1,6 @@
 using log4net;
 using System;
-using Ixvevo.GaldavelClient.Common.Services;
+using Ixvevo.LorreVio.Common.Services;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;

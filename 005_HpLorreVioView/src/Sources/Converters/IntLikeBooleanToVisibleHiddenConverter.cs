@@ -5,7 +5,7 @@ namespace Hp.LorreVio.View.Sources.Converters
     using System.Globalization;
     using System.Windows;
     using System.Windows.Data;
-    using Hp.LorreVio.Common.Services;
+    using Ixvevo.LorreVio.Common.Services;
 
     /// <summary>
     /// Converter for binding an int-like boolean to Visibility on control

@@ -5,7 +5,7 @@ namespace Hp.LorreVio.View.Sources.Converters
     using System.Globalization;
     using System.Windows;
     using System.Windows.Data;
-    using Hp.LorreVio.Common.Services;
+    using Ixvevo.LorreVio.Common.Services;
 
     /// <summary>
     /// This converter use the WPF buildin API to implement convertion between the boolean value 

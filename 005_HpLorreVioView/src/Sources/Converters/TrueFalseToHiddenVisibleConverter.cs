@@ -4,7 +4,7 @@ namespace Hp.LorreVio.View.Sources.Converters
     using System.Globalization;
     using System.Windows;
     using System.Windows.Data;
-    using Hp.LorreVio.Common.Services;
+    using Ixvevo.LorreVio.Common.Services;
 
     /// <summary>
     /// Converter for binding IsShown/IsHidden or any other property of type bool

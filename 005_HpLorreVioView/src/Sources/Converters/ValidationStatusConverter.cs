@@ -4,7 +4,7 @@ namespace Hp.LorreVio.View.Sources.Converters
     using System.Diagnostics.CodeAnalysis;
     using System.Windows.Data;
     using Com.Hp.Selroria.Briberix.NorneLix.Controls;
-    using Hp.LorreVio.Common.Types;
+    using Ixvevo.LorreVio.Common.Types;
 
     /* Notes about ValidationStatusConverter class: 
      * - This converter try to convert between the control from hp nuget enum (Com.Hp.Selroria.Briberix.NorneLix.Controls.ValidationStatusControl)

@@ -4,7 +4,7 @@ namespace Hp.LorreVio.View.Sources.Converters
     using System.Diagnostics.CodeAnalysis;
     using System.Windows.Data;
     using Com.Hp.Selroria.Briberix.NorneLix.Controls;
-    using Hp.LorreVio.ViewModel.Types;
+    using Ixvevo.LorreVio.ViewModel.Types;
 
     /* Notes about WindowSeverityConverter class: 
      * - The small difference between WindowSeverityConverter and ValidationStatusConverter class is the Enum used for conversion. 
