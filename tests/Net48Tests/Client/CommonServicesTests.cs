@@ -26,7 +26,8 @@ namespace Net48Tests.Client
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
             };
-            using (var peer = Process.Start(start))
+            var peer = Process.Start(start);
+            try
             {
                 Assert.Equal("listening hpiSTpipe", peer.StandardOutput.ReadLine());
                 ServiceLocator.Add<INamedPipesService>(new NamedPipesService());
@@ -49,6 +50,13 @@ namespace Net48Tests.Client
                 Assert.True(peer.WaitForExit(10000));
                 string[] received = peer.StandardOutput.ReadToEnd().TrimEnd('\n').Split('\n');
                 Assert.Equal(new[] { "1 job-42", "2 Zoë", "3 P7", "4 ", "5 two words", "6 ON", "9999 OK" }, received);
+            }
+            finally
+            {
+                if (!peer.HasExited)
+                {
+                    peer.Kill();
+                }
             }
         }
 
