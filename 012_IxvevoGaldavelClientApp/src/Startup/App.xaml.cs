@@ -6,7 +6,7 @@ using Ixvevo.LorreVio.Common.Services;
 using Ixvevo.GaldavelClient.App.Services;
 using System.Windows;
 using Ixvevo.LorreVio.Common.Helpers.Serialize;
-using Ixvevo.GaldavelClient.View.Sources;
+using Hp.LorreVio.View.Sources;
 
 #endregion
 

@@ -28,7 +28,9 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Utils
                 throw new ArgumentNullException("assemblyFilePath");
             }
 
-            if (!assemblyFilePath.IsWellFormedOriginalString())
+            // A rooted path (the folder and files that the constructor and Discovery pass, e.g. C:\...) is
+            // no well-formed Uri string, but is a valid path.
+            if (!assemblyFilePath.IsWellFormedOriginalString() && !Path.IsPathRooted(assemblyFilePath.OriginalString))
             {
                 throw new ArgumentException("assemblyFilePath references a malformed Uri");
             }

@@ -54,7 +54,9 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Utils
                 throw new ArgumentNullException("skinsPath");
             }
 
-            if (!skinsPath.IsWellFormedOriginalString())
+            // A rooted path (the folder and files that the constructor and Discovery pass, e.g. C:\...) is
+            // no well-formed Uri string, but is a valid path.
+            if (!skinsPath.IsWellFormedOriginalString() && !Path.IsPathRooted(skinsPath.OriginalString))
             {
                 throw new ArgumentException("skinsPath references a malformed Uri");
             }
