@@ -1,6 +1,6 @@
 using Com.Hp.Evraria.Briberix.Ins.Infrastructure.Services;
 using Com.Hp.Evraria.Briberix.Ins.Infrastructure.Wrappers.Interfaces;
-using MeaMod.DNS.Multicast;
+using Makaretu.Dns;
 using System;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
@@ -120,7 +120,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Infrastructure.Discovery
                         printers.Add(address);
                         // The callback runs on the WPF dispatcher thread so it can update UI-bound
                         // collections.
-                        Application.Current.Dispatcher.Invoke(() => printerDiscovered(new PrinterEventArgs(modelname, address)));
+                        System.Windows.Application.Current.Dispatcher.Invoke(() => printerDiscovered(new PrinterEventArgs(modelname, address)));
                     }
                 }
             }

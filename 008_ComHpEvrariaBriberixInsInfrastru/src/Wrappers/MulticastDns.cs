@@ -1,8 +1,7 @@
 using Com.Hp.Evraria.Briberix.Ins.Infrastructure.Discovery;
 using Com.Hp.Evraria.Briberix.Ins.Infrastructure.Services;
 using Com.Hp.Evraria.Briberix.Ins.Infrastructure.Wrappers.Interfaces;
-using MeaMod.DNS.Model;
-using MeaMod.DNS.Multicast;
+using Makaretu.Dns;
 using System;
 using System.Net.Sockets;
 

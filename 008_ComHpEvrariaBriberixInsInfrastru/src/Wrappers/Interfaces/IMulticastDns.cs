@@ -1,4 +1,4 @@
-using MeaMod.DNS.Multicast;
+using Makaretu.Dns;
 using System;
 
 namespace Com.Hp.Evraria.Briberix.Ins.Infrastructure.Wrappers.Interfaces
