@@ -52,7 +52,8 @@ namespace Com.Hp.Evraria.Briberix.Ins.Infrastructure.Discovery
                     printers.Add(new DevicePrinter
                     {
                         Model = model,
-                        HostName = byAddress ? found.IpAddress : null,
+                        // "-" is the wizard's mark for no host name (mDNS gives only the address).
+                        HostName = byAddress ? found.IpAddress : "-",
                         NetworkConnection = found.IpAddress,
                         InfoConnectionType = ConnectionType.Network
                     });
