@@ -37,11 +37,14 @@ namespace Com.Hp.Evraria.Briberix.Ins.Infrastructure.Wrappers
             mDnsService.Mdns.UseIpv6 = false;
             mDnsService.Mdns.AnswerReceived += OnMessageReceived;
             mDnsService.Mdns.QueryReceived += OnMessageReceived;
+            // ServiceDiscovery starts listening when created; starting again here opens the sockets
+            // anew with the settings above, so it comes before the queries: answers reaching the
+            // sockets it replaces would be lost.
+            mDnsService.Mdns.Start();
             // Asks printers advertising plain and secure IPP to answer; the answers arrive through
             // the handlers attached above.
             mDnsService.QueryUnicastServiceInstances(new DomainName("_ipp._tcp"));
             mDnsService.QueryUnicastServiceInstances(new DomainName("_ipps._tcp"));            
-            mDnsService.Mdns.Start();
         }
 
         public void Stop()
