@@ -158,7 +158,7 @@ namespace IccExtractorLibrary
                 icc.PrinterSeries = iccElements[0];
                 // Text after the first "Series, " in the ICC name. For example "A, B, C" gives
                 // PrinterSeries "A" and oem "B, C"; a name with no ", " gives null.
-                string oem = iccElements.Length > 1 ? Regex.Split(icc.IccName, icc.PrinterSeries + ", ")[1] : null;
+                string oem = iccElements.Length > 1 ? icc.IccName.Substring(icc.PrinterSeries.Length + 2) : null;
 
                 // A custom medium whose ICC name does not end in its own media name gets a file
                 // named "Series, MediaName", so its file name differs from the profile it came
