@@ -31,7 +31,7 @@ namespace DevicesManager.Services
                 {
                     continue;
                 }
-                if (!Uri.IsWellFormedUriString(printer.Url, UriKind.RelativeOrAbsolute))
+                if (!Uri.IsWellFormedUriString(printer.DeviceURI?.AbsoluteUri, UriKind.RelativeOrAbsolute))
                 {
                     continue;
                 }
@@ -48,7 +48,7 @@ namespace DevicesManager.Services
         public DeviceModel GetDeviceModel(string driver)
         {
             return !string.IsNullOrEmpty(driver) ?
-                m_frwCheckService.GetDrvCompat(driver).ServiceVersion :
+                m_frwCheckService.GetDrvCompat(driver)?.ServiceVersion ?? DeviceModel.DCPModelUnknown :
                 DeviceModel.DCPModelUnknown;
         }
     }

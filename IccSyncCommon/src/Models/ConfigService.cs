@@ -1,0 +1,9 @@
+namespace IccSyncCommon.Models
+{
+    /// <summary>
+    /// The sync service's saved configuration.
+    /// </summary>
+    public class ConfigService
+    {
+    }
+}
