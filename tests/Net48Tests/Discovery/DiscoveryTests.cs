@@ -4,6 +4,7 @@ using Makaretu.Dns;
 using SharpIpp;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Net;
@@ -106,6 +107,19 @@ namespace Net48Tests.Discovery
             Assert.Equal("DesignJet T650", printer.Model);
             Assert.Equal(Printer, printer.NetworkConnection);
             Assert.Equal(ConnectionType.Network, printer.InfoConnectionType);
+        }
+
+        [Fact]
+        public void DiscoverPrintersByNetAddsAPrinterOnce()
+        {
+            var manager = new DiscoveryManager(new TrinityDiscovery(), new[] { "DesignJet T650" });
+            var printers = new ObservableCollection<DevicePrinter>();
+            manager.SetTargetPrinterIp(Printer);
+
+            manager.DiscoverPrintersByNet(5000, printers);
+            manager.DiscoverPrintersByNet(5000, printers);
+
+            Assert.Equal(Printer, Assert.Single(printers).NetworkConnection);
         }
 
         [Fact]
