@@ -24,9 +24,18 @@ class Program
             var context = listener.GetContext();
             var request = new MemoryStream();
             context.Request.InputStream.CopyTo(request);
-            byte[] reply = Answer(request.ToArray(), deviceId, context.Request.Url);
-            context.Response.ContentType = "application/ipp";
-            context.Response.OutputStream.Write(reply, 0, reply.Length);
+            try
+            {
+                byte[] reply = Answer(request.ToArray(), deviceId, context.Request.Url);
+                context.Response.ContentType = "application/ipp";
+                context.Response.OutputStream.Write(reply, 0, reply.Length);
+            }
+            catch (Exception)
+            {
+                // Not an IPP request.
+                context.Response.StatusCode = 400;
+            }
+
             context.Response.Close();
         }
     }
