@@ -265,7 +265,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                                     fileStream.Write(buffer, 0, bytesSize);                                    
                                     this.CurrentSizeDownloaded = Math.Round((double)fileStream.Position / 1024 / 1024, 2);
                                     var percentage = System.Convert.ToInt32(this.CurrentSizeDownloaded * 100 / this.component.FeatureSize);
-                                    Application.Current.Dispatcher?.Invoke(new InstallConfigurationBase.UpdateSizeDownloadedCallback(component.UpdateSize), percentage);
+                                    this.component.UpdateSize(percentage);
                                     fileStream.Flush();
                                 }
 
@@ -299,12 +299,14 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                     HPDIntegratedInstallerLogger.Logger.Debug(this.CurrentStatus);
                     this.CurrentSizeDownloaded = -1;
                     this.ResetConfiguration();
+
+                    return await Task.FromResult(result);
                 }
 
                 result = true;
                 this.component.IsDownloadInProgress = false;
                 this.component.IsDownloadCompleted = true;
-                Application.Current.Dispatcher?.Invoke(new InstallConfigurationBase.UpdateSizeDownloadedCallback(component.UpdateSize), 100);
+                this.component.UpdateSize(100);
             }
 
             return await Task.FromResult(result);

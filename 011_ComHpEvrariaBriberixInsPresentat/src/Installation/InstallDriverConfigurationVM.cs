@@ -189,7 +189,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
             // Each installed queue is recorded in a subkey named after the queue, under the
             // product's "Queues Installed" key in HKLM. Removing the queue's key tree removes that
             // record.
-            string queuesInstalledKey = "SOFTWARE\\HP\\HP Large Format Installer\\Products\\" + AppSettings.ConfigManager.ConfigData.Product + "\\Queues Installed";
+            string queuesInstalledKey = "SOFTWARE\\HP\\HP Large Format Installer\\Products\\" + Com.Hp.Evraria.Briberix.Ins.Model.AppSettings.ConfigManager.ConfigData.Product + "\\Queues Installed";
 
              if (HPDesignjetModifyRegistry.DeleteKeyTreeRegister(queueName, queuesInstalledKey, HPDesignjetTypeOfRegistryBase.HKLM))
              {
@@ -253,10 +253,10 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                     this.LaunchDriverExtractionProcess();
 
                     // The outcome of the extraction is not used here. The steps below depend only
-                    // on the installer file being present and on the folder named after it. That
-                    // folder is the path up to its first '.': "C:\Temp\pkg.exe" gives
-                    // "C:\Temp\pkg", and that folder is searched for the .inf file.
-                    string pathToInstallationFile = installerPath.Split('.')[0];
+                    // on the installer file being present and on the folder named after it:
+                    // "C:\Temp\pkg.exe" gives "C:\Temp\pkg", and that folder is searched for the
+                    // .inf file.
+                    string pathToInstallationFile = Path.Combine(Path.GetDirectoryName(installerPath), Path.GetFileNameWithoutExtension(installerPath));
 
                     try
                     {

@@ -2265,7 +2265,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                     OSVersion = "";
                 }
                 
-                string request = "https://software-catalog.example/ediags/solutions/software/v4?Client=BRIBERIX-INST";
+                string request = ConfigManager.ConfigData.SoftwareCatalogUrl ?? "https://software-catalog.example/ediags/solutions/software/v4?Client=BRIBERIX-INST";
 
                 // Example URL: "...?Client=BRIBERIX-INST&modelname=<SkuName>&os=Windows NT 10.0". The
                 // "&os=" part is left out only when OSVersion is empty. SkuName and OSVersion are
@@ -2475,7 +2475,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                     OSVersion = "Windows NT 6.1";
                 }
 
-                string request = "https://software-catalog.example/ediags/solutions/software/v4?Client=BRIBERIX-INST";
+                string request = ConfigManager.ConfigData.SoftwareCatalogUrl ?? "https://software-catalog.example/ediags/solutions/software/v4?Client=BRIBERIX-INST";
 
                 string restRequest = (!string.IsNullOrEmpty(OSVersion)) ? request + "&modelname=" + skuSelected.SkuName + "&os=" + OSVersion : request + "&modelname=" + skuSelected.SkuName;
 
