@@ -3,6 +3,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Infrastructure.Utilities
     using System;
     using System.ComponentModel;
     using System.Diagnostics;
+    using System.IO;
     using Com.Hp.Evraria.Briberix.Ins.Infrastructure.Services;
 
     /// <summary>
@@ -63,9 +64,15 @@ namespace Com.Hp.Evraria.Briberix.Ins.Infrastructure.Utilities
             return Run("powershell", PowerShell("Restart-Service -Name Spooler -Force; Remove-PrinterDriver -Name " + Quote(driver) + " -RemoveFromDriverStore"));
         }
 
+        /// <summary>
+        /// packagePath is the driver's self-extracting package: run, it unpacks into the folder
+        /// named after it, whose .inf is then installed.
+        /// </summary>
         public bool UpdateDriver(string driver, string packagePath)
         {
-            return AddDriver(packagePath, driver);
+            string folder = Path.Combine(Path.GetDirectoryName(packagePath), Path.GetFileNameWithoutExtension(packagePath));
+            return Run(packagePath, string.Empty) && Directory.Exists(folder)
+                && Directory.GetFiles(folder, "*.inf").Length > 0 && AddDriver(Directory.GetFiles(folder, "*.inf")[0], driver);
         }
 
         private static bool AddDriver(string inf, string driver)

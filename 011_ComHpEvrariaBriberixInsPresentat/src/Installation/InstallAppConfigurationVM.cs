@@ -48,6 +48,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
         /// <value>
         /// Path where the file has been downloaded
         /// </value>
+        [XmlIgnore]
         public string FileDownloadedPath { get; private set; } = string.Empty;
 
         /// <summary>
@@ -56,6 +57,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
         /// <value>
         /// Current status
         /// </value>
+        [XmlIgnore]
         public string CurrentStatus { get; private set; } = string.Empty;
 
         /// <summary>

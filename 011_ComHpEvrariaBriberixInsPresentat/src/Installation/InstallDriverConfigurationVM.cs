@@ -680,9 +680,9 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
 
                     foreach (string queueName in driversKey.GetSubKeyNames())
                     {
-                        // The driver package path is resolved against the parent of the
-                        // executable's folder, the same way installation does it.
-                        string pathWhereTheFileIsLocated = Path.Combine(Directory.GetParent(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location)).FullName, this.FilePath);
+                        // The driver package is the file downloaded from FilePath into the
+                        // user's temp folder, the same way installation finds it.
+                        string pathWhereTheFileIsLocated = Path.GetTempPath() + this.FilePath.Split('/')[this.FilePath.Split('/').Length - 1];
 
                         string subKeyPath = rootDriversKey + "\\" + queueName;
 

@@ -23,7 +23,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Interfaces
         string[] ParameterParser { get; }
 
         /// <summary>
-        /// Shows a message box and returns true when the user answered Yes or Ok.
+        /// Shows a message box and returns true when the user answered Yes.
         /// </summary>
         bool AdviceMessageBox(string message, string title, HPDIIMessageBoxType type, HPDIIButtonBoxType buttons, HPDIIOwnerVM owner);
 
