@@ -34,6 +34,7 @@ namespace Net48Tests.Installer
             Assert.False(component.IsDownloadInProgress);
             Assert.Equal(100, component.CurrentSizeDownloaded);
             Assert.Equal("driver package\n", File.ReadAllText(Path.GetTempPath() + "pcl3v4.exe"));
+            File.Delete(Path.GetTempPath() + "pcl3v4.exe");
         }
 
         [Fact]
