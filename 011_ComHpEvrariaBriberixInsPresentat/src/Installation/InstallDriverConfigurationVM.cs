@@ -189,7 +189,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
             // Each installed queue is recorded in a subkey named after the queue, under the
             // product's "Queues Installed" key in HKLM. Removing the queue's key tree removes that
             // record.
-            string queuesInstalledKey = "SOFTWARE\\HP\\HP Large Format Installer\\Products\\" + AppSettings.ConfigManager.ConfigData.Product + "\\Queues Installed";
+            string queuesInstalledKey = "SOFTWARE\\HP\\HP Large Format Installer\\Products\\" + Com.Hp.Evraria.Briberix.Ins.Model.AppSettings.ConfigManager.ConfigData.Product + "\\Queues Installed";
 
              if (HPDesignjetModifyRegistry.DeleteKeyTreeRegister(queueName, queuesInstalledKey, HPDesignjetTypeOfRegistryBase.HKLM))
              {
@@ -253,10 +253,10 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                     this.LaunchDriverExtractionProcess();
 
                     // The outcome of the extraction is not used here. The steps below depend only
-                    // on the installer file being present and on the folder named after it. That
-                    // folder is the path up to its first '.': "C:\Temp\pkg.exe" gives
-                    // "C:\Temp\pkg", and that folder is searched for the .inf file.
-                    string pathToInstallationFile = installerPath.Split('.')[0];
+                    // on the installer file being present and on the folder named after it:
+                    // "C:\Temp\pkg.exe" gives "C:\Temp\pkg", and that folder is searched for the
+                    // .inf file.
+                    string pathToInstallationFile = Path.Combine(Path.GetDirectoryName(installerPath), Path.GetFileNameWithoutExtension(installerPath));
 
                     try
                     {
@@ -680,9 +680,9 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
 
                     foreach (string queueName in driversKey.GetSubKeyNames())
                     {
-                        // The driver package path is resolved against the parent of the
-                        // executable's folder, the same way installation does it.
-                        string pathWhereTheFileIsLocated = Path.Combine(Directory.GetParent(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location)).FullName, this.FilePath);
+                        // The driver package is the file downloaded from FilePath into the
+                        // user's temp folder, the same way installation finds it.
+                        string pathWhereTheFileIsLocated = Path.GetTempPath() + this.FilePath.Split('/')[this.FilePath.Split('/').Length - 1];
 
                         string subKeyPath = rootDriversKey + "\\" + queueName;
 
