@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Net48Tests.Client
 {
+    [Collection("ClientServices")]
     public class CommonServicesTests
     {
         private interface INeverAdded
