@@ -630,7 +630,7 @@ namespace Ixvevo.LorreVio.ViewModel
         /// <param name="isTestMode">if set to <c>true</c> [is test mode].</param>
         private void ShowCostRecoveryDialog(InteractionForm formData, Uri configurationServerUrl, String configurationSetId, Boolean gracefulFailover, Boolean isTestMode)
         {
-            // A null form or a form whose own code is not DISPLAY_FORM leaves all views unchanged;
+            // A null form or a form whose own code is not UserInteractionNeeded leaves all views unchanged;
             // the second case is only logged.
             if (formData != null)
             {
@@ -844,7 +844,7 @@ namespace Ixvevo.LorreVio.ViewModel
 		[SuppressMessage("Microsoft.Naming", "CA2204:Literals should be spelled correctly", MessageId = "ProjectID", Justification = "The literal is right.")]
 		private void ValidateCredentials(InteractionForm formData, AuthenticationResponseXmlParser authenticationResponseXmlParser)
 		{
-			// The job data goes to the pipe only when credentials came back with code NONE and the
+			// The job data goes to the pipe only when credentials came back with code Success and the
 			// pipe service has started; the response is parsed in every non-null case so the
 			// matching screen still appears.
 			AuthenticationResponseData authenticationResponse = SendFormData(formData, authenticationResponseXmlParser);
@@ -1111,7 +1111,7 @@ namespace Ixvevo.LorreVio.ViewModel
 			{
 				// Only IllegalParameters, InvalidCredentials and UnknownError have their own
 				// closure type; every other error, including the server-unreachable ones, closes
-				// as PrinterUnreachable.
+				// as PrinterNotAvailable.
 				ClosureTypeApp closureTypeApp = ClosureTypeApp.ContinueAnyway;
 				switch (GaldavelErrorForClosing)
 				{
@@ -1145,7 +1145,7 @@ namespace Ixvevo.LorreVio.ViewModel
             // this cast assumes every raiser of GaldavelConfigurationTimeoutEvent passes a boxed
             // ClosureTypeApp; any other sender throws InvalidCastException here.
             ClosureTypeApp closeType = (ClosureTypeApp) sender;
-            // Closure types other than PrinterNotInGaldavelMode and JobTimedOut are ignored by this
+            // Closure types other than PrinterIsNotGaldavelMode and CloseMainViewAndOpenProgress are ignored by this
             // handler.
             switch (closeType)
             {

@@ -107,7 +107,7 @@ namespace Ixvevo.LorreVio.ViewModel.CustomForm
          fieldVM.Hash = field.Hash;
          fieldVM.FieldControlType = field.FieldControlType;
          fieldVM.DataType = field.DataType;
-         // Every converted field starts as Success, so validation state never comes from the
+         // Every converted field starts as Ok, so validation state never comes from the
          // model.
          fieldVM.ValidationStatus = ValidationStatus.Ok;
          return fieldVM;
