@@ -51,4 +51,28 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Views
             this.InitializeComponent();
         }
     }
+
+    public partial class SplashScreenView : Window
+    {
+        public SplashScreenView()
+        {
+            this.InitializeComponent();
+        }
+    }
+
+    public partial class LowerInstallationView : Window
+    {
+        public LowerInstallationView()
+        {
+            this.InitializeComponent();
+        }
+    }
+
+    public partial class ErrorInstallationView : Window
+    {
+        public ErrorInstallationView()
+        {
+            this.InitializeComponent();
+        }
+    }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using Com.Hp.Evraria.Briberix.Ins.Model.Enumerators;
 using Com.Hp.Evraria.Briberix.Ins.Presentation.Enumerators;
 using Com.Hp.Evraria.Briberix.Ins.Presentation.Installation;
+using Com.Hp.Evraria.Briberix.Ins.Presentation.Start;
 using Xunit;
 using static Net48Tests.Installer.InstallerCollection;
 
@@ -57,6 +58,16 @@ namespace Net48Tests.Installer
             Assert.Equal(2, completed);
             Assert.False(File.Exists(profile));
             Assert.False(Exists(@"SOFTWARE\HP"));
+        }
+
+        [Fact]
+        public void StartShowsTheLowerVersionWindowOnlyWhenANewerInstallerIsRecorded()
+        {
+            Assert.False(InstallerEntry.IsNewerInstallerInstalled());
+            Set(ProductKey, "Installer Version", "1.0.0");
+            Assert.False(InstallerEntry.IsNewerInstallerInstalled());
+            Set(ProductKey, "Installer Version", "1.2.0");
+            Assert.True(InstallerEntry.IsNewerInstallerInstalled());
         }
 
         [Fact]
