@@ -382,9 +382,13 @@ namespace LocParser
                     {
                         String id = xmlReader.GetAttribute("id");
                         // This moves to the element's content, so ReadContentAsString returns the
-                        // text inside the S element.
-                        xmlReader.Read();
-                        String value = xmlReader.ReadContentAsString();
+                        // text inside the S element; an empty element has none.
+                        String value = "";
+                        if (!xmlReader.IsEmptyElement)
+                        {
+                            xmlReader.Read();
+                            value = xmlReader.ReadContentAsString();
+                        }
                         // adds quotes if it contains commas or a Uid
                         if (value.Contains(',') || value.Contains("Uid="))
                         {
@@ -583,6 +587,12 @@ namespace LocParser
                         if (item.StartsWith("\""))
                         {
                             testJoin = item;
+                            continue;
+                        }
+
+                        if (testJoin != "")
+                        {
+                            testJoin += "," + item;
                             continue;
                         }
 

@@ -54,7 +54,7 @@ namespace Net48Tests.Loc
                 "App.g.en-US.resources:a.baml,litSave:System.String.$Content,None,True,True,,Save",
                 "App.g.en-US.resources:a.baml,litOpen:System.String.$Content,None,True,True,,\"Open, now\"",
             });
-            var catalog = "<Catalog>\n<S id=\"litSave:System.String.$Content\">Speichern</S>\n<S id=\"litGone\">Weg</S>\n</Catalog>";
+            var catalog = "<Catalog>\n<S id=\"litEmpty\"/>\n<S id=\"litSave:System.String.$Content\">Speichern</S>\n<S id=\"litGone\">Weg</S>\n</Catalog>";
             File.WriteAllText(dir + Catalog, catalog);
             Directory.CreateDirectory(root + "/build/Localization/xml/integrated/de-de");
             File.WriteAllText(root + "/build/Localization/xml/integrated/de-de/HPIntegratedInstaller_ctg.xml", catalog);
@@ -99,6 +99,8 @@ namespace Net48Tests.Loc
             {
                 var fields = parser.SplitCSVFromLocTeam("id,\"DRUCKEN\",\"IMPRIMER, Test \",STAMPA");
                 Assert.Equal(new[] { "id", "DRUCKEN", "IMPRIMER, Test ", "STAMPA" }, fields);
+                fields = parser.SplitCSVFromLocTeam("id,\"A, B, C\",STAMPA");
+                Assert.Equal(new[] { "id", "A, B, C", "STAMPA" }, fields);
             }
         }
 
