@@ -290,6 +290,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
             HPDIIProcessError resultApp = HPDIIProcessError.Fail;
 
             HPDIntegratedInstallerLogger.Logger.Info("InstallAppConfigurationVM:StartAppUninstallation() ---> Start uninstall App process.");
+            CommandResultCode uninstallResult = CommandResultCode.InternalError;
 
             try
             {
@@ -330,11 +331,12 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
 
                         // This call needs a max timeout of 20 minutes to avoid deadlocks
                         proc.WaitForExit(1200000);
+                        uninstallResult = (CommandResultCode)proc.ExitCode;
                     }
                 }
 
                 Thread.Sleep(3000);
-                resultApp = HPDIIProcessError.Success;
+                resultApp = uninstallResult == CommandResultCode.Success || uninstallResult == CommandResultCode.RestartInitiated || uninstallResult == CommandResultCode.RestartRequired ? HPDIIProcessError.Success : HPDIIProcessError.Fail;
 
                 HPDIntegratedInstallerLogger.Logger.Info("InstallAppConfigurationVM:StartAppUninstallation() ---> End uninstall App process.");
             }
@@ -560,6 +562,12 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
 
         private void OnBackgroundTimedEvent(object sender, EventArgs eventArgs)
         {
+            if (this.downloadManager == null)
+            {
+                ((DispatcherTimer)sender).Stop();
+                return;
+            }
+
             var totalSecondsTime = (DateTime.Now - this.startTime).TotalSeconds;
             var etal = TimeSpan.FromSeconds(totalSecondsTime);
 

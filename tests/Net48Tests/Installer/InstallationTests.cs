@@ -82,6 +82,13 @@ namespace Net48Tests.Installer
         }
 
         [Fact]
+        public void AppUninstallWithoutAnUninstallCommandFails()
+        {
+            // No uninstaller runs, so nothing is uninstalled.
+            Assert.Equal(HPDIIProcessError.Fail, new InstallAppConfigurationVM { UninstallString = "" }.RunUninstall());
+        }
+
+        [Fact]
         public void IccProfilesOfThePrinterAreInstalledAndRecorded()
         {
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
