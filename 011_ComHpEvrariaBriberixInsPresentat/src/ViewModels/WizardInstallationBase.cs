@@ -2359,10 +2359,12 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                 catch (WebException ex)
                 {
                     var status = ex.Status.ToString() + "(" + (int)ex.Status + ")";
+                    HPDIntegratedInstallerLogger.Logger.Error("WizardInstallationBaseVM:GetDriversToInstall() ---> Request error. Status: " + status + ". " + ex.Message);
                 }
                 catch (Exception ex)
                 {
                     var message = ex.Message;
+                    HPDIntegratedInstallerLogger.Logger.Error("WizardInstallationBaseVM:GetDriversToInstall() ---> There is an exception: " + message);
                 }
 
                 // The duplicate cleanup runs after the try block, so it also applies to a partial
@@ -2581,10 +2583,12 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                 catch (WebException ex)
                 {
                     var status = ex.Status.ToString() + "(" + (int)ex.Status + ")";
+                    HPDIntegratedInstallerLogger.Logger.Error("WizardInstallationBaseVM:GetAppsToInstall() ---> Request error. Status: " + status + ". " + ex.Message);
                 }
                 catch (Exception ex)
                 {
                     var message = ex.Message;
+                    HPDIntegratedInstallerLogger.Logger.Error("WizardInstallationBaseVM:GetAppsToInstall() ---> There is an exception: " + message);
                 }
             }
 
