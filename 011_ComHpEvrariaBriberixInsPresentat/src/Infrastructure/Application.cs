@@ -6,8 +6,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Infrastructure.Application
     using System.Windows.Input;
 
     /// <summary>
-    /// Base of the view models: change notification. Dispose leaves the object usable, since the
-    /// wizard keeps the components it builds inside using blocks.
+    /// Base of the view models: change notification. Dispose has nothing to release.
     /// </summary>
     [Serializable]
     public abstract class ViewModelBase : INotifyPropertyChanged, IDisposable

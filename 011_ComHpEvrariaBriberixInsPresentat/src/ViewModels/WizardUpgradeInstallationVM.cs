@@ -438,6 +438,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
             ICollection<InstallConfigurationBase> componentsToReturn = new List<InstallConfigurationBase>();
             string appVersionInstalled = string.Empty;
             string driverNameKey = string.Empty;
+            var driverNameKeys = new List<string>();
             var driversFound = this.CurrentInstallationManager.GetPrintersDriversInstalled().ToList();
 
             foreach (string driverName in driversFound)
@@ -446,7 +447,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                 string driverNameId = InstallationManager.GetInfoRequired(driverName, HPDIIMaintenanceComponentsToInstall.Drivers);
                 if (!string.IsNullOrEmpty(driverNameId))
                 {
-                    using (InstallConfigurationBase driverComponent = new InstallDriverConfigurationVM())
+                    InstallConfigurationBase driverComponent = new InstallDriverConfigurationVM();
                     {
                         driverComponent.IsSelected = true;
                         driverComponent.IsInstalled = false;
@@ -487,6 +488,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                                 viewType);
 
                             driverNameKey = this.CleanDriverName(driverComponent.DriverName);
+                            driverNameKeys.Add(driverNameKey);
                             
                             // Get new version from the configuration file.
                             SKUConfigurationData skuInformation = WizardInstallationBase.FindSkuInConfigFile(driverNameKey);
@@ -526,13 +528,18 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                                 "WizardInstallationBaseVM:GetDriversToInstall() ---> There is an exception: " +
                                 ex.Message);
                         }
+
+                        if (!componentsToReturn.Contains(driverComponent))
+                        {
+                            driverComponent.Dispose();
+                        }
                     }
                 }
             }
 
             foreach (string appIdRegistryKeyPath in this.CurrentInstallationManager.GetAppsIdsToInstall())
             {
-                using (InstallConfigurationBase appComponent = new InstallAppConfigurationVM())
+                InstallConfigurationBase appComponent = new InstallAppConfigurationVM();
                 {
                     appComponent.IsSelected = true;
                     appComponent.IsInstalled = false;
@@ -566,11 +573,13 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                         // Get current version installed.
                         if (this.ExistApp(appComponent, out appVersionInstalled))
                         {
-                            // driverNameKey still holds the cleaned name from the last driver that
-                            // reached that point in the driver loop. It is shared by every app,
-                            // whatever driver the app relates to.
-                            SKUConfigurationData skuInformation = WizardInstallationBase.FindSkuInConfigFile(driverNameKey);
-                            InstallConfigurationBase components = this.GetAppsToInstall(skuInformation).Where(x => x.Id == appComponent.Id).FirstOrDefault();
+                            // The available version is taken from the first installed model whose
+                            // configuration lists this app.
+                            InstallConfigurationBase components = driverNameKeys
+                                .Select(key => WizardInstallationBase.FindSkuInConfigFile(key))
+                                .Where(sku => sku != null)
+                                .SelectMany(sku => this.GetAppsToInstall(sku))
+                                .Where(x => x.Id == appComponent.Id).FirstOrDefault();
                             string versionAvailable = string.Empty;
                             if (components != null)
                             {
@@ -594,6 +603,11 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                         HPDIntegratedInstallerLogger.Logger.Info(
                             "WizardInstallationBaseVM:GetDriversToInstall() ---> There is an exception: " +
                             ex.Message);
+                    }
+
+                    if (!componentsToReturn.Contains(appComponent))
+                    {
+                        appComponent.Dispose();
                     }
                 }
             }
