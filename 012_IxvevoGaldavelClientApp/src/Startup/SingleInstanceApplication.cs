@@ -80,6 +80,7 @@ namespace Ixvevo.GaldavelClient.App.Startup
 		/// </summary>
 		public void Run()
 		{
+			bool completed = false;
 			try
 			{
 				bool created;
@@ -111,6 +112,7 @@ namespace Ixvevo.GaldavelClient.App.Startup
 					}
 				}
 
+				completed = true;
 			}
 			catch (StackOverflowException ex)
 			{
@@ -123,6 +125,7 @@ namespace Ixvevo.GaldavelClient.App.Startup
 			catch (Exception ex)
 			{
 				Log.Error("APP_INITIALIZATION: Application needs to shut down now. " + ex.Message);
+				throw;
 			}
 			finally
 			{
@@ -136,7 +139,10 @@ namespace Ixvevo.GaldavelClient.App.Startup
 					m_singleInstanceMutex.Dispose();
 				}
 
-				Environment.ExitCode = -1;
+				if (!completed)
+				{
+					Environment.ExitCode = -1;
+				}
 			}
 		}
 
