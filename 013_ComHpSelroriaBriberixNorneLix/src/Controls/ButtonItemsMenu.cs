@@ -345,10 +345,10 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                             : Visibility.Visible;
 
                     // An item becomes a disabled heading only when its level is known, is not 1,
-                    // and the next item's level is known and differs. With levels 2, 3, 3, the
+                    // and the next item's level is known and greater. With levels 2, 3, 3, the
                     // first item is a heading and the other two are options. The last item is
                     // never a heading, because it has no next level.
-                    if (levelPath != null && levelPath != 1 && nextLevelPath != null && nextLevelPath != levelPath)
+                    if (levelPath != null && levelPath != 1 && nextLevelPath != null && nextLevelPath > levelPath)
                     {
                         // Title item for levels
                         var titleItem = new ListBoxItem
@@ -399,7 +399,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         {
             var listBoxItem = selectedItem as ListBoxItem;
 
-            if (listBoxItem != null && m_itemsList != null)
+            if (listBoxItem != null && m_itemsList != null && ItemsSource != null)
             {
                 // This index maps straight onto ItemsSource because RefreshMenu adds exactly one
                 // ListBoxItem per source item, in the same order. Headings and hidden items still
