@@ -484,10 +484,10 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             double result;
             if (double.TryParse(numericValue, NumberStyles.Float, CultureInfo.CurrentCulture, out result))
             {
-                // An unparsable or out-of-range result is invalid here, unlike commit, which
-                // clamps; this stops typing beyond the limits. Partial entries below Minimum, such
-                // as "1" on the way to "15" with Minimum 10, are also refused.
-                if ((Minimum != null && (result < (double)Minimum)) || (Maximum != null && (result > (double)Maximum)))
+                // An unparsable result or one above Maximum is invalid here, unlike commit, which
+                // clamps; this stops typing beyond Maximum. Partial entries below Minimum, such
+                // as "1" on the way to "15" with Minimum 10, are allowed and clamped on commit.
+                if (Maximum != null && (result > (double)Maximum))
                 {
                     return false;
                 }
