@@ -469,10 +469,11 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                 double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture,
                     out newValue))
             {
-                // Unlike the commit step, which clamps, the filter rejects any out-of-range
-                // intermediate text. For example, with Minimum 10, typing the first digit "1" of
-                // "15" is refused.
-                if (Minimum.HasValue && newValue < Minimum.Value)
+                // Unlike the commit step, which clamps, the filter rejects out-of-range text, but
+                // text with fewer characters than Minimum's whole part may still grow into range.
+                // For example, with Minimum 10, typing the first digit "1" of "15" is allowed.
+                if (Minimum.HasValue && newValue < Minimum.Value &&
+                    text.Length >= Math.Truncate(Minimum.Value).ToString(CultureInfo.InvariantCulture).Length)
                     return false;
 
                 if (Maximum.HasValue && newValue > Maximum.Value)
