@@ -375,9 +375,9 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                     {
                         if (Maximum != null)
                         {
-                            // Reaching either bound sets Value to that bound and stops. Bounds are
-                            // rounded to whole numbers when Unit is "Millimeters", else to 2
-                            // places.
+                            // Reaching either bound sets Value to that bound and stops, the Minimum
+                            // only when committing on lost focus. Bounds are rounded to whole
+                            // numbers when Unit is "Millimeters", else to 2 places.
                             if (newValue >= Maximum.Value)
                             {
                                 Value = Unit == Millimeters ? Math.Round((double) Maximum) : Math.Round((double) Maximum, 2);
@@ -390,6 +390,11 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                         {
                             if (newValue <= Minimum.Value)
                             {
+                                if (!m_valueChangedByLosingFocus)
+                                {
+                                    return;
+                                }
+
                                 Value = Unit == Millimeters ? Math.Round((double) Minimum) : Math.Round((double) Minimum, 2);
                                 UpdateText();
                                 return;
