@@ -199,7 +199,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         }
 
         /// <summary>
-        /// This event handler appends the plain text of the system clipboard
+        /// This event handler appends the plain text of the pasted data
         /// and cancels the default paste command.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
@@ -209,9 +209,9 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             // Pastes that carry no string data fall through to the default paste behaviour.
             if (eventArgs.DataObject.GetDataPresent(typeof(string)))
             {
-                // The clipboard text is always appended at the end, not at the caret, and the
+                // The pasted text is always appended at the end, not at the caret, and the
                 // default paste is cancelled. This means pasted text never replaces a selection.
-                Text += Clipboard.GetText();
+                Text += (string)eventArgs.DataObject.GetData(typeof(string));
                 eventArgs.CancelCommand();
             }
         }
