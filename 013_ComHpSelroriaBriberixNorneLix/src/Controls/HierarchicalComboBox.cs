@@ -265,9 +265,12 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                 var command = Command as RoutedCommand;
                 if (command != null)
                 {
-                    command.Execute(CommandParameter, CommandTarget);
+                    if (command.CanExecute(CommandParameter, CommandTarget))
+                    {
+                        command.Execute(CommandParameter, CommandTarget);
+                    }
                 }
-                else
+                else if (Command.CanExecute(CommandParameter))
                 {
                     Command.Execute(CommandParameter);
                 }
