@@ -103,6 +103,10 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             {
                 instance.Visibility = Visibility.Collapsed;
             }
+            else if ((int)eventArgs.OldValue < 0)
+            {
+                instance.ClearValue(UIElement.VisibilityProperty);
+            }
         }
     }
 }
