@@ -37,8 +37,9 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Utils
 
             // All relative paths are resolved against this folder, both the skin assembly and
             // dependency config files.
-            _currentDirectory = Path.GetDirectoryName(assemblyFilePath.ToString());
-            ReadSkinConfigFile(assemblyFilePath.ToString());
+            string filePath = assemblyFilePath.IsAbsoluteUri ? assemblyFilePath.LocalPath : assemblyFilePath.ToString();
+            _currentDirectory = Path.GetDirectoryName(filePath);
+            ReadSkinConfigFile(filePath);
         }
 
         /// <summary>

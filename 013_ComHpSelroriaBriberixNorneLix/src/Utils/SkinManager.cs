@@ -27,7 +27,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Utils
             // The executing assembly's folder is scanned. The current directory is the fallback
             // when that folder cannot be determined.
             string applicationFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) ?? Environment.CurrentDirectory;
-            AddSkinsFolder(new Uri(applicationFolder, UriKind.Relative));
+            AddSkinsFolder(new Uri(applicationFolder, UriKind.Absolute));
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Utils
                 throw new ArgumentException("skinsPath references a malformed Uri");
             }
 
-            string fullPath = Path.GetFullPath(skinsPath.ToString());
+            string fullPath = Path.GetFullPath(skinsPath.IsAbsoluteUri ? skinsPath.LocalPath : skinsPath.ToString());
             Discovery(fullPath);
         }
 
@@ -234,7 +234,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Utils
             // searched.
             foreach (string skinFile in Directory.GetFiles(skinsPath, "*.skin.cfg"))
             {
-                var skin = new Skin(new Uri(skinFile, UriKind.Relative));
+                var skin = new Skin(new Uri(skinFile, UriKind.Absolute));
                 string skinKey = CompoundSkinIdentifier(skin);
                 // For a duplicate Name@Version key, the first file found is kept and later ones
                 // are ignored.
