@@ -138,8 +138,15 @@ namespace LocChecker
                                     // Moves onto the element's content. ReadContentAsString then
                                     // gathers the text up to the next markup; an empty element
                                     // yields "".
-                                    textReader.Read();
-                                    content = textReader.ReadContentAsString();
+                                    if (textReader.IsEmptyElement)
+                                    {
+                                        content = "";
+                                    }
+                                    else
+                                    {
+                                        textReader.Read();
+                                        content = textReader.ReadContentAsString();
+                                    }
                                 }
                                 catch (XmlException e)
                                 {
@@ -205,8 +212,15 @@ namespace LocChecker
                                 {
                                     id = textReader.GetAttribute("id");
 
-                                    textReader.Read();
-                                    content = textReader.ReadContentAsString();
+                                    if (textReader.IsEmptyElement)
+                                    {
+                                        content = "";
+                                    }
+                                    else
+                                    {
+                                        textReader.Read();
+                                        content = textReader.ReadContentAsString();
+                                    }
                                 }
                                 catch (XmlException e)
                                 {

@@ -119,8 +119,9 @@ namespace Net48Tests.Loc
             var dir = NewDir();
             var dic = Path.Combine(dir, "dic.xaml");
             var ctg = Path.Combine(dir, "ctg.xml");
-            File.WriteAllText(dic, Dictionary("litSave", "Save", "litOpen", "Open"));
-            File.WriteAllText(ctg, "<Catalog>\n<S id=\"litSave:1\">Save</S>\n<S id=\"litOpen\">Open</S>\n</Catalog>");
+            // An empty entry does not hide the entry after it.
+            File.WriteAllText(dic, Dictionary("litEmpty", "", "litSave", "Save", "litOpen", "Open").Replace("\"></System:String>", "\"/>"));
+            File.WriteAllText(ctg, "<Catalog>\n<S id=\"litEmpty\"/>\n<S id=\"litOpen\">Open</S>\n<S id=\"litSave:1\">Save</S>\n</Catalog>");
             Assert.Equal(0, Run(LocCheckerExe, dir, out var output, dic, ctg));
             Assert.Equal("", output);
 
