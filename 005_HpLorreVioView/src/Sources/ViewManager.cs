@@ -165,7 +165,7 @@ namespace Hp.LorreVio.View.Sources
             if (namedPipesService != null && namedPipesService.Status == NamedPipesServicestatus.Started)
             {
                 ServiceLocator.Get<ILoggerService>().Info("   --> Sending OK");
-                namedPipesService.InBox.EnqueueFromString(9999, "OK");
+                namedPipesService.InBox.EnqueueFromString((int)ComLibMessageCodes.eExitMessage, "OK");
                 namedPipesService.Stop();
 
                 // Busy-waits with no timeout; if the service never reaches Close this call never
@@ -186,7 +186,7 @@ namespace Hp.LorreVio.View.Sources
             if (namedPipesService != null && namedPipesService.Status == NamedPipesServicestatus.Started)
             {
                 ServiceLocator.Get<ILoggerService>().Info("    --> Sending KO");
-                namedPipesService.InBox.EnqueueFromString(9999, "KO");
+                namedPipesService.InBox.EnqueueFromString((int)ComLibMessageCodes.eExitMessage, "KO");
                 namedPipesService.Stop();
 
                 while (namedPipesService.Status != NamedPipesServicestatus.Stopped)

@@ -90,7 +90,7 @@ namespace Ixvevo.GaldavelClient.App.Startup
             if (svcNamedPipe != null && svcNamedPipe.Status == NamedPipesServicestatus.Started)
             {
                 ServiceLocator.Get<ILoggerService>().Info("    --> Sending KO");
-                svcNamedPipe.InBox.EnqueueFromString(9999, "KO");
+                svcNamedPipe.InBox.EnqueueFromString((int)ComLibMessageCodes.eExitMessage, "KO");
                 svcNamedPipe.Stop();
                 while (svcNamedPipe.Status != NamedPipesServicestatus.Stopped) { }
             }
