@@ -375,8 +375,7 @@ namespace Ixvevo.LorreVio.ViewModel
 				}
 				// The command is created on first access and cached, so the form buttons always
 				// get the same command instance.
-				DelegateCommand<Object> aux = DelegateCommand<Object>.FromAsyncHandler(OnCloseMainWindow);
-				m_closeWindowCommand = aux;
+				m_closeWindowCommand = DelegateCommand<Object>.FromAsyncHandler(OnCloseMainWindow);
 				return m_closeWindowCommand;
 			}
 		}
@@ -392,8 +391,7 @@ namespace Ixvevo.LorreVio.ViewModel
 				{
 					return m_cancelWindowCommand;
 				}
-				DelegateCommand<Object> aux = DelegateCommand<Object>.FromAsyncHandler(OnCancelMainWindow);
-				m_cancelWindowCommand = aux;
+				m_cancelWindowCommand = DelegateCommand<Object>.FromAsyncHandler(OnCancelMainWindow);
 				return m_cancelWindowCommand;
 			}
 		}
@@ -409,8 +407,7 @@ namespace Ixvevo.LorreVio.ViewModel
 				{
 					return m_closeDialogCommand;
 				}
-				DelegateCommand<Object> aux = DelegateCommand<Object>.FromAsyncHandler(OnCloseMessageErrorDialog);
-				m_closeDialogCommand = aux;
+				m_closeDialogCommand = DelegateCommand<Object>.FromAsyncHandler(OnCloseMessageErrorDialog);
 				return m_closeDialogCommand;
 			}
 		}
@@ -442,8 +439,7 @@ namespace Ixvevo.LorreVio.ViewModel
 				{
 					return m_showWarningGaldavelDialogLimitCharactersCommand;
 				}
-				DelegateCommand<Object> aux = new DelegateCommand<object>(OnShowWarningGaldavelDialogLimitCharacters);
-				m_showWarningGaldavelDialogLimitCharactersCommand = aux;
+				m_showWarningGaldavelDialogLimitCharactersCommand = new DelegateCommand<object>(OnShowWarningGaldavelDialogLimitCharacters);
 				return m_showWarningGaldavelDialogLimitCharactersCommand;
 			}
 		}
@@ -459,8 +455,7 @@ namespace Ixvevo.LorreVio.ViewModel
 				{
 					return m_hideWarningGaldavelDialogLimitCharactersCommand;
 				}
-				DelegateCommand aux = new DelegateCommand(OnHideWarningGaldavelDialogLimitCharacters);
-				m_hideWarningGaldavelDialogLimitCharactersCommand = aux;
+				m_hideWarningGaldavelDialogLimitCharactersCommand = new DelegateCommand(OnHideWarningGaldavelDialogLimitCharacters);
 				return m_hideWarningGaldavelDialogLimitCharactersCommand;
 			}
 		}

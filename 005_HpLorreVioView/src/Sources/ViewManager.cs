@@ -221,7 +221,7 @@ namespace Hp.LorreVio.View.Sources
 
             // Runs the mode check off the UI thread so the window stays responsive; the task is
             // not awaited, so this method returns before the check finishes.
-            Task task = Task.Run(() => { MainWindowVm.InitializeGaldavelMode(lorreVioService, hostName); });
+            Task.Run(() => { MainWindowVm.InitializeGaldavelMode(lorreVioService, hostName); });
 
             ServiceLocator.Get<ILoggerService>().Info("VIEW: Initialization completed.");
         }
