@@ -1145,14 +1145,14 @@ namespace Ixvevo.LorreVio.ViewModel
             switch (closeType)
             {
                 case ClosureTypeApp.PrinterIsNotGaldavelMode:
-                    ShowGaldavelProgressDialog((ClosureTypeApp) sender, eventArgs.ShowDialog);
+                    ShowGaldavelProgressDialog(closeType, eventArgs.ShowDialog);
                     break;
 
                 // A timeout only switches to the progress bar once; if the bar is already showing,
                 // repeated timeout events are ignored so the view is not reset each time.
                 case ClosureTypeApp.CloseMainViewAndOpenProgress:
                     if (!IsProgressBarVisible)
-                        ShowGaldavelProgressDialog((ClosureTypeApp) sender, eventArgs.ShowDialog);
+                        ShowGaldavelProgressDialog(closeType, eventArgs.ShowDialog);
                     break;
                     
 			}
