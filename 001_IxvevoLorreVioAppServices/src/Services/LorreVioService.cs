@@ -131,14 +131,14 @@ namespace Ixvevo.LorreVio.AppServices.Services
             }
             else
             {
-                string newSessionId = authenticationResponseXmlParser.UpdateSessionId(m_lastCostRecoveryCredentials, xmlDocument);
+                string mergedCredentials = authenticationResponseXmlParser.UpdateSessionId(m_lastCostRecoveryCredentials, xmlDocument);
                 // UpdateInteractionId works on the output of UpdateSessionId, so a null from
                 // either step leaves the cache unchanged.
-                newSessionId = authenticationResponseXmlParser.UpdateInteractionId(newSessionId, xmlDocument);
+                mergedCredentials = authenticationResponseXmlParser.UpdateInteractionId(mergedCredentials, xmlDocument);
 
-                if (newSessionId != null)
+                if (mergedCredentials != null)
                 {
-                    m_lastCostRecoveryCredentials = newSessionId;
+                    m_lastCostRecoveryCredentials = mergedCredentials;
                 }
             }
         }
@@ -180,12 +180,12 @@ namespace Ixvevo.LorreVio.AppServices.Services
                     // Older files use a single "#" separator. Credentials containing "#" split
                     // into more than two parts and fall through to the branch that keeps the whole
                     // text as the document.
-                    string[] contents2 = restoredCredentials.Split(delimiterFormer, StringSplitOptions.None);
+                    string[] formerContents = restoredCredentials.Split(delimiterFormer, StringSplitOptions.None);
 
-                    if (contents2.Length == 2)
+                    if (formerContents.Length == 2)
                     {
-                        m_lastCostRecoveryCredentials = contents2[0];
-                        m_saveCredentialsCheckBoxToFile = contents2[1] == true.ToString() ? true : false;
+                        m_lastCostRecoveryCredentials = formerContents[0];
+                        m_saveCredentialsCheckBoxToFile = formerContents[1] == true.ToString() ? true : false;
                     }
                     else
                     {
