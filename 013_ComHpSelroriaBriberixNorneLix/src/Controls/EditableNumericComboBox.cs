@@ -499,18 +499,18 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
                 value = Text;
             }
 
-            double myDouble;
+            double parsedValue;
             // NumberStyles.Float allows surrounding whitespace, a leading sign, a decimal point
             // and an exponent but no thousands separators, so "1,000" fails in a culture that uses
             // comma for thousands and the text reverts.
-            if (double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out myDouble))
+            if (double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out parsedValue))
             {
                 // Updating the value
-                if (myDouble != Value)
+                if (parsedValue != Value)
                 {
                     // A null Value always differs from the parsed number, so the first valid entry
                     // sets it.
-                    Value = myDouble;
+                    Value = parsedValue;
                 }
                 else
                 {
@@ -548,12 +548,12 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             {
                 foreach (object item in m_originalItemsSource)
                 {
-                    double myDouble;
+                    double itemValue;
                     // Raw items are parsed with the current culture and compared exactly; items
                     // that do not parse are skipped.
-                    if (double.TryParse(item.ToString(), NumberStyles.Float, CultureInfo.CurrentCulture, out myDouble))
+                    if (double.TryParse(item.ToString(), NumberStyles.Float, CultureInfo.CurrentCulture, out itemValue))
                     {
-                        if (Value != null && myDouble == (double)Value)
+                        if (Value != null && itemValue == (double)Value)
                         {
                             // Item found
                             textToSet = m_itemsSourceDictionary[item];
