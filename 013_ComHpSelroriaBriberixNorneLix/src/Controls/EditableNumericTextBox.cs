@@ -334,8 +334,7 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             // immediately redraws the current Value.
             if (string.IsNullOrEmpty(Text))
             {
-                int val = InitialValue;
-                Text = val.ToString(CultureInfo.CurrentCulture);
+                Text = InitialValue.ToString(CultureInfo.CurrentCulture);
                 UpdateText();
                 return;
             }	
