@@ -198,10 +198,10 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
             {
                 this.ProcessStatus = HPDIICheckProcessStatus.ProcessInProgress;
                 this.LaunchInstallationProcessEvent();
-                this.WaitForSpecifiedTime(2);
+                this.WaitForSpecifiedTime(RetryTimeAppInstallingStatus);
                 resultApp = this.StartAppInstallation();
                 this.ProcessStatus = resultApp == HPDIIProcessError.Success ? HPDIICheckProcessStatus.ProcessCompleted : HPDIICheckProcessStatus.ProcessFailedCompleted;
-                this.WaitForSpecifiedTime(2);
+                this.WaitForSpecifiedTime(RetryTimeAppInstallingStatus);
             }
 
             this.LaunchInstallationProcessEvent();
@@ -246,11 +246,11 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
 
             this.ProcessStatus = HPDIICheckProcessStatus.ProcessInProgress;
             this.LaunchInstallationProcessEvent();
-            this.WaitForSpecifiedTime(2);
+            this.WaitForSpecifiedTime(RetryTimeAppInstallingStatus);
             resultApp = this.StartAppUpgrade();
             this.ProcessStatus = resultApp == HPDIIProcessError.Success ? HPDIICheckProcessStatus.ProcessCompleted : HPDIICheckProcessStatus.ProcessFailedCompleted;
             this.LaunchInstallationProcessEvent();
-            this.WaitForSpecifiedTime(2);
+            this.WaitForSpecifiedTime(RetryTimeAppInstallingStatus);
 
             return resultApp;
         }
@@ -330,7 +330,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                         proc.Start();
 
                         // This call needs a max timeout of 20 minutes to avoid deadlocks
-                        proc.WaitForExit(1200000);
+                        proc.WaitForExit(ProcessTimeout);
                         uninstallResult = (CommandResultCode)proc.ExitCode;
                     }
                 }

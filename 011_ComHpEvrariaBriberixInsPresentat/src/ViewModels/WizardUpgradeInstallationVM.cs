@@ -83,7 +83,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                 // The close flag is set before CloseView runs so the closing path can see it.
                 this.IsCloseButtonClicked = true;
                 // Exit code 3 tells the calling process that the user cancelled.
-                Environment.ExitCode = 3;
+                Environment.ExitCode = (int)HPDIIExitCode.InstallationCancelledByUser;
                 this.CloseView();
                 HPDIntegratedInstallerLogger.Logger.Info(
                    @"WizardUpgradeInstallationVM.CancelProcess --> the process has been " +
