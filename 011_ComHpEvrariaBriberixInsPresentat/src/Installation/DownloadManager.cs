@@ -151,8 +151,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                 }
                 catch (Exception e)
                 {
-                    string result1 = "Download progress fails: " + e.Message;
-                    HPDIntegratedInstallerLogger.Logger.Debug(result1);
+                    HPDIntegratedInstallerLogger.Logger.Debug("Download progress fails: " + e.Message);
                     this.component.IsFailed = true;                    
                 }
             }
@@ -205,8 +204,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
 
             if (string.IsNullOrEmpty(filePath) != true)
             {
-                string path = filePath;
-                FileIOPermission perm = new FileIOPermission(FileIOPermissionAccess.Write, path);
+                FileIOPermission perm = new FileIOPermission(FileIOPermissionAccess.Write, filePath);
                 PermissionSet p = new PermissionSet(PermissionState.None);
                 p.AddPermission(perm);
                 write = p.IsSubsetOf(AppDomain.CurrentDomain.PermissionSet);

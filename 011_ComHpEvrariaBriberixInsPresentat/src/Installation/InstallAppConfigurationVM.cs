@@ -623,8 +623,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
 
             if (!string.IsNullOrEmpty(filePath))
             {
-                string pathToFile = filePath;
-                var permission = new System.Security.Permissions.FileIOPermission(System.Security.Permissions.FileIOPermissionAccess.Write, pathToFile);
+                var permission = new System.Security.Permissions.FileIOPermission(System.Security.Permissions.FileIOPermissionAccess.Write, filePath);
                 var permessionSet = new System.Security.PermissionSet(System.Security.Permissions.PermissionState.None);
                 permessionSet.AddPermission(permission);
                 added = permessionSet.IsSubsetOf(AppDomain.CurrentDomain.PermissionSet);

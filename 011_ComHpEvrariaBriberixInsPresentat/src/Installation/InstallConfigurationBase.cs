@@ -505,8 +505,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
             // another thread between the two steps can leave it null.
             if (FeatureSelected != null)
             {
-                EventArgs e = new EventArgs();
-                FeatureSelected(this, e);
+                FeatureSelected(this, new EventArgs());
             }
         }
 

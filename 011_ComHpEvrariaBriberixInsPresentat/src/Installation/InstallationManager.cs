@@ -1301,10 +1301,8 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
             // Check if there are subscribers to the event.
             if (this.ProcessIsCompletedStatusChanged != null)
             {
-                EventArgs args = new EventArgs();
-
                 // Trigger the event.
-                this.ProcessIsCompletedStatusChanged(this, args);
+                this.ProcessIsCompletedStatusChanged(this, new EventArgs());
             }
         }
 

@@ -72,8 +72,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Services
                 catch (ResourceReferenceKeyNotFoundException)
                 {
                     // A key is not defined on the all the localization file related to the application according it language.
-                    string error = "Key <" + idValue + "> not found!!! Return empty string";
-                    HPDIntegratedInstallerLogger.Logger.Error(error);
+                    HPDIntegratedInstallerLogger.Logger.Error("Key <" + idValue + "> not found!!! Return empty string");
                 }
             }
 

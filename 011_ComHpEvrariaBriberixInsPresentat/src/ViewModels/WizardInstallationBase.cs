@@ -1436,9 +1436,8 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                     this.openNavigationCommand = new RelayCommand(
                         param =>                    
                         {
-                            var openNavigationCommand = new OpenNavigationCommand();
                             // The command parameter is passed through as it is to the URL display.
-                            openNavigationCommand.DoDisplayUrl(param);
+                            new OpenNavigationCommand().DoDisplayUrl(param);
                         });
                 }
 
@@ -2363,8 +2362,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    var message = ex.Message;
-                    HPDIntegratedInstallerLogger.Logger.Error("WizardInstallationBaseVM:GetDriversToInstall() ---> There is an exception: " + message);
+                    HPDIntegratedInstallerLogger.Logger.Error("WizardInstallationBaseVM:GetDriversToInstall() ---> There is an exception: " + ex.Message);
                 }
 
                 // The duplicate cleanup runs after the try block, so it also applies to a partial
@@ -2587,8 +2585,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    var message = ex.Message;
-                    HPDIntegratedInstallerLogger.Logger.Error("WizardInstallationBaseVM:GetAppsToInstall() ---> There is an exception: " + message);
+                    HPDIntegratedInstallerLogger.Logger.Error("WizardInstallationBaseVM:GetAppsToInstall() ---> There is an exception: " + ex.Message);
                 }
             }
 
