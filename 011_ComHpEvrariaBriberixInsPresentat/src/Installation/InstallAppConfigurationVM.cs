@@ -573,7 +573,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
 
             if (this.downloadManager.CurrentSizeDownloaded >= 0 && this.downloadManager.CurrentSizeDownloaded < FileSize)
             {
-                double speed = Math.Round((double)(this.downloadManager.CurrentSizeDownloaded - this.lastSizeDownloaded), 2);
+                double speed = Math.Round(this.downloadManager.CurrentSizeDownloaded - this.lastSizeDownloaded, 2);
 
                 if (this.downloadManager.CurrentSizeDownloaded > 0)
                 {
