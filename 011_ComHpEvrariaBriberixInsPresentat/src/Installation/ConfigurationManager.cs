@@ -141,19 +141,19 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
         protected static InstallationConfiguration DeserializeXmlFormat(string configFilePath)
         {
             InstallationConfiguration configXml = null;
-            FileStream s1 = null;
+            FileStream stream = null;
             try
             {
                 XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
                 ns.Add(string.Empty, string.Empty);
                 XmlSerializer deSerializer = new XmlSerializer(typeof(InstallationConfiguration));
-                s1 = new FileStream(configFilePath, FileMode.Open);
-                XmlTextReader reader = new XmlTextReader(s1);
+                stream = new FileStream(configFilePath, FileMode.Open);
+                XmlTextReader reader = new XmlTextReader(stream);
                 reader.DtdProcessing = DtdProcessing.Prohibit;
                 reader.XmlResolver = null;
                 configXml = (InstallationConfiguration)deSerializer.Deserialize(reader);
-                s1.Close();
-                s1 = null;
+                stream.Close();
+                stream = null;
             }
             catch (FileNotFoundException)
             {
@@ -167,9 +167,9 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
             }
             finally
             {
-                if (s1 != null)
+                if (stream != null)
                 {
-                    s1.Dispose();
+                    stream.Dispose();
                 }
             }
 

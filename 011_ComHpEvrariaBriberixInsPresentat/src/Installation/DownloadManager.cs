@@ -205,9 +205,9 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
             if (string.IsNullOrEmpty(filePath) != true)
             {
                 FileIOPermission perm = new FileIOPermission(FileIOPermissionAccess.Write, filePath);
-                PermissionSet p = new PermissionSet(PermissionState.None);
-                p.AddPermission(perm);
-                write = p.IsSubsetOf(AppDomain.CurrentDomain.PermissionSet);
+                PermissionSet permissionSet = new PermissionSet(PermissionState.None);
+                permissionSet.AddPermission(perm);
+                write = permissionSet.IsSubsetOf(AppDomain.CurrentDomain.PermissionSet);
             }
 
             return write;

@@ -438,9 +438,9 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                     // Delete any process that is created for the app
                     if (Process.GetProcessesByName(processName).FirstOrDefault() != null)
                     {
-                        foreach (Process processList in Process.GetProcessesByName(processName))
+                        foreach (Process runningProcess in Process.GetProcessesByName(processName))
                         {
-                            processList.Kill();
+                            runningProcess.Kill();
                         }
                     }
 
@@ -481,11 +481,11 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                             while (processes.Length == 0 && retries < MaxRetriesAppInstalling);
                             if (processes.Length != 0)
                             {
-                                Process proc2 = processes[0];
-                                HPDIntegratedInstallerLogger.Logger.Debug("InstallAppConfigurationVM:LaunchAppProcess() ---> Process " + proc2.ProcessName + " found in retry " + retries + " (ID = " + proc2.Id + ")");
-                                proc2.EnableRaisingEvents = true;
-                                proc2.Exited += this.ProcessFinished;
-                                proc2.WaitForExit(ProcessTimeout);
+                                Process foundProcess = processes[0];
+                                HPDIntegratedInstallerLogger.Logger.Debug("InstallAppConfigurationVM:LaunchAppProcess() ---> Process " + foundProcess.ProcessName + " found in retry " + retries + " (ID = " + foundProcess.Id + ")");
+                                foundProcess.EnableRaisingEvents = true;
+                                foundProcess.Exited += this.ProcessFinished;
+                                foundProcess.WaitForExit(ProcessTimeout);
                             } 
                             else
                             {
@@ -569,7 +569,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
             }
 
             var totalSecondsTime = (DateTime.Now - this.startTime).TotalSeconds;
-            var etal = TimeSpan.FromSeconds(totalSecondsTime);
+            var elapsed = TimeSpan.FromSeconds(totalSecondsTime);
 
             if (this.downloadManager.CurrentSizeDownloaded >= 0 && this.downloadManager.CurrentSizeDownloaded < FileSize)
             {
@@ -577,7 +577,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
 
                 if (this.downloadManager.CurrentSizeDownloaded > 0)
                 {
-                    var totalSecondsTimeRemaining = (etal.TotalSeconds * FileSize / this.downloadManager.CurrentSizeDownloaded) - etal.TotalSeconds;
+                    var totalSecondsTimeRemaining = (elapsed.TotalSeconds * FileSize / this.downloadManager.CurrentSizeDownloaded) - elapsed.TotalSeconds;
 
                     var etaRemaining = TimeSpan.FromSeconds(totalSecondsTimeRemaining);
 
@@ -605,9 +605,9 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                     this.IsDownloading = false;
                     this.IsDownloaded = true;
                     this.CurrentPercentageDownload = 100;
-                    this.CurrentDownloadProgress = "Download completed. (" + FileSize + " MB in " + etal.ToString(@"hh\:mm\:ss") + ")";
+                    this.CurrentDownloadProgress = "Download completed. (" + FileSize + " MB in " + elapsed.ToString(@"hh\:mm\:ss") + ")";
                     this.downloadManager.InstallComponent();
-                    this.CurrentDownloadProgress = "Download completed. (" + FileSize + " MB in " + etal.ToString(@"hh\:mm\:ss") + ") Installation in progress...";
+                    this.CurrentDownloadProgress = "Download completed. (" + FileSize + " MB in " + elapsed.ToString(@"hh\:mm\:ss") + ") Installation in progress...";
                 }
             }
         }

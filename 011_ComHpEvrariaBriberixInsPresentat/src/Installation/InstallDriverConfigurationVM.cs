@@ -222,8 +222,8 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                 {
                     // The base folder is the parent of the folder that holds the entry executable.
                     // Relative FilePath and UsbFilePath values are resolved against it.
-                    string installationFile = Directory.GetParent(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location)).FullName;
-                    string pathInstallationFile = Path.Combine(installationFile, this.FilePath);
+                    string installerBaseFolder = Directory.GetParent(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location)).FullName;
+                    string pathInstallationFile = Path.Combine(installerBaseFolder, this.FilePath);
 
                     string pathUsbInstallationFile = string.Empty;
 
@@ -238,7 +238,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                     // is passed to AddUsbPrinter.
                     if (!string.IsNullOrEmpty(this.UsbFilePath))
                     {
-                        pathUsbInstallationFile = Path.Combine(installationFile, this.UsbFilePath);
+                        pathUsbInstallationFile = Path.Combine(installerBaseFolder, this.UsbFilePath);
                     }
 
                     string driverName = this.DriverName;
