@@ -2390,36 +2390,36 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
         {
             if (driversFiltered.Count() > 1)
             {
-                InstallConfigurationBase majorApp = null;
-                var duplicatedApp = new Collection<InstallConfigurationBase>();
+                InstallConfigurationBase majorDriver = null;
+                var duplicatedDrivers = new Collection<InstallConfigurationBase>();
 
-                foreach (InstallConfigurationBase app in driversFiltered)
+                foreach (InstallConfigurationBase driver in driversFiltered)
                 {
-                    if (majorApp != null)
+                    if (majorDriver != null)
                     {
                         // Version.Parse throws FormatException or ArgumentException on a
                         // VersionNumber such as "1" or an empty string. Nothing in this method
                         // catches that, so the exception reaches the caller. On an equal version
                         // the later candidate wins, because only a strictly lower version is
                         // discarded.
-                        if (Version.Parse(app.VersionNumber) < Version.Parse(majorApp.VersionNumber) || !app.FilePath.Contains(ArchitectureOS.ArchitectureValue))
+                        if (Version.Parse(driver.VersionNumber) < Version.Parse(majorDriver.VersionNumber) || !driver.FilePath.Contains(ArchitectureOS.ArchitectureValue))
                         {
-                            duplicatedApp.Add(app);
+                            duplicatedDrivers.Add(driver);
                         }
                         else
                         {
-                            duplicatedApp.Add(majorApp);
-                            majorApp = app;
+                            duplicatedDrivers.Add(majorDriver);
+                            majorDriver = driver;
                         }
                     }
                     else
                     {
-                        majorApp = app;
+                        majorDriver = driver;
                     }
                 }
-                foreach (InstallConfigurationBase app in duplicatedApp)
+                foreach (InstallConfigurationBase driver in duplicatedDrivers)
                 {
-                    driversToReturn.Remove(app);
+                    driversToReturn.Remove(driver);
                 }
             }
 
@@ -2488,11 +2488,11 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                     var request2 = (HttpWebRequest)WebRequest.Create(restRequest);
                     requestApps.Method = "GET";
                     
-                    using (var response2 = (HttpWebResponse)request2.GetResponse())
+                    using (var response = (HttpWebResponse)request2.GetResponse())
                     {
-                        if (response2.StatusCode == HttpStatusCode.OK)
+                        if (response.StatusCode == HttpStatusCode.OK)
                         {
-                            using (Stream stream = response2.GetResponseStream())
+                            using (Stream stream = response.GetResponseStream())
                             {
                                 using (var reader = new StreamReader(stream))
                                 {
@@ -2572,7 +2572,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                         }
                         else
                         {
-                            Console.WriteLine("Error in the request. State code: " + response2.StatusCode);
+                            Console.WriteLine("Error in the request. State code: " + response.StatusCode);
 
                         }
                     }
@@ -2593,8 +2593,8 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
             // "NOT SUPPORTED" entry skips this block entirely.
             if (appsToReturn.Count() > 1)
             {
-                var puDriversFiltered = appsToReturn.Where<InstallConfigurationBase>((InstallConfigurationBase x) => x.Id == ComponentId.PU);
-                appsToReturn = this.CleanDuplicatedApps(puDriversFiltered, appsToReturn);
+                var puAppsFiltered = appsToReturn.Where<InstallConfigurationBase>((InstallConfigurationBase x) => x.Id == ComponentId.PU);
+                appsToReturn = this.CleanDuplicatedApps(puAppsFiltered, appsToReturn);
 
                 var machanAppsFiltered = appsToReturn.Where<InstallConfigurationBase>((InstallConfigurationBase x) => x.Id == ComponentId.Machan);
                 appsToReturn = this.CleanDuplicatedApps(machanAppsFiltered, appsToReturn);
@@ -3128,16 +3128,16 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                 {
                     if (this.PrintersList.Count > 0)
                     {
-                        foreach (DevicePrinter devP in this.PrintersList)
+                        foreach (DevicePrinter printer in this.PrintersList)
                         {
-                            if (ConfigManager.ConfigData.SKUConfigurationList.Exists(device => device.SkuName.Equals(devP.Model, StringComparison.OrdinalIgnoreCase)))
+                            if (ConfigManager.ConfigData.SKUConfigurationList.Exists(device => device.SkuName.Equals(printer.Model, StringComparison.OrdinalIgnoreCase)))
                             {
                                 // Single throws if two SKU entries share a name ignoring case.
                                 // Exists above only guarantees that at least one matches.
-                                string nameToDisplay = ConfigManager.ConfigData.SKUConfigurationList.Single(x => x.SkuName.Equals(devP.Model, StringComparison.OrdinalIgnoreCase)).NameToDisplay;
+                                string nameToDisplay = ConfigManager.ConfigData.SKUConfigurationList.Single(x => x.SkuName.Equals(printer.Model, StringComparison.OrdinalIgnoreCase)).NameToDisplay;
                                 if (!string.IsNullOrEmpty(nameToDisplay))
                                 {
-                                    devP.NameToDisplay = nameToDisplay;
+                                    printer.NameToDisplay = nameToDisplay;
                                 }
                             }
                         }
@@ -3236,7 +3236,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
 
                     // The handler is attached to every component each time this runs. Components
                     // rebuilt on later calls get their own subscription.
-                    this.Components.ToList().ForEach(x => x.PropertyChanged += X_FeatureSelected);
+                    this.Components.ToList().ForEach(x => x.PropertyChanged += OnComponentPropertyChanged);
                 }
                 else
                 {
@@ -3270,7 +3270,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
         /// The sender is recorded only while the static newSoftwareChecked flag is set. The flag is
         /// then cleared, so only the first property change after a check is captured.
         /// </summary>
-        private void X_FeatureSelected(object sender, EventArgs e)
+        private void OnComponentPropertyChanged(object sender, EventArgs e)
         {
             if (newSoftwareChecked)
             {

@@ -494,11 +494,11 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                             SKUConfigurationData skuInformation = WizardInstallationBase.FindSkuInConfigFile(driverNameKey);
                             // The available version is always looked up with the USB port type,
                             // whatever port the printer actually uses.
-                            InstallConfigurationBase components = this.GetDriversToInstall(skuInformation, HPDIIPortType.SelectUsb).Where(x => x.Id == driverComponent.Id).FirstOrDefault();
+                            InstallConfigurationBase availableComponent = this.GetDriversToInstall(skuInformation, HPDIIPortType.SelectUsb).Where(x => x.Id == driverComponent.Id).FirstOrDefault();
                             string versionAvailable = string.Empty;
-                            if (components != null)
+                            if (availableComponent != null)
                             {
-                                versionAvailable = components.VersionNumber;
+                                versionAvailable = availableComponent.VersionNumber;
                             }
 
                             // If the config has no matching component, versionAvailable stays
@@ -513,8 +513,8 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                                 // dropped.
                                 if (componentsToReturn.Where(x => x.Id == driverComponent.Id).Count() == 0)
                                 {
-                                    driverComponent.FilePath = components.FilePath;
-                                    driverComponent.VersionNumber = components.VersionNumber;
+                                    driverComponent.FilePath = availableComponent.FilePath;
+                                    driverComponent.VersionNumber = availableComponent.VersionNumber;
                                     componentsToReturn.Add(driverComponent);
                                 }
                             }
@@ -537,7 +537,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                 }
             }
 
-            foreach (string appIdRegistryKeyPath in this.CurrentInstallationManager.GetAppsIdsToInstall())
+            foreach (string appId in this.CurrentInstallationManager.GetAppsIdsToInstall())
             {
                 InstallConfigurationBase appComponent = new InstallAppConfigurationVM();
                 {
@@ -546,8 +546,8 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                     appComponent.Mandatory = false;
                     try
                     {
-                        appComponent.Id = (ComponentId)Enum.Parse(typeof(ComponentId), appIdRegistryKeyPath);
-                        OsIdApp appConfig = this.CurrentInstallationManager.SelectAnyAppIdFromConfigFile(appIdRegistryKeyPath);
+                        appComponent.Id = (ComponentId)Enum.Parse(typeof(ComponentId), appId);
+                        OsIdApp appConfig = this.CurrentInstallationManager.SelectAnyAppIdFromConfigFile(appId);
                         // Without a config entry the app keeps only its Id and the default flags,
                         // but its installed version is still checked below.
                         if (appConfig != null)
@@ -563,11 +563,11 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                             appComponent.VersionNumber = appConfig.VersionNumber;
                             appComponent.TypeOfProcess = HPDIITypeOfProcess.Upgrade;
                             appComponent.Title =
-                              GetDescription(appIdRegistryKeyPath, DescriptionType.Title, appComponent);
+                              GetDescription(appId, DescriptionType.Title, appComponent);
                             appComponent.ShortDescription =
-                                GetDescription(appIdRegistryKeyPath, DescriptionType.ShortDescription, appComponent);
+                                GetDescription(appId, DescriptionType.ShortDescription, appComponent);
                             appComponent.LongDescription =
-                                GetDescription(appIdRegistryKeyPath, DescriptionType.LongDescription, appComponent);
+                                GetDescription(appId, DescriptionType.LongDescription, appComponent);
                         }
 
                         // Get current version installed.
@@ -575,22 +575,22 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                         {
                             // The available version is taken from the first installed model whose
                             // configuration lists this app.
-                            InstallConfigurationBase components = driverNameKeys
+                            InstallConfigurationBase availableComponent = driverNameKeys
                                 .Select(key => WizardInstallationBase.FindSkuInConfigFile(key))
                                 .Where(sku => sku != null)
                                 .SelectMany(sku => this.GetAppsToInstall(sku))
                                 .Where(x => x.Id == appComponent.Id).FirstOrDefault();
                             string versionAvailable = string.Empty;
-                            if (components != null)
+                            if (availableComponent != null)
                             {
-                                versionAvailable = components.VersionNumber;
+                                versionAvailable = availableComponent.VersionNumber;
                             }
 
                             if (HPDesignjetVersion.IsNewVersionAvailable(appVersionInstalled, versionAvailable))
                             {
                                 appComponent.FeatureSelected += this.OnFeatureSizeChecked;
-                                appComponent.FilePath = components.FilePath;
-                                appComponent.VersionNumber = components.VersionNumber;
+                                appComponent.FilePath = availableComponent.FilePath;
+                                appComponent.VersionNumber = availableComponent.VersionNumber;
                                 componentsToReturn.Add(appComponent);
                             }
                         }
@@ -599,7 +599,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.ViewModels
                     {
                         HPDIntegratedInstallerLogger.Logger.Info(
                             "WizardMaintenanceInstallationVM:GetDriversToUninstall() ---> The Driver id " +
-                            appIdRegistryKeyPath + " is not a member of the ComponentID enumeration.");
+                            appId + " is not a member of the ComponentID enumeration.");
                         HPDIntegratedInstallerLogger.Logger.Info(
                             "WizardInstallationBaseVM:GetDriversToInstall() ---> There is an exception: " +
                             ex.Message);
