@@ -562,44 +562,44 @@ namespace LocParser
                 // outer quotes are then trimmed.
                 if (columms.Length != 11)
                 {
-                    List<String> test = new List<string>();
-                    String testJoin = "";
+                    List<String> fields = new List<string>();
+                    String partialField = "";
                     foreach (var item in columms)
                     {
                         // A field that both opens and closes a quote is complete, so only its
                         // quotes are stripped.
                         if (item.StartsWith("\"") && item.EndsWith("\""))
                         {
-                            test.Add(item.Trim("\"".ToCharArray()));
+                            fields.Add(item.Trim("\"".ToCharArray()));
                             continue;
                         }
                         
                         if (item.EndsWith("\""))
                         {
                             // The comma removed by Split is put back between the joined pieces.
-                            testJoin += "," + item;
-                            String test2 = testJoin.Trim('"');
-                            test.Add(test2);
-                            testJoin = "";
+                            partialField += "," + item;
+                            String joinedField = partialField.Trim('"');
+                            fields.Add(joinedField);
+                            partialField = "";
                             continue;
                         }
 
                         if (item.StartsWith("\""))
                         {
-                            testJoin = item;
+                            partialField = item;
                             continue;
                         }
 
-                        if (testJoin != "")
+                        if (partialField != "")
                         {
-                            testJoin += "," + item;
+                            partialField += "," + item;
                             continue;
                         }
 
-                        test.Add(item);
+                        fields.Add(item);
 
                     }
-                    return test.ToArray();
+                    return fields.ToArray();
                 }
                 return columms;
 
@@ -607,10 +607,10 @@ namespace LocParser
 
             public void DoTest()
             {
-                String lolicino = "btMWPrint:System.Windows.Controls.ContentControl.Content,DRUCKEN,IMPRIMER,STAMPA,IMPRIMIR,IMPRIMIR";
-                SplitCSVFromLocTeam(lolicino);
-                lolicino = "btMWPrint:System.Windows.Controls.ContentControl.Content,\"DRUCKEN\",\"IMPRIMER, Test \",STAMPA,IMPRIMIR,IMPRIMIR";
-                SplitCSVFromLocTeam(lolicino);
+                String csvLine = "btMWPrint:System.Windows.Controls.ContentControl.Content,DRUCKEN,IMPRIMER,STAMPA,IMPRIMIR,IMPRIMIR";
+                SplitCSVFromLocTeam(csvLine);
+                csvLine = "btMWPrint:System.Windows.Controls.ContentControl.Content,\"DRUCKEN\",\"IMPRIMER, Test \",STAMPA,IMPRIMIR,IMPRIMIR";
+                SplitCSVFromLocTeam(csvLine);
             }
 
             public void Dispose()
