@@ -239,19 +239,19 @@ namespace LocParser
                     // empty last field; that field is then replaced by "x, y".
                     if (line.Contains("\""))
                     {
-                        String[] charsTest = line.Split('"');
+                        String[] quoteParts = line.Split('"');
                         int firstIndexString = line.IndexOf('"');
                         int lastIndexString = line.LastIndexOf('"');
-                        String testString = line.Substring(firstIndexString, lastIndexString - firstIndexString + 1);
+                        String quotedText = line.Substring(firstIndexString, lastIndexString - firstIndexString + 1);
                         
-                        line = charsTest[0];
+                        line = quoteParts[0];
                         String[] columms = line.Split(',');
                         if (columms.Length != 7)
                         {
                             continue;
                         }
 
-                        columms[6] = testString;
+                        columms[6] = quotedText;
 
                         columnsList.Add(columms);
                     }
@@ -445,8 +445,8 @@ namespace LocParser
                 {
                     if (line.Contains("\""))
                     {
-                        String[] charsTest = line.Split('"');
-                        line = charsTest[0];
+                        String[] quoteParts = line.Split('"');
+                        line = quoteParts[0];
                         String[] columms = line.Split(',');
                         if (columms.Length != 7)
                         {
@@ -456,11 +456,11 @@ namespace LocParser
                         // A row is kept only when its line has exactly one quote character. Its
                         // text column is set after it is added, and the array is shared, so the
                         // change still shows in the list.
-                        if (charsTest.Length == 2)
+                        if (quoteParts.Length == 2)
                         {
                             columnsList.Add(columms);
                         }
-                        columms[6] = charsTest[1];
+                        columms[6] = quoteParts[1];
 
                     }
                     else
