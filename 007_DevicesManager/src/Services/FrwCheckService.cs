@@ -76,14 +76,14 @@ namespace DevicesManager.Services
             }
             var drivMinVersion = ToVersion(driverCompatible.MinVersion);
             var drivMaxVersion = ToVersion(driverCompatible.MaxVersion);
-            var isOutOfRange = version.CompareTo(drivMinVersion) >= 0 && version.CompareTo(drivMaxVersion) <= 0;
-            if (!version.Equals(new Version(INCOMP_VERSION)) && !isOutOfRange)
+            var isInRange = version.CompareTo(drivMinVersion) >= 0 && version.CompareTo(drivMaxVersion) <= 0;
+            if (!version.Equals(new Version(INCOMP_VERSION)) && !isInRange)
             {
                 m_logger.LogWarning($"Current_v {version}, " +
                     $"Min_v {ToVersion(driverCompatible.MinVersion)} " +
                     $"Max_v:{ToVersion(driverCompatible.MaxVersion)}");
             }
-            return isOutOfRange;
+            return isInRange;
         }
 
         private Version GetFmwVersion(Uri printerUri)

@@ -48,9 +48,9 @@ namespace DevicesManager.Services
             ObjectQuery query = new(mngQueryWin32Printers);
 
             var collection = m_proxy.GetCollection(scope, query);
-            var sheared = collection.Where(obj => m_constants.DriversCompatible.Select(d => d.DriverName).Contains(obj.Properties["DriverName"].Value.ToString()));
+            var compatiblePrinters = collection.Where(obj => m_constants.DriversCompatible.Select(d => d.DriverName).Contains(obj.Properties["DriverName"].Value.ToString()));
 
-            foreach (var item in sheared)
+            foreach (var item in compatiblePrinters)
             {
                 yield return item;
             }
