@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 namespace DevicesManager.Services
 {
     using Extensions = IccSyncCommon.Utilities.Extensions;
-    using ILogger = Contracts.IFrwCheckService;
+    using LogCategory = Contracts.IFrwCheckService;
 
     public class FrwCheckService : Contracts.IFrwCheckService
     {
@@ -19,9 +19,9 @@ namespace DevicesManager.Services
         private readonly AppConstants m_constants;
         private readonly IHttpClientFactory m_httpClientFactory;
 
-        private readonly Microsoft.Extensions.Logging.ILogger<ILogger> m_logger;
+        private readonly Microsoft.Extensions.Logging.ILogger<LogCategory> m_logger;
 
-        public FrwCheckService(Microsoft.Extensions.Logging.ILogger<ILogger> logger,
+        public FrwCheckService(Microsoft.Extensions.Logging.ILogger<LogCategory> logger,
             Microsoft.Extensions.Options.IOptions<AppConstants> constants,
             IHttpClientFactory httpClientFactory)
         {

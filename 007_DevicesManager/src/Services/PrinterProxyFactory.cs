@@ -5,15 +5,15 @@ using System.Collections.Generic;
 
 namespace DevicesManager.Services
 {
-    using ILogger = Contracts.IPrinterProxyFactory;
+    using LogCategory = Contracts.IPrinterProxyFactory;
 
     public class PrinterProxyFactory : Contracts.IPrinterProxyFactory
     {
-        private readonly Microsoft.Extensions.Logging.ILogger<ILogger> m_logger;
+        private readonly Microsoft.Extensions.Logging.ILogger<LogCategory> m_logger;
         private readonly Contracts.IPrinterDiscoverService m_printerDiscoverService;
         private readonly Contracts.IFrwCheckService m_frwCheckService;
 
-        public PrinterProxyFactory(Microsoft.Extensions.Logging.ILogger<ILogger> logger,
+        public PrinterProxyFactory(Microsoft.Extensions.Logging.ILogger<LogCategory> logger,
             Contracts.IPrinterDiscoverService printerDiscoverService,
             Contracts.IFrwCheckService frwCheckService)
         {
