@@ -32,8 +32,7 @@ namespace DevicesManager.Models
             var port = String.Join(" ", "PortString", PortString);
             var url = String.Join(" ", "Url", Url);
             var drv = String.Join(" ", "DriverName", DriverName);
-            var res = String.Join("\n", "\n", did, port, url, drv);
-            return res;
+            return String.Join("\n", "\n", did, port, url, drv);
         }
     }
 }

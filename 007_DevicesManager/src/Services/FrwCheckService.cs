@@ -59,8 +59,7 @@ namespace DevicesManager.Services
                 return true;
             }
             var fmwVersion = GetFmwVersion(printerUri);
-            var result = IsVersionInRange(driver, fmwVersion);
-            return result;
+            return IsVersionInRange(driver, fmwVersion);
         }
 
         private bool IsVersionInRange(string driverName, Version version)
