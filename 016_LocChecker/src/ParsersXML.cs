@@ -314,22 +314,22 @@ namespace LocChecker
         /// order. For example, {a:"Save", b:"Save", c:"Save"} gives {a:"Save"}. Each value is
         /// counted against the whole map, so the cost grows with the square of the size.
         /// </summary>
-        public Dictionary<string, string> CompareValuesDuplicates(Dictionary<string, string> dates)
+        public Dictionary<string, string> CompareValuesDuplicates(Dictionary<string, string> entries)
         {
-            // This refers to the same instance as dates, not a copy.
-            Dictionary<string, string> str = dates;
+            // This refers to the same instance as entries, not a copy.
+            Dictionary<string, string> str = entries;
             Dictionary<string, string> duplicate = new Dictionary<string, string>();
-            string date = "";
+            string value = "";
             int count = 0;
 
-            foreach (var item in dates)
+            foreach (var item in entries)
             {
-                date = item.Value;
+                value = item.Value;
                 count = 0;
 
                 foreach (var item2 in str)
                 {
-                    if (item2.Value == date) count++;
+                    if (item2.Value == value) count++;
                 }
 
                 if (count > 1 && !duplicate.ContainsValue(item.Value) && !stringExceptions.Contains(item.Value))
