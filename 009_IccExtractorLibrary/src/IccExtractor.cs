@@ -200,9 +200,9 @@ namespace IccExtractorLibrary
             if (!String.IsNullOrEmpty(path) && arrayProfile != null)
             {
                 // FileMode.Create overwrites any existing profile with the same file name.
-                using (FileStream ms = new FileStream(path, FileMode.Create, FileAccess.Write))
+                using (FileStream fileStream = new FileStream(path, FileMode.Create, FileAccess.Write))
                 {
-                    ms.Write(arrayProfile, 0, arrayProfile.Length);
+                    fileStream.Write(arrayProfile, 0, arrayProfile.Length);
                 }
             }
         }
