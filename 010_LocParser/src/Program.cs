@@ -239,19 +239,19 @@ namespace LocParser
                     // empty last field; that field is then replaced by "x, y".
                     if (line.Contains("\""))
                     {
-                        String[] charsTest = line.Split('"');
+                        String[] quoteParts = line.Split('"');
                         int firstIndexString = line.IndexOf('"');
                         int lastIndexString = line.LastIndexOf('"');
-                        String testString = line.Substring(firstIndexString, lastIndexString - firstIndexString + 1);
+                        String quotedText = line.Substring(firstIndexString, lastIndexString - firstIndexString + 1);
                         
-                        line = charsTest[0];
+                        line = quoteParts[0];
                         String[] columms = line.Split(',');
                         if (columms.Length != 7)
                         {
                             continue;
                         }
 
-                        columms[6] = testString;
+                        columms[6] = quotedText;
 
                         columnsList.Add(columms);
                     }
@@ -445,8 +445,8 @@ namespace LocParser
                 {
                     if (line.Contains("\""))
                     {
-                        String[] charsTest = line.Split('"');
-                        line = charsTest[0];
+                        String[] quoteParts = line.Split('"');
+                        line = quoteParts[0];
                         String[] columms = line.Split(',');
                         if (columms.Length != 7)
                         {
@@ -456,11 +456,11 @@ namespace LocParser
                         // A row is kept only when its line has exactly one quote character. Its
                         // text column is set after it is added, and the array is shared, so the
                         // change still shows in the list.
-                        if (charsTest.Length == 2)
+                        if (quoteParts.Length == 2)
                         {
                             columnsList.Add(columms);
                         }
-                        columms[6] = charsTest[1];
+                        columms[6] = quoteParts[1];
 
                     }
                     else
@@ -562,44 +562,44 @@ namespace LocParser
                 // outer quotes are then trimmed.
                 if (columms.Length != 11)
                 {
-                    List<String> test = new List<string>();
-                    String testJoin = "";
+                    List<String> fields = new List<string>();
+                    String partialField = "";
                     foreach (var item in columms)
                     {
                         // A field that both opens and closes a quote is complete, so only its
                         // quotes are stripped.
                         if (item.StartsWith("\"") && item.EndsWith("\""))
                         {
-                            test.Add(item.Trim("\"".ToCharArray()));
+                            fields.Add(item.Trim("\"".ToCharArray()));
                             continue;
                         }
                         
                         if (item.EndsWith("\""))
                         {
                             // The comma removed by Split is put back between the joined pieces.
-                            testJoin += "," + item;
-                            String test2 = testJoin.Trim('"');
-                            test.Add(test2);
-                            testJoin = "";
+                            partialField += "," + item;
+                            String joinedField = partialField.Trim('"');
+                            fields.Add(joinedField);
+                            partialField = "";
                             continue;
                         }
 
                         if (item.StartsWith("\""))
                         {
-                            testJoin = item;
+                            partialField = item;
                             continue;
                         }
 
-                        if (testJoin != "")
+                        if (partialField != "")
                         {
-                            testJoin += "," + item;
+                            partialField += "," + item;
                             continue;
                         }
 
-                        test.Add(item);
+                        fields.Add(item);
 
                     }
-                    return test.ToArray();
+                    return fields.ToArray();
                 }
                 return columms;
 
@@ -607,10 +607,10 @@ namespace LocParser
 
             public void DoTest()
             {
-                String lolicino = "btMWPrint:System.Windows.Controls.ContentControl.Content,DRUCKEN,IMPRIMER,STAMPA,IMPRIMIR,IMPRIMIR";
-                SplitCSVFromLocTeam(lolicino);
-                lolicino = "btMWPrint:System.Windows.Controls.ContentControl.Content,\"DRUCKEN\",\"IMPRIMER, Test \",STAMPA,IMPRIMIR,IMPRIMIR";
-                SplitCSVFromLocTeam(lolicino);
+                String csvLine = "btMWPrint:System.Windows.Controls.ContentControl.Content,DRUCKEN,IMPRIMER,STAMPA,IMPRIMIR,IMPRIMIR";
+                SplitCSVFromLocTeam(csvLine);
+                csvLine = "btMWPrint:System.Windows.Controls.ContentControl.Content,\"DRUCKEN\",\"IMPRIMER, Test \",STAMPA,IMPRIMIR,IMPRIMIR";
+                SplitCSVFromLocTeam(csvLine);
             }
 
             public void Dispose()

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 namespace DevicesManager.Services
 {
     using Extensions = IccSyncCommon.Utilities.Extensions;
-    using ILogger = Contracts.IFrwCheckService;
+    using LogCategory = Contracts.IFrwCheckService;
 
     public class FrwCheckService : Contracts.IFrwCheckService
     {
@@ -19,9 +19,9 @@ namespace DevicesManager.Services
         private readonly AppConstants m_constants;
         private readonly IHttpClientFactory m_httpClientFactory;
 
-        private readonly Microsoft.Extensions.Logging.ILogger<ILogger> m_logger;
+        private readonly Microsoft.Extensions.Logging.ILogger<LogCategory> m_logger;
 
-        public FrwCheckService(Microsoft.Extensions.Logging.ILogger<ILogger> logger,
+        public FrwCheckService(Microsoft.Extensions.Logging.ILogger<LogCategory> logger,
             Microsoft.Extensions.Options.IOptions<AppConstants> constants,
             IHttpClientFactory httpClientFactory)
         {
@@ -59,8 +59,7 @@ namespace DevicesManager.Services
                 return true;
             }
             var fmwVersion = GetFmwVersion(printerUri);
-            var result = IsVersionInRange(driver, fmwVersion);
-            return result;
+            return IsVersionInRange(driver, fmwVersion);
         }
 
         private bool IsVersionInRange(string driverName, Version version)
@@ -76,14 +75,14 @@ namespace DevicesManager.Services
             }
             var drivMinVersion = ToVersion(driverCompatible.MinVersion);
             var drivMaxVersion = ToVersion(driverCompatible.MaxVersion);
-            var isOutOfRange = version.CompareTo(drivMinVersion) >= 0 && version.CompareTo(drivMaxVersion) <= 0;
-            if (!version.Equals(new Version(INCOMP_VERSION)) && !isOutOfRange)
+            var isInRange = version.CompareTo(drivMinVersion) >= 0 && version.CompareTo(drivMaxVersion) <= 0;
+            if (!version.Equals(new Version(INCOMP_VERSION)) && !isInRange)
             {
                 m_logger.LogWarning($"Current_v {version}, " +
                     $"Min_v {ToVersion(driverCompatible.MinVersion)} " +
                     $"Max_v:{ToVersion(driverCompatible.MaxVersion)}");
             }
-            return isOutOfRange;
+            return isInRange;
         }
 
         private Version GetFmwVersion(Uri printerUri)
