@@ -343,7 +343,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
             this.backgroundUpdateTimer.Tag = this;
             this.backgroundUpdateTimer.Start();
 
-            string[] fileSplit = this.FilePath.Split('\\');
+            string[] fileSplit = this.FilePath.Split('/');
             string filename = fileSplit[fileSplit.Length - 1];
             // This drops the last four characters, which is meant for a three-letter extension:
             // "setup.exe" becomes "setup". The result is the name Process.GetProcessesByName looks
@@ -608,26 +608,31 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                         }
                     }
 
-                    // Checking DRIVERS_KEY key
-                    if (HPDesignjetModifyRegistry.CountRegistrySonKeys(rootDriversKey, HPDesignjetTypeOfRegistryBase.HKLM) > 0 && this.CurrentInstallationManager.GetPrintersDriversInstalled().Count == 0 && driversKey != null)
+                    // Checking the product's Queues Installed key: with none of its drivers left on the
+                    // machine, the queue records still there are stale. The spooler's queues of other
+                    // printers are not touched.
+                    string queuesInstalledKey = "SOFTWARE\\HP\\HP Large Format Installer\\Products\\" + Com.Hp.Evraria.Briberix.Ins.Model.AppSettings.ConfigManager.ConfigData.Product + "\\Queues Installed";
+                    Microsoft.Win32.RegistryKey queuesKey = HPDesignjetModifyRegistry.GetKeyRegister(queuesInstalledKey, HPDesignjetTypeOfRegistryBase.HKLM);
+                    if (HPDesignjetModifyRegistry.CountRegistrySonKeys(queuesInstalledKey, HPDesignjetTypeOfRegistryBase.HKLM) > 0 && this.CurrentInstallationManager.GetPrintersDriversInstalled().Count == 0 && queuesKey != null)
                     {
-                        foreach (string regKey in driversKey.GetSubKeyNames())
+                        foreach (string regKey in queuesKey.GetSubKeyNames())
                         {
                             HPDIntegratedInstallerLogger.Logger.Info("InstallDriverConfigurationVM:UnRegisterQueueUnInstalled() ---> Key: " + regKey + " will be deleted because it is not supported by this version of installer.");
-                            if (HPDesignjetModifyRegistry.DeleteKeyTreeRegister(regKey, rootDriversKey, HPDesignjetTypeOfRegistryBase.HKLM))
+                            if (HPDesignjetModifyRegistry.DeleteKeyTreeRegister(regKey, queuesInstalledKey, HPDesignjetTypeOfRegistryBase.HKLM))
                             {
-                                HPDIntegratedInstallerLogger.Logger.Info("InstallDriverConfigurationVM:UnRegisterQueueUnInstalled() ---> Key: " + regKey + " deleted in key Path: " + rootDriversKey + " --> Sucessfully");
+                                HPDIntegratedInstallerLogger.Logger.Info("InstallDriverConfigurationVM:UnRegisterQueueUnInstalled() ---> Key: " + regKey + " deleted in key Path: " + queuesInstalledKey + " --> Sucessfully");
                             }
                             else
                             {
-                                HPDIntegratedInstallerLogger.Logger.Error("InstallDriverConfigurationVM:UnRegisterQueueUnInstalled()  ---> ERROR Deleting Key " + regKey + " in key Path: " + rootDriversKey);
+                                HPDIntegratedInstallerLogger.Logger.Error("InstallDriverConfigurationVM:UnRegisterQueueUnInstalled()  ---> ERROR Deleting Key " + regKey + " in key Path: " + queuesInstalledKey);
                             }
                         }
                     }
 
-                    // The key obtained above is closed once the queue loop and the cleanup pass
+                    // The keys obtained above are closed once the queue loop and the cleanup pass
                     // are done.
                     driversKey.Close();
+                    queuesKey?.Close();
 
                     HPDIntegratedInstallerLogger.Logger.Info("InstallDriverConfigurationVM:StartDriversUninstallation()  ---> END");
                 }
