@@ -152,15 +152,15 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                 catch (Exception e)
                 {
                     HPDIntegratedInstallerLogger.Logger.Debug("Download progress fails: " + e.Message);
-                    this.component.IsFailed = true;                    
+                    this.component?.IsFailed = true;                    
                 }
             }
 
             if (result)
             {
                 this.downloadProcess = true;
-                this.component.IsDownloadInProgress = false;
-                this.component.IsDownloadCompleted = true;
+                this.component?.IsDownloadInProgress = false;
+                this.component?.IsDownloadCompleted = true;
             }
             
             return result;
@@ -228,6 +228,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
             {
                 this.CurrentStatus = "Connection failure. " + e.Message + ".";
                 this.CurrentSizeDownloaded = -1;
+                this.component?.IsFailed = true;
                 this.ResetConfiguration();                
             }
         }
@@ -245,7 +246,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
             if (this.webRequest != null && this.webResponse != null && this.url != null && string.IsNullOrEmpty(this.FileDownloadedPath) != true)
             {
                 this.CurrentStatus = "Downloading file.";
-                this.component.IsDownloadInProgress = true;
+                this.component?.IsDownloadInProgress = true;
 
                 try
                 {
@@ -262,8 +263,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                                 {
                                     fileStream.Write(buffer, 0, bytesSize);                                    
                                     this.CurrentSizeDownloaded = Math.Round((double)fileStream.Position / 1024 / 1024, 2);
-                                    var percentage = System.Convert.ToInt32(this.CurrentSizeDownloaded * 100 / this.component.FeatureSize);
-                                    this.component.UpdateSize(percentage);
+                                    this.component?.UpdateSize(System.Convert.ToInt32(this.CurrentSizeDownloaded * 100 / this.component.FeatureSize));
                                     fileStream.Flush();
                                 }
 
@@ -271,7 +271,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                             }
                             catch (IOException ioEx)
                             {
-                                this.component.IsFailed = true;
+                                this.component?.IsFailed = true;
                                 this.CurrentStatus = "DownloadManager:Download (IOException occurred) :" + ioEx.Message;
                                 HPDIntegratedInstallerLogger.Logger.Debug(this.CurrentStatus);
                                 this.ResetConfiguration();
@@ -284,7 +284,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                 }
                 catch (WebException webEx)
                 {
-                    this.component.IsFailed = true;
+                    this.component?.IsFailed = true;
                     this.CurrentStatus = "Download failed. " + webEx.Status + " (" + webEx.Message + ").";
                     if (webEx.Status == WebExceptionStatus.ConnectFailure || webEx.Status == WebExceptionStatus.ConnectionClosed)
                     {
@@ -302,9 +302,9 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                 }
 
                 result = true;
-                this.component.IsDownloadInProgress = false;
-                this.component.IsDownloadCompleted = true;
-                this.component.UpdateSize(100);
+                this.component?.IsDownloadInProgress = false;
+                this.component?.IsDownloadCompleted = true;
+                this.component?.UpdateSize(100);
             }
 
             return await Task.FromResult(result);
@@ -322,7 +322,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                 using (proc = new Process())
                 {
                     proc.StartInfo.FileName = tempDownloadPath;
-                    proc.StartInfo.Arguments = this.component.InstallerArgs;
+                    proc.StartInfo.Arguments = this.component?.InstallerArgs;
                     proc.StartInfo.UseShellExecute = true;
                     proc.StartInfo.CreateNoWindow = true;
                     proc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;

@@ -314,14 +314,17 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
 
             try
             {
-                // The value of error is overwritten by each component. After the loop it reflects
-                // only the last component, while a cancellation anywhere is kept separately in
-                // uninstallationCanceled.
+                // error keeps the last component failure, so a later success does not hide it,
+                // while a cancellation anywhere is kept separately in uninstallationCanceled.
                 foreach (InstallConfigurationBase component in componentsToUninstall)
                 {
                     component.InstallationProcessStatusChanged += this.OnInstallationProcessStatus;
 
-                    error = component.RunUninstall();
+                    HPDIIProcessError componentError = component.RunUninstall();
+                    if (componentError != HPDIIProcessError.Successful)
+                    {
+                        error = componentError;
+                    }
 
                     if (error == HPDIIProcessError.UninstallCanceled)
                     {
@@ -386,22 +389,27 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                     {
                         int i = 0;
 
-                        // Unlike the install paths, this wait does not stop on IsFailed, and a
-                        // timeout does not mark the component as failed. RunUpgrade still runs
-                        // after at most 200 × 3 s.
-                        while (component.IsDownloadCompleted == false && component.IsCancelled == false && i < 200)
+                        // As on the install paths, the wait stops on a failed download, and a
+                        // timeout marks the component as failed.
+                        while (component.IsDownloadCompleted == false && component.IsCancelled == false && component.IsFailed == false && i < 200)
                         {
                             HPDIntegratedInstallerLogger.Logger.Error(string.Concat("ComponentDownloadedRetries-->The component ", component.DisplayName, " is not downloaded in retry: ", i));
                             System.Threading.Thread.Sleep(3000);
                             i++;
                         }
+
+                        if (i == 200)
+                        {
+                            component.IsFailed = true;
+                        }
                     }
                 }
 
-                // Every component that upgrades successfully goes through both app registration
-                // calls, drivers included. Those methods act only when UninstallCommand is set or
+                // A component whose download failed is not upgraded. Every component that
+                // upgrades successfully goes through both app registration calls, drivers
+                // included. Those methods act only when UninstallCommand is set or
                 // RegisterInstallation is true.
-                if (component.RunUpgrade() == HPDIIProcessError.Successful)
+                if (!component.IsFailed && component.RunUpgrade() == HPDIIProcessError.Successful)
                 {
                     if (needRegister)
                     {
@@ -719,11 +727,9 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                         // If the id is empty we don't know the id driver that we need to install
                         if (string.IsNullOrEmpty(retCode))
                         {
-                            // When a SKU has no entry for the current OsName, FirstOrDefault
-                            // returns null and the chained call throws. The catch below then
-                            // returns null for the whole lookup, even if a later SKU would have
-                            // matched.
-                            driverRef = skuItem.SkuOSList.FirstOrDefault(y => string.Equals(y.OS_Name, OsName, StringComparison.OrdinalIgnoreCase)).RefSupportedDriverList.FirstOrDefault(x => x.DriverName.Equals(driverSupported.DriverName, StringComparison.OrdinalIgnoreCase));
+                            // A SKU with no entry for the current OsName is skipped, and the
+                            // search goes on with the next SKU.
+                            driverRef = skuItem.SkuOSList.FirstOrDefault(y => string.Equals(y.OS_Name, OsName, StringComparison.OrdinalIgnoreCase))?.RefSupportedDriverList.FirstOrDefault(x => x.DriverName.Equals(driverSupported.DriverName, StringComparison.OrdinalIgnoreCase));
                             if (driverRef != null)
                             {
                                 retCode = driverRef.IdRefSupportedDriver;
@@ -1040,7 +1046,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                 HPDesignjetTypeOfRegistryBase registryRoot = HPDesignjetTypeOfRegistryBase.HKLM;
 
                 // Only a leading %FOLDER% token is expanded. A command that does not start with %
-                // becomes an empty string here.
+                // is kept as it is.
                 string uninstallCommand = ParseSpecialFolder(component.UninstallCommand, architecture);
 
                 // The app's own Uninstall entry is found by DisplayName. The path and hive found
@@ -1099,7 +1105,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
         /// <returns>Uninstall command parsed.</returns>
         private static string ParseSpecialFolder(string uninstallCommand, RegistryView registryView)
         {
-            string uninstallCommandReturn = string.Empty;
+            string uninstallCommandReturn = uninstallCommand;
             string uninstallCommandParsed = string.Empty;
             string substitutionPattern = "^%.*%"; // Solo reemplaza el primer elemento de la cadena y tiene que estar al principio.
 
@@ -1135,7 +1141,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                 uninstallCommandReturn = Regex.Replace(uninstallCommand, substitutionPattern, uninstallCommandParsed);
             }
 
-            // The result is empty when the command has no leading % token.
+            // A command with no leading % token is returned unchanged.
             return uninstallCommandReturn;
         }
 

@@ -10,9 +10,8 @@ namespace Net48Tests.Installer
     [Collection("Installer")]
     public class DownloadTests
     {
-        private static DownloadManager Download(InstallConfigurationBase component)
+        private static DownloadManager Download(DownloadManager manager)
         {
-            var manager = new DownloadManager(component);
             manager.Download();
             for (int i = 0; i < 100 && !manager.downloadProcess; i++)
             {
@@ -28,11 +27,16 @@ namespace Net48Tests.Installer
         {
             var component = new InstallAppConfigurationVM { FilePath = Server + "/files/pcl3v4.exe", FeatureSize = 1 };
 
-            Download(component);
+            Download(new DownloadManager(component));
 
             Assert.True(component.IsDownloadCompleted);
             Assert.False(component.IsDownloadInProgress);
             Assert.Equal(100, component.CurrentSizeDownloaded);
+            Assert.Equal("driver package\n", File.ReadAllText(Path.GetTempPath() + "pcl3v4.exe"));
+            File.Delete(Path.GetTempPath() + "pcl3v4.exe");
+
+            // A manager given only the address downloads the same file.
+            Download(new DownloadManager(new Uri(Server + "/files/pcl3v4.exe")));
             Assert.Equal("driver package\n", File.ReadAllText(Path.GetTempPath() + "pcl3v4.exe"));
             File.Delete(Path.GetTempPath() + "pcl3v4.exe");
         }
@@ -42,8 +46,9 @@ namespace Net48Tests.Installer
         {
             var component = new InstallAppConfigurationVM { FilePath = Server + "/files/missing.exe", FeatureSize = 1 };
 
-            var manager = Download(component);
+            var manager = Download(new DownloadManager(component));
 
+            Assert.True(component.IsFailed);
             Assert.False(component.IsDownloadCompleted);
             Assert.Equal(-1, manager.CurrentSizeDownloaded);
         }

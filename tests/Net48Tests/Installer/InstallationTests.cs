@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
+using Com.Hp.Evraria.Briberix.Ins.Model.AppSettings;
 using Com.Hp.Evraria.Briberix.Ins.Model.Enumerators;
 using Com.Hp.Evraria.Briberix.Ins.Presentation.Enumerators;
 using Com.Hp.Evraria.Briberix.Ins.Presentation.Installation;
@@ -26,6 +28,8 @@ namespace Net48Tests.Installer
         public void InventoryFindsSupportedDriversAndCleansStaleQueues()
         {
             Set(ProductKey + @"\Queues Installed\Removed Queue", "Installed Queue Name", "Removed Queue");
+            // A model that the configuration lists for no OS comes before the one that matches.
+            ConfigManager.ConfigData.SKUConfigurationList.Insert(0, new SKUConfigurationData { SkuName = "Model T250" });
             var manager = new InstallationManager();
 
             Assert.Equal(new[] { "Model T650 PDF" }, manager.GetPrintersDriversInstalled());
@@ -61,6 +65,17 @@ namespace Net48Tests.Installer
         }
 
         [Fact]
+        public void DriverUninstallWithNoneOfTheProductsQueuesLeftKeepsOtherPrinters()
+        {
+            Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(Printers + @"\Queue T650");
+
+            new InstallDriverConfigurationVM { Id = ComponentId.PDF }.RunUninstall();
+
+            Assert.True(Exists(Printers + @"\Other"));
+            Assert.False(Exists(ProductKey + @"\Queues Installed\Queue T650"));
+        }
+
+        [Fact]
         public void StartShowsTheLowerVersionWindowOnlyWhenANewerInstallerIsRecorded()
         {
             Assert.False(InstallerEntry.IsNewerInstallerInstalled());
@@ -86,6 +101,28 @@ namespace Net48Tests.Installer
         {
             // No uninstaller runs, so nothing is uninstalled.
             Assert.Equal(HPDIIProcessError.Fail, new InstallAppConfigurationVM { UninstallString = "" }.RunUninstall());
+
+            // A later component's success does not hide the failure.
+            var components = new List<InstallConfigurationBase>
+            {
+                new InstallAppConfigurationVM { UninstallString = "" },
+                new InstallIccConfigurationVM { Id = ComponentId.IccProfiles, Model = "Model T650" },
+            };
+            Assert.Equal(HPDIIProcessError.UninstallationFailed, new InstallationManager().StartUninstallation(components));
+        }
+
+        [Fact]
+        public void UpgradeSkipsAComponentWhoseDownloadFailed()
+        {
+            var app = new InstallAppConfigurationVM { FilePath = Server + "/files/missing.exe", FeatureSize = 1 };
+            var statuses = new List<HPDIICheckProcessStatus>();
+            app.InstallationProcessStatusChanged += (s, e) => statuses.Add(e.Status);
+
+            Task upgrade = Task.Run(() => new InstallationManager().StartUpgrade(new List<InstallConfigurationBase> { app }));
+
+            Assert.True(upgrade.Wait(60000), "the upgrade still waits for the download");
+            Assert.True(app.IsFailed);
+            Assert.Empty(statuses);
         }
 
         [Fact]
