@@ -608,6 +608,25 @@ namespace Ixvevo.LorreVio.ViewModel
                 SaveJobTokenWhenServerIsConfiguredToNoneCredentials(authenticationResponse);
                 ParseAuthenticationResponse(authenticationResponse);
             }
+            else if (authenticationResponse.ErrorCode == AuthenticationErrorCode.Success)
+            {
+                // Credentials that the server already holds for this job reach the pipe as those of
+                // a submitted form do, and the job goes on.
+                INamedPipesService namedPipesService = ServiceLocator.Get<INamedPipesService>();
+                if (namedPipesService != null && namedPipesService.Status == NamedPipesServicestatus.Started)
+                {
+                    AuthenticationCredentialsData credentials = authenticationResponse.Credentials;
+                    namedPipesService.InBox.EnqueueFromString(NotificationType.JobToken, credentials.JobToken ?? String.Empty);
+                    namedPipesService.InBox.EnqueueFromString(NotificationType.UserName, credentials.UserName ?? String.Empty);
+                    namedPipesService.InBox.EnqueueFromString(NotificationType.ProjectId, credentials.ProjectId ?? String.Empty);
+                    namedPipesService.InBox.EnqueueFromString(NotificationType.AccountId, credentials.AccountId ?? String.Empty);
+                    namedPipesService.InBox.EnqueueFromString(NotificationType.Comment, credentials.Comments ?? String.Empty);
+                    namedPipesService.InBox.EnqueueFromString(NotificationType.IsBillable, ParseBillableFieldToOn_Off(credentials.IsBillable));
+                    namedPipesService.Send();
+                }
+
+                ParseAuthenticationResponse(authenticationResponse);
+            }
             else if (authenticationResponse.ErrorCode == AuthenticationErrorCode.UserInteractionNeeded)
             {
                 ShowCostRecoveryDialog(authenticationResponse.CustomForm, galdavelStatus.ConfigurationServerUrl,

@@ -3,10 +3,12 @@
 // configuration set opens a session and gets the form (user name, password, project from the data);
 // the posted form is checked against the data's users: the password arrives as
 // Base64(SHA-512(SHA-512(password) + session id without '-')). Answers: Success with the user's
-// credentials and a new job token, InvalidCredentials, or IllegalParameters.
+// credentials and a new job token, InvalidCredentials, or IllegalParameters. A configuration set
+// whose user the server already knows (a Known entry) gets Success with that user's credentials at
+// once, on the initial request.
 // Usage: CostRecoveryServer <port> <data.xml>, with <CostRecovery ConfigurationSetID="" Version=""
 // Title="" Message=""><Project Id="">name</Project><User Name="" Password="" Account="" Billable=""
-// Comment=""/></CostRecovery>.
+// Comment=""/><Known ConfigurationSetID="" User="" Project=""/></CostRecovery>.
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
 using System.Text;
@@ -35,6 +37,9 @@ XElement Answer(string body)
 {
     XElement request;
     try { request = XElement.Parse(body); } catch (System.Xml.XmlException) { return Response(IllegalParameters); }
+    XElement known = data.Elements("Known").FirstOrDefault(k => (string)k.Attribute("ConfigurationSetID") == (string)request.Attribute("ConfigurationSetID"));
+    if (request.Name == "AuthenticationRequest" && request.Element("Form") == null && known != null)
+        return Response(Success, Credentials(data.Elements("User").First(u => (string)u.Attribute("Name") == (string)known.Attribute("User")), (string)known.Attribute("Project")));
     if (request.Name != "AuthenticationRequest" || (string)request.Attribute("ConfigurationSetID") != (string)data.Attribute("ConfigurationSetID"))
         return Response(IllegalParameters);
 
@@ -60,14 +65,16 @@ XElement Answer(string body)
         return Response(IllegalParameters);
 
     sessions.TryRemove(session, out _);
-    return Response(Success, new XElement("Credentials",
-        new XAttribute("UserName", (string)user.Attribute("Name")),
-        new XAttribute("ProjectId", Field("Project", "SelectedId")),
-        new XAttribute("AccountId", (string)user.Attribute("Account") ?? ""),
-        new XAttribute("IsBillable", (string)user.Attribute("Billable") ?? "false"),
-        new XAttribute("Comments", (string)user.Attribute("Comment") ?? ""),
-        new XAttribute("JobToken", Guid.NewGuid().ToString("N"))));
+    return Response(Success, Credentials(user, Field("Project", "SelectedId")));
 }
+
+XElement Credentials(XElement user, string projectId) => new XElement("Credentials",
+    new XAttribute("UserName", (string)user.Attribute("Name")),
+    new XAttribute("ProjectId", projectId),
+    new XAttribute("AccountId", (string)user.Attribute("Account") ?? ""),
+    new XAttribute("IsBillable", (string)user.Attribute("Billable") ?? "false"),
+    new XAttribute("Comments", (string)user.Attribute("Comment") ?? ""),
+    new XAttribute("JobToken", Guid.NewGuid().ToString("N")));
 
 XElement NewForm(string sessionId, string interactionId) => new XElement("Form",
     new XAttribute("Version", (string)data.Attribute("Version")), new XAttribute("SessionID", sessionId), new XAttribute("InteractionID", interactionId),

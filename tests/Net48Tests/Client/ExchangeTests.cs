@@ -21,7 +21,7 @@ namespace Net48Tests.Client
 {
     /// <summary>
     /// The cost-recovery exchange below the window, against the stand-ins that .ci/run starts
-    /// (printers on 127.0.0.1:18405-18408, cost-recovery server on 18410; data in Client/data).
+    /// (printers on 127.0.0.1:18404-18408, cost-recovery server on 18410; data in Client/data).
     /// </summary>
     [Collection("ClientServices")]
     public class ExchangeTests
@@ -107,8 +107,11 @@ namespace Net48Tests.Client
             Assert.Equal("error " + ClosureTypeApp.PrinterNotAvailable, NextClosure());
         }
 
-        [Fact]
-        public void FilledFormReachesThePipeAndClosesSuccessfully()
+        /// <summary>
+        /// Runs the exchange with the program that starts the client listening on the pipe, and
+        /// returns what that program received, the view's OK exit last.
+        /// </summary>
+        private string[] ReceivedThroughThePipe(Action exchange)
         {
             var peer = Process.Start(new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "hpiclpeer"))
             {
@@ -121,18 +124,13 @@ namespace Net48Tests.Client
                 INamedPipesService pipe = ServiceLocator.Get<INamedPipesService>();
                 pipe.Start("hpiSTpipe");
 
-                Start(18405);
-                Assert.Equal("Cost recovery", m_vm.DialogTitle);
-                FillAndSubmit("alice", "s3cret");
-                Assert.Equal("main " + ClosureTypeApp.Successfully, NextClosure());
+                exchange();
 
                 // What the view's OK exit does.
                 pipe.InBox.EnqueueFromString(9999, "OK");
                 pipe.Stop();
                 Assert.True(peer.WaitForExit(10000));
-                string[] received = peer.StandardOutput.ReadToEnd().TrimEnd('\n').Split('\n');
-                Assert.Matches("^1 [0-9a-f]{32}$", received[0]);
-                Assert.Equal(new[] { "2 alice", "3 9", "4 1001", "5 Campaign prints", "6 ON", "9999 OK" }, received.Skip(1));
+                return peer.StandardOutput.ReadToEnd().TrimEnd('\n').Split('\n');
             }
             finally
             {
@@ -141,6 +139,35 @@ namespace Net48Tests.Client
                     peer.Kill();
                 }
             }
+        }
+
+        [Fact]
+        public void FilledFormReachesThePipeAndClosesSuccessfully()
+        {
+            string[] received = ReceivedThroughThePipe(() =>
+            {
+                Start(18405);
+                Assert.Equal("Cost recovery", m_vm.DialogTitle);
+                FillAndSubmit("alice", "s3cret");
+                Assert.Equal("main " + ClosureTypeApp.Successfully, NextClosure());
+            });
+
+            Assert.Matches("^1 [0-9a-f]{32}$", received[0]);
+            Assert.Equal(new[] { "2 alice", "3 9", "4 1001", "5 Campaign prints", "6 ON", "9999 OK" }, received.Skip(1));
+        }
+
+        [Fact]
+        public void CredentialsTheServerHoldsReachThePipeWithoutAForm()
+        {
+            string[] received = ReceivedThroughThePipe(() =>
+            {
+                Start(18404);
+                Assert.Equal("main " + ClosureTypeApp.Successfully, NextClosure());
+                Assert.False(m_vm.IsCostRecoveryGridVisible);
+            });
+
+            Assert.Matches("^1 [0-9a-f]{32}$", received[0]);
+            Assert.Equal(new[] { "2 bob", "3 7", "4 2002", "5 ", "6 OFF", "9999 OK" }, received.Skip(1));
         }
 
         [Fact]
