@@ -1,6 +1,7 @@
 using Ixvevo.LorreVio.Common.Services;
 using System;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml;
 using System.Xml.Serialization;
@@ -143,7 +144,7 @@ namespace Ixvevo.LorreVio.Common.Helpers.Serialize
             try
             {
                 stream = new FileStream(filePath, FileMode.Open);
-                BinaryFormatter formatter = new BinaryFormatter();
+                BinaryFormatter formatter = new BinaryFormatter { Binder = new ExpectedTypeBinder(typeof(T)) };
                 item = (T)formatter.Deserialize(stream);
 
                 stream.Close();
@@ -229,6 +230,30 @@ namespace Ixvevo.LorreVio.Common.Helpers.Serialize
 
             ServiceLocator.Get<ILoggerService>().Info("APP_INFRASTRUCTURE: Deserializer not implemented.");
             return item;
+        }
+
+        /// <summary>
+        /// Lets the binary formatter build no type but the one that the caller asked for, so that a
+        /// changed file cannot make it create any other object.
+        /// </summary>
+        private sealed class ExpectedTypeBinder : SerializationBinder
+        {
+            private readonly Type m_expectedType;
+
+            public ExpectedTypeBinder(Type expectedType)
+            {
+                m_expectedType = expectedType;
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName != m_expectedType.FullName)
+                {
+                    throw new SerializationException("Unexpected type in binary data: " + typeName);
+                }
+
+                return m_expectedType;
+            }
         }
     }
 }
