@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Windows;
@@ -111,11 +110,6 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             // auto-completed to a matching list entry.
             IsEditable = true;
             IsTextSearchEnabled = false;
-
-            // Every ItemsSource assignment, including the ones this class makes itself, arrives at
-            // ItemsSourcePropertyChangedEventHandler.
-            DependencyPropertyDescriptor.FromProperty(ItemsSourceProperty, typeof(EditableNumericComboBox))
-                .AddValueChanged(this, ItemsSourcePropertyChangedEventHandler);
 
             LostFocus += LostFocusEventHandler;
             KeyDown += KeyDownEventHandler;
@@ -359,6 +353,19 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
         }
 
         /// <summary>
+        /// Every ItemsSource assignment, including the ones this class makes itself, arrives at
+        /// ItemsSourcePropertyChangedEventHandler. An override holds no reference to the control
+        /// outside it, as a property descriptor's value-changed handler would.
+        /// </summary>
+        /// <param name="oldValue">The previous items source.</param>
+        /// <param name="newValue">The new items source.</param>
+        protected override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
+        {
+            base.OnItemsSourceChanged(oldValue, newValue);
+            ItemsSourcePropertyChangedEventHandler(this, EventArgs.Empty);
+        }
+
+        /// <summary>
         /// After the ItemsSource changes, PopulateItemsSource it accordingly.
         /// </summary>
         /// <param name="sender">The object sending the event.</param>
@@ -443,10 +450,11 @@ namespace Com.Hp.Selroria.Briberix.NorneLix.Controls
             // A List<string> so UpdateItems can insert a custom entry into it.
             IList<string> itemsSource = new List<string>();
 
-            // Populating the dictionary with values from ItemsSource and the combination of values and suffix
-            if (ItemsSource != null)
+            // Populating the dictionary with values from the caller's items and the combination of values and suffix;
+            // ItemsSource may already hold the suffixed list when the caller's collection changes.
+            if (m_originalItemsSource != null)
             {
-                foreach (object item in ItemsSource)
+                foreach (object item in m_originalItemsSource)
                 {
                     // The raw item's ToString plus Suffix; with 50 and " mm" this is "50 mm", and
                     // a null Suffix adds nothing. Duplicate items both show, while the dictionary
