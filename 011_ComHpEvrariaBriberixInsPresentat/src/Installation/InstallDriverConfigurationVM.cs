@@ -613,7 +613,7 @@ namespace Com.Hp.Evraria.Briberix.Ins.Presentation.Installation
                     // printers are not touched.
                     string queuesInstalledKey = "SOFTWARE\\HP\\HP Large Format Installer\\Products\\" + Com.Hp.Evraria.Briberix.Ins.Model.AppSettings.ConfigManager.ConfigData.Product + "\\Queues Installed";
                     Microsoft.Win32.RegistryKey queuesKey = HPDesignjetModifyRegistry.GetKeyRegister(queuesInstalledKey, HPDesignjetTypeOfRegistryBase.HKLM);
-                    if (HPDesignjetModifyRegistry.CountRegistrySonKeys(queuesInstalledKey, HPDesignjetTypeOfRegistryBase.HKLM) > 0 && this.CurrentInstallationManager.GetPrintersDriversInstalled().Count == 0 && queuesKey != null)
+                    if (queuesKey != null && queuesKey.SubKeyCount > 0 && this.CurrentInstallationManager.GetPrintersDriversInstalled().Count == 0)
                     {
                         foreach (string regKey in queuesKey.GetSubKeyNames())
                         {
