@@ -67,6 +67,7 @@ namespace Net48Tests.Installer
         [Fact]
         public void DriverUninstallWithNoneOfTheProductsQueuesLeftKeepsOtherPrinters()
         {
+            // The product's queue went away outside the installer; its record stays behind.
             Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(Printers + @"\Queue T650");
 
             new InstallDriverConfigurationVM { Id = ComponentId.PDF }.RunUninstall();
